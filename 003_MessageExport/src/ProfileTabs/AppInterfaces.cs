@@ -1,0 +1,84 @@
+using System;
+using App.Strings;
+using MessageCenter;
+
+namespace ProfileTabs {
+	/// <summary>
+	/// Static facade over AddinSettings. The single instance is created at type load.
+	/// </summary>
+	internal class AddinServices {
+		public static AddinServices Instance()
+		{
+			return instance;
+		}
+
+		/// <summary>
+		/// SetExportRunning and IsFormVisible share the auto-export flag, while SetFormVisible and
+		/// IsExportRunning share the mail flag. Setting one member of a pair changes what the other
+		/// reads.
+		/// </summary>
+		public static void SetExportRunning(bool value)
+		{
+			AddinSettings.SetAutoExportEnabled(value);
+		}
+
+		public static bool IsFormVisible()
+		{
+			return AddinSettings.IsAutoExportEnabled();
+		}
+
+		public static void SetCurrentFolder(string path)
+		{
+			AddinSettings.SetConfigPath(path);
+		}
+
+		public static string GetCurrentFolder()
+		{
+			return AddinSettings.GetConfigPath();
+		}
+
+		public static void SetFormVisible(bool value)
+		{
+			AddinSettings.SetMailEnabled(value);
+		}
+
+		public static bool IsExportRunning()
+		{
+			return AddinSettings.IsMailEnabled();
+		}
+
+		public ProfileStore GetExportPreferences()
+		{
+			return AddinSettings.GetInstance().GetProfileStore();
+		}
+
+		public ProfileLocking GetProfileLock()
+		{
+			return AddinSettings.GetInstance().GetProfileLocking();
+		}
+
+		public Microsoft.Office.Interop.Outlook.Application GetOutlookApplication()
+		{
+			return AddinSettings.GetInstance().GetOutlookApplication();
+		}
+
+		public void SetOutlookApplication(Microsoft.Office.Interop.Outlook.Application application)
+		{
+			AddinSettings.GetInstance().SetOutlookApplication(application);
+		}
+
+		private MessageExport.Logger logger = new MessageExport.Logger(UiResources.WelcomeText());
+
+		internal static string ControlName = StringTable.DecodedString158();
+		private static AddinServices instance = new AddinServices();
+	}
+
+	/// <summary>
+	/// For entries held by ScheduleHandler, NextRunTime is never MinValue.
+	/// </summary>
+	internal class ScheduledExport {
+		public ExportProfile Profile;
+
+		public DateTime NextRunTime;
+	}
+}

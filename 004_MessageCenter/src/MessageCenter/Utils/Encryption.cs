@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+
+namespace MessageCenter.Utils {
+	public class Encryption
+	{
+		//===========================================
+		private static DESCryptoServiceProvider crypto = null;
+
+		//===========================================
+		private static void KeyInit()
+        {
+            byte[] Key = 
+				{
+                    0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+                };
+
+            byte[] Vector = 
+				{
+                    0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+                };
+
+			crypto = new DESCryptoServiceProvider();
+            crypto.Key = Key;
+            crypto.IV = Vector;
+        }
+
+		//===========================================
+		public static byte[] Encrypt(
+            String PlainText)
+        {
+            if ( crypto==  null)
+            {
+                KeyInit();
+            }
+            MemoryStream Mstream = new MemoryStream();
+            CryptoStream encStream = new CryptoStream(
+                Mstream,
+                crypto.CreateEncryptor(),
+                CryptoStreamMode.Write);
+
+            StreamWriter sw = new StreamWriter(encStream);
+            sw.Write(PlainText);
+            sw.Close();
+            encStream.Close();
+            byte[] buffer = Mstream.ToArray();
+            Mstream.Close();
+
+            return buffer;
+        }
+
+		//===========================================
+        public static String Decrypt(
+            Byte[] CypherText)
+        {
+ 			if (crypto==null)
+            {
+                KeyInit();
+            }
+            MemoryStream msDecrypt = new MemoryStream(CypherText);
+            CryptoStream Decryptor = new CryptoStream(
+                msDecrypt,
+                crypto.CreateDecryptor(),
+                CryptoStreamMode.Read);
+
+            StreamReader decryptReader =
+                new StreamReader(Decryptor);
+
+            string message = decryptReader.ReadToEnd();
+            
+			decryptReader.Close();
+            Decryptor.Close();
+			msDecrypt.Close();
+            return message;
+        }
+	}
+}
