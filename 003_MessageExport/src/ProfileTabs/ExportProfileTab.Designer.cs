@@ -437,7 +437,7 @@ namespace ProfileTabs
                 this._profile.SchedulerSeconds = lElementEditor.Data._seconds;
                 this._profile.SchedulerLastExeEnabled = lElementEditor.Data._lastExeEnabled;
                 this._profile.SchedulerLastExe = lElementEditor.Data._lastExe;
-                AddinSettings.GetInstance().GetProfileStore().ProfileUpdate(this._profile);
+                MessageExport.GUI.Context.Instance.Profiles.NotifyThatSchedulerChanged(this._profile);
             }
         }
 

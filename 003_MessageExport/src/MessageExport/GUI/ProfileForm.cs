@@ -48,7 +48,7 @@ namespace MessageExport.GUI
         private OutputFolderTab tabPropertiesControl;
         private ProfileExportTab tabIcalendarControl;
         private AfterExportTab tabCleanUpControl;
-        private AttributesTab tabMessageActionsOptions;
+        private ProfileForm_SharePoint tabMessageActionsOptions;
         private ScheduleEditor Schedule;
         private DevExpress.LookAndFeel.DefaultLookAndFeel defaultLookAndFeel1;
 
@@ -182,11 +182,10 @@ namespace MessageExport.GUI
             _profile.SchedulerLastExeEnabled = Schedule.Data._lastExeEnabled;
             _profile.SchedulerLastExe = Schedule.Data._lastExe;
             
-            // The store is keyed by the profile's Name as it stands after the tabs have applied
-            // their changes.
-            AddinSettings.GetInstance().GetProfileStore().Remove(_profile.Name);
-            AddinSettings.GetInstance().GetProfileStore().Save();
-            AddinSettings.GetInstance().GetProfileStore().Add(_profile);
+            // The profile is edited in place: the list is told and saved with it. A copy not yet
+            // in the list is added by its caller.
+            Context.Instance.Profiles.NotifyThatProfilesChanged();
+            Context.Instance.Profiles.Save();
         }
 
         /// <summary>
@@ -292,7 +291,7 @@ namespace MessageExport.GUI
             this.tabProperties = new DevExpress.XtraTab.XtraTabPage();
             this.tabPropertiesControl = new ProfileTabs.OutputFolderTab();
             this.tabActions = new DevExpress.XtraTab.XtraTabPage();
-            this.tabMessageActionsOptions = new ProfileTabs.AttributesTab();
+            this.tabMessageActionsOptions = new ProfileForm_SharePoint();
             this.tabCleanUp = new DevExpress.XtraTab.XtraTabPage();
             this.tabCleanUpControl = new ProfileTabs.AfterExportTab();
             this.tabSchedule = new DevExpress.XtraTab.XtraTabPage();
@@ -443,7 +442,7 @@ namespace MessageExport.GUI
             this.btnOK.Size = new System.Drawing.Size(91, 23);
             this.btnOK.TabIndex = 1;
             this.btnOK.Text = "<|OK|>";
-            this.btnOK.Click += new System.EventHandler(this.btnCancel_Click);
+            this.btnOK.Click += new System.EventHandler(this.btnAccept_Click);
             // 
             // btnCancel
             // 
@@ -452,7 +451,7 @@ namespace MessageExport.GUI
             this.btnCancel.Size = new System.Drawing.Size(91, 23);
             this.btnCancel.TabIndex = 2;
             this.btnCancel.Text = "<|CANCEL|>";
-            this.btnCancel.Click += new System.EventHandler(this.btnAccept_Click);
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // btnHelp
             // 

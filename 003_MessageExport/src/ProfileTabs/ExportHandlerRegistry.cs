@@ -1,0 +1,18 @@
+using MessageExport.GUI;
+
+namespace ProfileTabs
+{
+    /// <summary>Lets the placed pages hear the SharePoint page's export checkbox.</summary>
+    internal static class ExportHandlerRegistry
+    {
+        public static void AddSharePointStateHandler(ExportToSharePointHandler handler)
+        {
+            ProfileForm_SharePoint.EventSharePointEnabled += handler;
+        }
+
+        public static void A(ExportToSharePointHandler handler)
+        {
+            AddSharePointStateHandler(handler);
+        }
+    }
+}
