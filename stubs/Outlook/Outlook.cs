@@ -64,8 +64,8 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>Loads a mailbox folder: one subfolder per store.</summary>
         public static Application FromFolder(string path)
         {
-            var app = new Application(Path.GetFullPath(path));
-            foreach (string dir in Directory.GetDirectories(path).OrderBy(d => d, StringComparer.Ordinal))
+            var app = new Application(Path.GetFullPath(path).TrimEnd('/', '\\'));
+            foreach (string dir in Directory.GetDirectories(app.session.mailbox).OrderBy(d => d, StringComparer.Ordinal))
                 app.session.Stores.list.Add(new Store(app.session, dir));
             return app;
         }
@@ -232,6 +232,7 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>The parent folder, or the NameSpace for a store's root folder.</summary>
         public object Parent { get; }
         public Store Store { get; }
+        public string StoreID { get { return Store.StoreID; } }
 
         public Items Items { get { return new Items(list); } }
     }
@@ -455,6 +456,8 @@ namespace Microsoft.Office.Interop.Outlook
             for (; n < lines.Length && lines[n] != ""; n++)
             {
                 int colon = lines[n].IndexOf(':');
+                if (colon < 0)
+                    throw new FormatException(path + ": the header line \"" + lines[n] + "\" has no colon.");
                 string key = lines[n].Substring(0, colon).Trim(), value = lines[n].Substring(colon + 1).Trim();
                 switch (key.ToLowerInvariant())
                 {
