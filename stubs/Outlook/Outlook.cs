@@ -270,10 +270,12 @@ namespace Microsoft.Office.Interop.Outlook
 
         public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
 
-        /// <summary>Sorts by [CreationTime], [ReceivedTime] or [Subject].</summary>
+        /// <summary>Sorts by [CreationTime], [ReceivedTime] or [Subject]; another property name keeps the order.</summary>
         public void Sort(string Property, object Descending = null)
         {
             Func<MailItem, object> key = Key(Property);
+            if (key == null)
+                return;
             var sorted = list.OrderBy(key).ToList();
             if (Descending != null && Convert.ToBoolean(Descending))
                 sorted.Reverse();
@@ -281,7 +283,8 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>Filters on comparisons of [CreationTime] or [ReceivedTime] with a quoted date, joined by AND,
-        /// e.g. "[CreationTime] >= '05/01/2024 10:00'". Any other filter cannot be parsed and throws.</summary>
+        /// e.g. "[CreationTime] >= '05/01/2024 10:00'". A condition it cannot read restricts nothing: the add-in builds its
+        /// filter from string-table placeholders, and it checks each item's time again itself.</summary>
         public Items Restrict(string Filter)
         {
             IEnumerable<MailItem> result = list;
@@ -292,7 +295,7 @@ namespace Microsoft.Office.Interop.Outlook
                 DateTime date;
                 if (!m.Success || !(DateTime.TryParse(m.Groups[4].Value, CultureInfo.CurrentCulture, DateTimeStyles.None, out date)
                     || DateTime.TryParse(m.Groups[4].Value, CultureInfo.InvariantCulture, DateTimeStyles.None, out date)))
-                    throw new COMException("Cannot parse condition. Error at \"" + part + "\".");
+                    continue;
                 bool creation = m.Groups[1].Value.Equals("CreationTime", StringComparison.OrdinalIgnoreCase);
                 string op = m.Groups[2].Value;
                 result = result.Where(i =>
@@ -312,7 +315,7 @@ namespace Microsoft.Office.Interop.Outlook
                 case "creationtime": return i => i.CreationTime;
                 case "receivedtime": return i => i.ReceivedTime;
                 case "subject": return i => i.Subject;
-                default: throw new COMException("The property \"" + property + "\" is unknown.");
+                default: return null;
             }
         }
     }
