@@ -1,0 +1,491 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Xml;
+using MessageCenter.Utils;
+
+namespace MessageCenter
+{
+    /// <summary>An Outlook folder picked for a profile: its path (e.g. \\Mailbox\Inbox) and entry id.</summary>
+    public class FolderItem
+    {
+        public FolderItem() { }
+
+        public FolderItem(string name, string entryID)
+        {
+            Name = name;
+            EntryID = entryID;
+        }
+
+        public string Name { get; set; }
+
+        public string EntryID { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+
+    /// <summary>
+    /// The export history: the export writes Key as a user property on each exported item, so an
+    /// item whose property holds the current key is already exported. Clear starts a new history.
+    /// </summary>
+    public class ExportHistoryList
+    {
+        public ExportHistoryList()
+        {
+            Clear();
+        }
+
+        public string Key { get; set; }
+
+        public void Clear()
+        {
+            Key = Guid.NewGuid().ToString("N");
+        }
+    }
+
+    public class OutputFolderSettings
+    {
+        public OutputFolderSettings()
+        {
+            OutputFolderSelected = OutputFolderSelect.OriginalFolder;
+            GenerateFolderTree = GenerateFolderTreeSelect.Recreate;
+            PredefinedFolder = "";
+            WizardNamingSchema = new WizardNamingSchema(ExportProfileHelper.DefaultFields());
+            WizardNamingSchema.ActiveFields = new List<NSField> { new FromNameNSField() };
+        }
+
+        public OutputFolderSelect OutputFolderSelected { get; set; }
+        public GenerateFolderTreeSelect GenerateFolderTree { get; set; }
+        public string PredefinedFolder { get; set; }
+        public WizardNamingSchema WizardNamingSchema { get; private set; }
+    }
+
+    public class CompressOutputSettings
+    {
+        public CompressOutputSettings()
+        {
+            CompressMethod = CompressZipMethod.None;
+            Level = ZipCompressLevel.Normal;
+            Password = "";
+            PredefinedFileName = "";
+        }
+
+        public CompressZipMethod CompressMethod { get; set; }
+        public ZipCompressLevel Level { get; set; }
+        public bool IsProtected { get; set; }
+        public string Password { get; set; }
+        /// <summary>The archive file when all items go into one archive.</summary>
+        public string PredefinedFileName { get; set; }
+        public bool AskForOverwrite { get; set; }
+        public bool OverwriteExistedFiles { get; set; }
+    }
+
+    public class ExportNameSettings
+    {
+        public ExportNameSettings()
+        {
+            ExportNameSelection = ExportNameSelect.WizardAdvanced;
+            ExportNameEmptySelection = ExportNameEmptySelection.clear;
+            ForEmptyDefinedIndex = "Message";
+            WizardAdvancedNamingSchema = new WizardNamingSchema(ExportProfileHelper.DefaultFields());
+            WizardAdvancedNamingSchema.ActiveFields = new List<NSField> { new SubjectNSField() };
+            AdvancedNamingSchema = new AdvancedNamingSchema(ExportProfileHelper.DefaultFields());
+            AdvancedNamingSchema.Expression = "%Subject%";
+        }
+
+        public ExportNameSelect ExportNameSelection { get; set; }
+        public ExportNameEmptySelection ExportNameEmptySelection { get; set; }
+        /// <summary>The predefined name used (with an index) when a name comes out empty.</summary>
+        public string ForEmptyDefinedIndex { get; set; }
+        public bool ShortenFileNameAutomatically { get; set; }
+        public WizardNamingSchema WizardAdvancedNamingSchema { get; private set; }
+        public AdvancedNamingSchema AdvancedNamingSchema { get; private set; }
+    }
+
+    /// <summary>
+    /// An export profile. Save writes it as child elements of the &lt;profile&gt; element the
+    /// caller opened; Load reads them back, leaving the defaults for elements that are missing.
+    /// </summary>
+    public class ExportProfile : ICloneable
+    {
+        public ExportProfile()
+        {
+            Name = "";
+            OrderNo = -1;
+            ExportFormat = ExportFormat.Text;
+            ExportTarget = ExportTarget.Mailbox;
+            ExportAttachments = ExportAttachmentsMode.NoAttachments;
+            ActionForExistingFiles = ActionForExistedFiles.Rename;
+            OutputFolder = new OutputFolderSettings();
+            CompressOutput = new CompressOutputSettings();
+            ExportName = new ExportNameSettings();
+            ExportHistory = new ExportHistoryList();
+            FormatProperties = new Dictionary<string, string>();
+            OnAfterExportAllShellCommand = "";
+            OnAfterExportEachShellCommand = "";
+            ManuallySelectAttachmentsAlwaysSelected = "";
+            ManuallySelectAttachmentsNeverSelected = "";
+            SharePointURL = "";
+            SharePointLogin = "";
+            SharePointPassword = "";
+            SchedulerFirstExe = DateTime.Now;
+            SchedulerLastExe = DateTime.MinValue;
+        }
+
+        public string Name { get; set; }
+        public int OrderNo { get; set; }
+        public bool IsForQuickExport { get; set; }
+        public ExportFormat ExportFormat { get; set; }
+        public ExportTarget ExportTarget { get; set; }
+        public ExportAttachmentsMode ExportAttachments { get; set; }
+        public ActionForExistedFiles ActionForExistingFiles { get; set; }
+        public bool DisplayDialogBeforeExport { get; set; }
+        public bool IncludeMailHeader { get; set; }
+        public bool IncludeBreadcrumbs { get; set; }
+        public bool RemoveLinks { get; set; }
+        public bool MarkExported { get; set; }
+        public bool TurnOnHistory { get; set; }
+        public bool KeepExportedMsgAttributes { get; set; }
+
+        public OutputFolderSettings OutputFolder { get; private set; }
+        public CompressOutputSettings CompressOutput { get; private set; }
+        public ExportNameSettings ExportName { get; private set; }
+        public ExportHistoryList ExportHistory { get; private set; }
+        /// <summary>Options of the export format, by name.</summary>
+        public Dictionary<string, string> FormatProperties { get; private set; }
+        /// <summary>The Outlook folders the Mailbox target exports.</summary>
+        public List<FolderItem> PredefinedFolders { get; set; }
+
+        public bool ManuallySelectAttachments { get; set; }
+        public bool ManuallySelectAttachmentsAllByDefault { get; set; }
+        public string ManuallySelectAttachmentsAlwaysSelected { get; set; }
+        public string ManuallySelectAttachmentsNeverSelected { get; set; }
+
+        public bool IsOnAfterExportAll { get; set; }
+        public bool IsOnAfterExportAllAsk { get; set; }
+        public bool IsOnAfterExportAllRemoveSrcMsg { get; set; }
+        public string OnAfterExportAllShellCommand { get; set; }
+        public bool IsOnAfterExportEach { get; set; }
+        public bool IsOnAfterExportEachAsk { get; set; }
+        public bool IsOnAfterExportEachPrint { get; set; }
+        public string OnAfterExportEachShellCommand { get; set; }
+        public bool IsOpenDestinationFolder { get; set; }
+
+        public bool SchedulerEnabled { get; set; }
+        public DateTime SchedulerFirstExe { get; set; }
+        public bool SchedulerRepeat { get; set; }
+        public int SchedulerHours { get; set; }
+        public int SchedulerMinutes { get; set; }
+        public int SchedulerSeconds { get; set; }
+        public bool SchedulerLastExeEnabled { get; set; }
+        public DateTime SchedulerLastExe { get; set; }
+
+        public bool DoExportToSharePoint { get; set; }
+        public string SharePointURL { get; set; }
+        public bool SharePointUseWinLogon { get; set; }
+        public string SharePointLogin { get; set; }
+        public string SharePointPassword { get; set; }
+
+        /// <summary>An independent copy, made by writing the profile and reading it back.</summary>
+        public object Clone()
+        {
+            StringWriter text = new StringWriter();
+            XmlTextWriter x = new XmlTextWriter(text);
+            x.WriteStartElement("profile");
+            Save(x);
+            x.WriteEndElement();
+            x.Close();
+
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(text.ToString());
+            ExportProfile copy = new ExportProfile();
+            copy.Load(doc.DocumentElement);
+            return copy;
+        }
+
+        public void Save(XmlTextWriter x)
+        {
+            W(x, "Name", Name);
+            W(x, "OrderNo", OrderNo);
+            W(x, "IsForQuickExport", IsForQuickExport);
+            W(x, "ExportFormat", ExportFormat);
+            W(x, "ExportTarget", ExportTarget);
+            W(x, "ExportAttachments", ExportAttachments);
+            W(x, "ActionForExistingFiles", ActionForExistingFiles);
+            W(x, "DisplayDialogBeforeExport", DisplayDialogBeforeExport);
+            W(x, "IncludeMailHeader", IncludeMailHeader);
+            W(x, "IncludeBreadcrumbs", IncludeBreadcrumbs);
+            W(x, "RemoveLinks", RemoveLinks);
+            W(x, "MarkExported", MarkExported);
+            W(x, "TurnOnHistory", TurnOnHistory);
+            W(x, "KeepExportedMsgAttributes", KeepExportedMsgAttributes);
+
+            x.WriteStartElement("OutputFolder");
+            W(x, "OutputFolderSelected", OutputFolder.OutputFolderSelected);
+            W(x, "GenerateFolderTree", OutputFolder.GenerateFolderTree);
+            W(x, "PredefinedFolder", OutputFolder.PredefinedFolder);
+            x.WriteStartElement("WizardNamingSchema");
+            OutputFolder.WizardNamingSchema.Save(x);
+            x.WriteEndElement();
+            x.WriteEndElement();
+
+            x.WriteStartElement("CompressOutput");
+            W(x, "CompressMethod", CompressOutput.CompressMethod);
+            W(x, "Level", CompressOutput.Level);
+            W(x, "IsProtected", CompressOutput.IsProtected);
+            W(x, "Password", CompressOutput.Password);
+            W(x, "PredefinedFileName", CompressOutput.PredefinedFileName);
+            W(x, "AskForOverwrite", CompressOutput.AskForOverwrite);
+            W(x, "OverwriteExistedFiles", CompressOutput.OverwriteExistedFiles);
+            x.WriteEndElement();
+
+            x.WriteStartElement("ExportName");
+            W(x, "ExportNameSelection", ExportName.ExportNameSelection);
+            W(x, "ExportNameEmptySelection", ExportName.ExportNameEmptySelection);
+            W(x, "ForEmptyDefinedIndex", ExportName.ForEmptyDefinedIndex);
+            W(x, "ShortenFileNameAutomatically", ExportName.ShortenFileNameAutomatically);
+            x.WriteStartElement("WizardAdvancedNamingSchema");
+            ExportName.WizardAdvancedNamingSchema.Save(x);
+            x.WriteEndElement();
+            x.WriteStartElement("AdvancedNamingSchema");
+            ExportName.AdvancedNamingSchema.Save(x);
+            x.WriteEndElement();
+            x.WriteEndElement();
+
+            W(x, "ExportHistory", ExportHistory.Key);
+
+            x.WriteStartElement("FormatProperties");
+            foreach (KeyValuePair<string, string> pair in FormatProperties)
+            {
+                x.WriteStartElement("property");
+                x.WriteAttributeString("name", pair.Key);
+                x.WriteString(pair.Value ?? "");
+                x.WriteEndElement();
+            }
+            x.WriteEndElement();
+
+            if (PredefinedFolders != null)
+            {
+                x.WriteStartElement("PredefinedFolders");
+                foreach (FolderItem folder in PredefinedFolders)
+                {
+                    x.WriteStartElement("folder");
+                    x.WriteAttributeString("name", folder.Name ?? "");
+                    x.WriteAttributeString("entryid", folder.EntryID ?? "");
+                    x.WriteEndElement();
+                }
+                x.WriteEndElement();
+            }
+
+            W(x, "ManuallySelectAttachments", ManuallySelectAttachments);
+            W(x, "ManuallySelectAttachmentsAllByDefault", ManuallySelectAttachmentsAllByDefault);
+            W(x, "ManuallySelectAttachmentsAlwaysSelected", ManuallySelectAttachmentsAlwaysSelected);
+            W(x, "ManuallySelectAttachmentsNeverSelected", ManuallySelectAttachmentsNeverSelected);
+
+            W(x, "IsOnAfterExportAll", IsOnAfterExportAll);
+            W(x, "IsOnAfterExportAllAsk", IsOnAfterExportAllAsk);
+            W(x, "IsOnAfterExportAllRemoveSrcMsg", IsOnAfterExportAllRemoveSrcMsg);
+            W(x, "OnAfterExportAllShellCommand", OnAfterExportAllShellCommand);
+            W(x, "IsOnAfterExportEach", IsOnAfterExportEach);
+            W(x, "IsOnAfterExportEachAsk", IsOnAfterExportEachAsk);
+            W(x, "IsOnAfterExportEachPrint", IsOnAfterExportEachPrint);
+            W(x, "OnAfterExportEachShellCommand", OnAfterExportEachShellCommand);
+            W(x, "IsOpenDestinationFolder", IsOpenDestinationFolder);
+
+            W(x, "SchedulerEnabled", SchedulerEnabled);
+            W(x, "SchedulerFirstExe", SchedulerFirstExe);
+            W(x, "SchedulerRepeat", SchedulerRepeat);
+            W(x, "SchedulerHours", SchedulerHours);
+            W(x, "SchedulerMinutes", SchedulerMinutes);
+            W(x, "SchedulerSeconds", SchedulerSeconds);
+            W(x, "SchedulerLastExeEnabled", SchedulerLastExeEnabled);
+            W(x, "SchedulerLastExe", SchedulerLastExe);
+
+            W(x, "DoExportToSharePoint", DoExportToSharePoint);
+            W(x, "SharePointURL", SharePointURL);
+            W(x, "SharePointUseWinLogon", SharePointUseWinLogon);
+            W(x, "SharePointLogin", SharePointLogin);
+            W(x, "SharePointPassword", SharePointPassword);
+        }
+
+        public void Load(XmlNode node)
+        {
+            Name = S(node, "Name", Name);
+            OrderNo = I(node, "OrderNo", OrderNo);
+            IsForQuickExport = B(node, "IsForQuickExport", IsForQuickExport);
+            ExportFormat = E(node, "ExportFormat", ExportFormat);
+            ExportTarget = E(node, "ExportTarget", ExportTarget);
+            ExportAttachments = E(node, "ExportAttachments", ExportAttachments);
+            ActionForExistingFiles = E(node, "ActionForExistingFiles", ActionForExistingFiles);
+            DisplayDialogBeforeExport = B(node, "DisplayDialogBeforeExport", DisplayDialogBeforeExport);
+            IncludeMailHeader = B(node, "IncludeMailHeader", IncludeMailHeader);
+            IncludeBreadcrumbs = B(node, "IncludeBreadcrumbs", IncludeBreadcrumbs);
+            RemoveLinks = B(node, "RemoveLinks", RemoveLinks);
+            MarkExported = B(node, "MarkExported", MarkExported);
+            TurnOnHistory = B(node, "TurnOnHistory", TurnOnHistory);
+            KeepExportedMsgAttributes = B(node, "KeepExportedMsgAttributes", KeepExportedMsgAttributes);
+
+            XmlNode of = node["OutputFolder"];
+            if (of != null)
+            {
+                OutputFolder.OutputFolderSelected = E(of, "OutputFolderSelected", OutputFolder.OutputFolderSelected);
+                OutputFolder.GenerateFolderTree = E(of, "GenerateFolderTree", OutputFolder.GenerateFolderTree);
+                OutputFolder.PredefinedFolder = S(of, "PredefinedFolder", OutputFolder.PredefinedFolder);
+                if (of["WizardNamingSchema"] != null)
+                    OutputFolder.WizardNamingSchema.Load(of["WizardNamingSchema"]);
+            }
+
+            XmlNode co = node["CompressOutput"];
+            if (co != null)
+            {
+                CompressOutput.CompressMethod = E(co, "CompressMethod", CompressOutput.CompressMethod);
+                CompressOutput.Level = E(co, "Level", CompressOutput.Level);
+                CompressOutput.IsProtected = B(co, "IsProtected", CompressOutput.IsProtected);
+                CompressOutput.Password = S(co, "Password", CompressOutput.Password);
+                CompressOutput.PredefinedFileName = S(co, "PredefinedFileName", CompressOutput.PredefinedFileName);
+                CompressOutput.AskForOverwrite = B(co, "AskForOverwrite", CompressOutput.AskForOverwrite);
+                CompressOutput.OverwriteExistedFiles = B(co, "OverwriteExistedFiles", CompressOutput.OverwriteExistedFiles);
+            }
+
+            XmlNode en = node["ExportName"];
+            if (en != null)
+            {
+                ExportName.ExportNameSelection = E(en, "ExportNameSelection", ExportName.ExportNameSelection);
+                ExportName.ExportNameEmptySelection = E(en, "ExportNameEmptySelection", ExportName.ExportNameEmptySelection);
+                ExportName.ForEmptyDefinedIndex = S(en, "ForEmptyDefinedIndex", ExportName.ForEmptyDefinedIndex);
+                ExportName.ShortenFileNameAutomatically = B(en, "ShortenFileNameAutomatically", ExportName.ShortenFileNameAutomatically);
+                if (en["WizardAdvancedNamingSchema"] != null)
+                    ExportName.WizardAdvancedNamingSchema.Load(en["WizardAdvancedNamingSchema"]);
+                if (en["AdvancedNamingSchema"] != null)
+                    ExportName.AdvancedNamingSchema.Load(en["AdvancedNamingSchema"]);
+            }
+
+            ExportHistory.Key = S(node, "ExportHistory", ExportHistory.Key);
+
+            XmlNode fp = node["FormatProperties"];
+            if (fp != null)
+            {
+                FormatProperties.Clear();
+                foreach (XmlNode p in fp.ChildNodes)
+                    if (p.Name == "property" && p.Attributes["name"] != null)
+                        FormatProperties[p.Attributes["name"].Value] = p.InnerText;
+            }
+
+            XmlNode pf = node["PredefinedFolders"];
+            if (pf != null)
+            {
+                PredefinedFolders = new List<FolderItem>();
+                foreach (XmlNode f in pf.ChildNodes)
+                    if (f.Name == "folder")
+                        PredefinedFolders.Add(new FolderItem(
+                            f.Attributes["name"] == null ? "" : f.Attributes["name"].Value,
+                            f.Attributes["entryid"] == null ? "" : f.Attributes["entryid"].Value));
+            }
+
+            ManuallySelectAttachments = B(node, "ManuallySelectAttachments", ManuallySelectAttachments);
+            ManuallySelectAttachmentsAllByDefault = B(node, "ManuallySelectAttachmentsAllByDefault", ManuallySelectAttachmentsAllByDefault);
+            ManuallySelectAttachmentsAlwaysSelected = S(node, "ManuallySelectAttachmentsAlwaysSelected", ManuallySelectAttachmentsAlwaysSelected);
+            ManuallySelectAttachmentsNeverSelected = S(node, "ManuallySelectAttachmentsNeverSelected", ManuallySelectAttachmentsNeverSelected);
+
+            IsOnAfterExportAll = B(node, "IsOnAfterExportAll", IsOnAfterExportAll);
+            IsOnAfterExportAllAsk = B(node, "IsOnAfterExportAllAsk", IsOnAfterExportAllAsk);
+            IsOnAfterExportAllRemoveSrcMsg = B(node, "IsOnAfterExportAllRemoveSrcMsg", IsOnAfterExportAllRemoveSrcMsg);
+            OnAfterExportAllShellCommand = S(node, "OnAfterExportAllShellCommand", OnAfterExportAllShellCommand);
+            IsOnAfterExportEach = B(node, "IsOnAfterExportEach", IsOnAfterExportEach);
+            IsOnAfterExportEachAsk = B(node, "IsOnAfterExportEachAsk", IsOnAfterExportEachAsk);
+            IsOnAfterExportEachPrint = B(node, "IsOnAfterExportEachPrint", IsOnAfterExportEachPrint);
+            OnAfterExportEachShellCommand = S(node, "OnAfterExportEachShellCommand", OnAfterExportEachShellCommand);
+            IsOpenDestinationFolder = B(node, "IsOpenDestinationFolder", IsOpenDestinationFolder);
+
+            SchedulerEnabled = B(node, "SchedulerEnabled", SchedulerEnabled);
+            SchedulerFirstExe = D(node, "SchedulerFirstExe", SchedulerFirstExe);
+            SchedulerRepeat = B(node, "SchedulerRepeat", SchedulerRepeat);
+            SchedulerHours = I(node, "SchedulerHours", SchedulerHours);
+            SchedulerMinutes = I(node, "SchedulerMinutes", SchedulerMinutes);
+            SchedulerSeconds = I(node, "SchedulerSeconds", SchedulerSeconds);
+            SchedulerLastExeEnabled = B(node, "SchedulerLastExeEnabled", SchedulerLastExeEnabled);
+            SchedulerLastExe = D(node, "SchedulerLastExe", SchedulerLastExe);
+
+            DoExportToSharePoint = B(node, "DoExportToSharePoint", DoExportToSharePoint);
+            SharePointURL = S(node, "SharePointURL", SharePointURL);
+            SharePointUseWinLogon = B(node, "SharePointUseWinLogon", SharePointUseWinLogon);
+            SharePointLogin = S(node, "SharePointLogin", SharePointLogin);
+            SharePointPassword = S(node, "SharePointPassword", SharePointPassword);
+        }
+
+        static void W(XmlTextWriter x, string name, object value)
+        {
+            string text;
+            if (value is bool)
+                text = XmlConvert.ToString((bool)value);
+            else if (value is int)
+                text = XmlConvert.ToString((int)value);
+            else if (value is DateTime)
+                text = XmlConvert.ToString((DateTime)value, XmlDateTimeSerializationMode.RoundtripKind);
+            else
+                text = value == null ? "" : value.ToString();
+            x.WriteElementString(name, text);
+        }
+
+        static string S(XmlNode node, string name, string def)
+        {
+            XmlNode child = node[name];
+            return child == null ? def : child.InnerText;
+        }
+
+        static bool B(XmlNode node, string name, bool def)
+        {
+            XmlNode child = node[name];
+            return child == null ? def : XmlConvert.ToBoolean(child.InnerText.Trim().ToLowerInvariant());
+        }
+
+        static int I(XmlNode node, string name, int def)
+        {
+            XmlNode child = node[name];
+            return child == null ? def : int.Parse(child.InnerText, CultureInfo.InvariantCulture);
+        }
+
+        static DateTime D(XmlNode node, string name, DateTime def)
+        {
+            XmlNode child = node[name];
+            return child == null ? def : XmlConvert.ToDateTime(child.InnerText, XmlDateTimeSerializationMode.RoundtripKind);
+        }
+
+        static T E<T>(XmlNode node, string name, T def)
+        {
+            XmlNode child = node[name];
+            return child == null ? def : (T)Enum.Parse(typeof(T), child.InnerText.Trim(), true);
+        }
+    }
+
+    public static class ExportProfileHelper
+    {
+        /// <summary>The fields every naming schema offers.</summary>
+        internal static List<NSField> DefaultFields()
+        {
+            return new List<NSField> { new FromNameNSField(), new FromEmailNameNSField(), new SubjectNSField() };
+        }
+
+        /// <summary>True when the format keeps the item's attachments inside the exported file.</summary>
+        public static bool CanStoreAttachmentsInFormat(ExportFormat format)
+        {
+            return format == ExportFormat.Calendar;
+        }
+
+        /// <summary>The name with every one of the given characters removed.</summary>
+        public static string ValidateName(string name, char[] invalid)
+        {
+            if (name == null)
+                return null;
+            System.Text.StringBuilder result = new System.Text.StringBuilder();
+            foreach (char c in name)
+                if (Array.IndexOf(invalid, c) < 0)
+                    result.Append(c);
+            return result.ToString();
+        }
+    }
+}
