@@ -67,7 +67,7 @@ namespace ProfileTabs {
 			AddinSettings.GetInstance().SetOutlookApplication(application);
 		}
 
-		private MessageExport.Logger logger = new MessageExport.Logger(UiResources.WelcomeText());
+		private MessageExport.Logger logger = new MessageExport.Logger();
 
 		internal static string ControlName = StringTable.DecodedString158();
 		private static AddinServices instance = new AddinServices();

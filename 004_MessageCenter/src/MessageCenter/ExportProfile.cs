@@ -426,9 +426,21 @@ namespace MessageCenter
                 text = XmlConvert.ToString((int)value);
             else if (value is DateTime)
                 text = XmlConvert.ToString((DateTime)value, XmlDateTimeSerializationMode.RoundtripKind);
+            else if (value is Enum)
+                text = FirstName((Enum)value);
             else
                 text = value == null ? "" : value.ToString();
             x.WriteElementString(name, text);
+        }
+
+        /// <summary>The first name declared for an enum value, not one of its aliases.</summary>
+        static string FirstName(Enum value)
+        {
+            System.Reflection.FieldInfo first = null;
+            foreach (System.Reflection.FieldInfo field in value.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                if (field.GetValue(null).Equals(value) && (first == null || field.MetadataToken < first.MetadataToken))
+                    first = field;
+            return first == null ? value.ToString() : first.Name;
         }
 
         static string S(XmlNode node, string name, string def)
