@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Microsoft.Office.Interop.Outlook;
 
 namespace MessageCenter
 {
@@ -29,6 +31,21 @@ namespace MessageCenter
         public string Version
         {
             get { return typeof(Session).Assembly.GetName().Version.ToString(); }
+        }
+
+        /// <summary>The host's Outlook, set when the add-in starts; PickFolders asks it.</summary>
+        public Application OutlookApp { get; set; }
+
+        /// <summary>
+        /// Asks the user for an Outlook folder. Returns the folders to use (the picked one), or null
+        /// when the user cancels.
+        /// </summary>
+        public List<FolderItem> PickFolders(List<FolderItem> folders, IntPtr owner)
+        {
+            MAPIFolder folder = OutlookApp.GetNamespace("MAPI").PickFolder();
+            if (folder == null)
+                return null;
+            return new List<FolderItem> { new FolderItem(folder.Name, folder.EntryID) };
         }
 
         public event LogEventHandler LogError;

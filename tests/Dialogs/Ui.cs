@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace MessageExport.Tests.Dialogs
+{
+    /// <summary>
+    /// Drives the dialogs as a user would. All window code runs on one UI thread, and each modal
+    /// window that opens is handed, in order, to the answers queued with Answer. A window nobody
+    /// expected is closed and fails the run.
+    /// </summary>
+    static class Ui
+    {
+        static Control _invoker;
+        static readonly Queue<Action<Form>> _answers = new Queue<Action<Form>>();
+        static readonly HashSet<Form> _seen = new HashSet<Form>();
+        static readonly List<string> _unexpected = new List<string>();
+
+        static void Start()
+        {
+            if (_invoker != null)
+                return;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread thread = new Thread(() =>
+            {
+                _invoker = new Control();
+                _invoker.CreateControl();
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += delegate { Look(); };
+                timer.Start();
+                ready.Set();
+                Application.Run();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+        }
+
+        /// <summary>Hands the newest modal window not yet seen to the next answer.</summary>
+        static void Look()
+        {
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            {
+                Form form = Application.OpenForms[i];
+                if (!form.Visible || !form.Modal || _seen.Contains(form))
+                    continue;
+                _seen.Add(form);
+                form.VisibleChanged += Hidden;
+                if (_answers.Count > 0)
+                    form.BeginInvoke(_answers.Dequeue(), form);
+                else
+                {
+                    _unexpected.Add(form.GetType().Name + " \"" + form.Text + "\" " + Text(form));
+                    form.DialogResult = DialogResult.Abort;
+                }
+                return;
+            }
+        }
+
+        /// <summary>A window closed may be shown again, as new.</summary>
+        static void Hidden(object sender, EventArgs e)
+        {
+            Form form = (Form)sender;
+            if (!form.Visible)
+            {
+                form.VisibleChanged -= Hidden;
+                _seen.Remove(form);
+            }
+        }
+
+        /// <summary>Queues what to do with the next modal window that opens.</summary>
+        public static void Answer(Action<Form> act)
+        {
+            _answers.Enqueue(act);
+        }
+
+        /// <summary>Runs body on the UI thread; fails when a window was unexpected or an answer unused.</summary>
+        public static void Run(Action body)
+        {
+            Start();
+            Exception error = null;
+            _invoker.Invoke((MethodInvoker)delegate
+            {
+                try { body(); }
+                catch (Exception e) { error = e; }
+            });
+            int left = _answers.Count;
+            _answers.Clear();
+            string unexpected = string.Join("; ", _unexpected);
+            _unexpected.Clear();
+            if (error != null)
+                throw new Exception("On the UI thread: " + error.Message, error);
+            if (unexpected.Length > 0)
+                throw new Exception("Unexpected window: " + unexpected);
+            if (left > 0)
+                throw new Exception(left + " expected window(s) did not open");
+        }
+
+        /// <summary>A private field of a form or page, such as one of its controls.</summary>
+        public static T Get<T>(object owner, string field)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null)
+                    return (T)f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, field);
+        }
+
+        public static void Click(object owner, string button)
+        {
+            Get<Button>(owner, button).PerformClick();
+        }
+
+        /// <summary>A click on a control that has no PerformClick, such as a check box.</summary>
+        public static void Press(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>The text a message box shows.</summary>
+        public static string Text(Form box)
+        {
+            FieldInfo f = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return f == null ? "" : (string)f.GetValue(box);
+        }
+
+        /// <summary>An answer that notes the message box's text and closes it.</summary>
+        public static Action<Form> Note(List<string> messages)
+        {
+            return box => { messages.Add(Text(box)); box.Close(); };
+        }
+    }
+}
