@@ -340,10 +340,10 @@ namespace MessageExport.IncomingProcessings
 			}
 			finally
 			{
-				if (ns != null) {
+				if (ns != null && Marshal.IsComObject(ns)) {
 					Marshal.ReleaseComObject(ns);
 				}
-				if (store != null) {
+				if (store != null && Marshal.IsComObject(store)) {
 					Marshal.ReleaseComObject(store);
 				}
 			}
@@ -377,7 +377,7 @@ namespace MessageExport.IncomingProcessings
 								time_.AccountID = folder.EntryID;
 								time_.LatestTime = time;
 								this.SyncTimes.Add(time_);	
-								Marshal.ReleaseComObject(folder);
+								if (Marshal.IsComObject(folder)) Marshal.ReleaseComObject(folder);
 							}
 						}
 					}
@@ -390,8 +390,8 @@ namespace MessageExport.IncomingProcessings
 			}
 			finally
 			{
-				if (ns != null) { Marshal.ReleaseComObject(ns); }
-				if (store != null) { Marshal.ReleaseComObject(store); }
+				if (ns != null && Marshal.IsComObject(ns)) { Marshal.ReleaseComObject(ns); }
+				if (store != null && Marshal.IsComObject(store)) { Marshal.ReleaseComObject(store); }
 			}
 		}
 		
