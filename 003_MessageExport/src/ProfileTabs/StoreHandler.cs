@@ -1,0 +1,4 @@
+namespace ProfileTabs
+{
+    internal delegate void StoreHandler(ProfileStore sender);
+}
