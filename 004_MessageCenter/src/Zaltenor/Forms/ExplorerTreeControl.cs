@@ -103,9 +103,9 @@ namespace Zaltenor.Forms
 
         public ExplorerTreeControl()
         {
-            _toolBar.Items.Add(new ToolStripButton("Add bookmark", null, OnAddBookmark, "btnAddBookmark"));
-            _toolBar.Items.Add(new ToolStripButton("Remove bookmark", null, OnRemoveBookmark, "btnRemoveBookmark"));
-            _toolBar.Items.Add(new ToolStripButton("New mail from files", null, OnNewMailFromFiles, "btnNewMailFromFiles"));
+            _toolBar.Items.Add(new ToolStripButton("Add", null, OnAddBookmark, "btnAddBookmark") { ToolTipText = "Add bookmark" });
+            _toolBar.Items.Add(new ToolStripButton("Remove", null, OnRemoveBookmark, "btnRemoveBookmark") { ToolTipText = "Remove bookmark" });
+            _toolBar.Items.Add(new ToolStripButton("New mail", null, OnNewMailFromFiles, "btnNewMailFromFiles") { ToolTipText = "New mail from files" });
             _menu.Items.Add("Add bookmark", null, OnAddBookmark);
             _menu.Items.Add("Remove bookmark", null, OnRemoveBookmark);
             _menu.Items.Add("New mail from files", null, OnNewMailFromFiles);

@@ -36,11 +36,12 @@ namespace Zaltenor.Forms
             get { return _storage; }
             set
             {
-                _storage = value;
+                _storage = null;
                 _grid.Rows.Clear();
-                if (value == null) return;
-                foreach (KeyValuePair<string, string> property in value)
-                    _grid.Rows.Add(property.Key, property.Value);
+                if (value != null)
+                    foreach (KeyValuePair<string, string> property in value)
+                        _grid.Rows.Add(property.Key, property.Value);
+                _storage = value;
             }
         }
 
