@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Button = System.Windows.Forms.Button;
+using Form = System.Windows.Forms.Form;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
 using MessageCenter;
@@ -246,6 +248,47 @@ namespace MessageExport.Tests.Export
             ItemExporter.AskFolder = () => output;
             Export(profile, true);
             Assert.Equal(2, Files().Length);
+        }
+        [Fact]
+        public void AfterExportRunsTheShellCommandsAndKeepsTheItemTimes()
+        {
+            string log = Path.Combine(dir, "log");
+            ExportProfile profile = Profile();
+            profile.IsOnAfterExportEach = profile.IsOnAfterExportAll = profile.KeepExportedMsgAttributes = true;
+            profile.OnAfterExportEachShellCommand = profile.OnAfterExportAllShellCommand = "echo >> \"" + log + "\"";
+            Export(profile);
+            Assert.Equal(new[] { "Hello.txt", "Lunch_.txt", "" }, File.ReadAllLines(log).Select(l => l.Substring(output.Length).TrimStart('/', '\\')));
+            Assert.Equal(new DateTime(2024, 5, 1, 10, 0, 0), File.GetLastWriteTime(Path.Combine(output, "Hello.txt")));
+        }
+
+        [Fact]
+        public void EmptyNamesAreIndexedOrAskedForAndCancelStopsTheExport()
+        {
+            ExportProfile profile = Profile();
+            profile.ExportName.WizardAdvancedNamingSchema.ActiveFields = new List<NSField>();
+            Export(profile);
+            Assert.Equal(new[] { "Message_1.txt", "Message_2.txt" }, Files());
+
+            Directory.Delete(output, true);
+            profile.ExportName.ExportNameEmptySelection = ExportNameEmptySelection.ASK_NAME;
+            Func<string, string> askName = ItemExporter.AskName;
+            ItemExporter.AskName = subject =>
+            {
+                // The user presses Cancel in the progress dialog while the first name is asked for.
+                Form progress = System.Windows.Forms.Application.OpenForms.OfType<global::MessageCenter.GUI.ProgressDialog>().Single();
+                progress.Controls.OfType<Button>().Single().PerformClick();
+                return subject + "!";
+            };
+            try
+            {
+                Assert.Throws<CancelExportException>(() => Export(profile, true));
+            }
+            finally
+            {
+                ItemExporter.AskName = askName;
+            }
+            Assert.Equal(new[] { "Hello!.txt" }, Files());
+            Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<global::MessageCenter.GUI.ProgressDialog>());
         }
     }
 }
