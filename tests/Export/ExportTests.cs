@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Button = System.Windows.Forms.Button;
 using Form = System.Windows.Forms.Form;
 using System.Xml;
@@ -21,6 +22,7 @@ namespace MessageExport.Tests.Export
         readonly string output;
         readonly Application app;
         readonly MAPIFolder inbox;
+        readonly AddinModule module = new AddinModule();
         readonly Func<string, bool> confirm = ItemExporter.Confirm;
         readonly Func<string> askFolder = ItemExporter.AskFolder;
 
@@ -39,6 +41,7 @@ namespace MessageExport.Tests.Export
             foreach (object item in inbox.Items)
                 app.ActiveExplorer().AddToSelection(item);
             output = Path.Combine(dir, "out");
+            typeof(AddinModule).GetField("outlookApp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(module, app);
         }
 
         public void Dispose()
@@ -58,11 +61,7 @@ namespace MessageExport.Tests.Export
 
         void Export(ExportProfile profile, bool interactive = false)
         {
-            List<MailItem> items = new List<MailItem>();
-            foreach (object item in profile.ExportTarget == ExportTarget.Mailbox && profile.PredefinedFolders != null && profile.PredefinedFolders.Count > 0
-                ? (System.Collections.IEnumerable)inbox.Items : app.ActiveExplorer().Selection)
-                items.Add((MailItem)item);
-            new ItemExporter(profile, interactive, null).Export(items);
+            module.ExportLaunch(profile, interactive, null);
         }
 
         string[] Files(string folder = null)
@@ -106,6 +105,7 @@ namespace MessageExport.Tests.Export
             profile.PredefinedFolders = new List<FolderItem> { new FolderItem(inbox.FolderPath, inbox.EntryID) };
             profile.OutputFolder.GenerateFolderTree = GenerateFolderTreeSelect.UseOutlookFolders;
             profile.IncludeMailHeader = true;
+            app.ActiveExplorer().ClearSelection();
             Export(profile);
             Assert.Equal(new[] { "Mailbox/Inbox/Hello.txt", "Mailbox/Inbox/Lunch_.txt" }, Files());
             Assert.StartsWith("From:", Read("Mailbox/Inbox/Lunch_.txt"));
@@ -181,12 +181,14 @@ namespace MessageExport.Tests.Export
         {
             ExportProfile profile = Profile();
             profile.TurnOnHistory = true;
-            Export(profile);
+            string[] ids = inbox.Items.Cast<MailItem>().Select(i => i.EntryID).ToArray();
+            MailExporter incoming = new MailExporter(module, this) { Profile = profile };
+            incoming.ExportMessages(ids);
             Directory.Delete(output, true);
-            Export(profile);
+            incoming.ExportMessages(ids);
             Assert.Empty(Files());
             profile.ExportHistory.Clear();
-            Export(profile);
+            incoming.ExportMessages(ids);
             Assert.Equal(2, Files().Length);
         }
 

@@ -25,6 +25,7 @@ namespace MessageExport {
             using (Log log = new Log("AddinModule.ExportLaunch")) {
                 log.Info("Export with profile " + (profile == null ? "(none)" : profile.Name) + (interactive ? ", interactive" : ", unattended"));
                 }
+            new MailExporter(this, caller) { Profile = profile }.Export(interactive);
             }
         }
 }

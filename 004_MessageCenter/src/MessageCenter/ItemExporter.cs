@@ -87,7 +87,7 @@ namespace MessageCenter
                 foreach (MailItem item in items)
                 {
                     ProgressDialog.Step(item.Subject);
-                    if (profile.TurnOnHistory && GetUserProperty(item, HistoryPropertyName) == profile.ExportHistory.Key)
+                    if (profile.TurnOnHistory && OutlookUtility.GetUserProperty(item, HistoryPropertyName) == profile.ExportHistory.Key)
                     {
                         log.Info("Already exported, skipped: " + item.Subject);
                         continue;
@@ -206,9 +206,9 @@ namespace MessageCenter
             finalFiles.AddRange(itemFinal);
 
             if (profile.TurnOnHistory)
-                SetUserProperty(item, HistoryPropertyName, profile.ExportHistory.Key);
+                OutlookUtility.SetUserProperty(item, HistoryPropertyName, profile.ExportHistory.Key);
             if (profile.MarkExported)
-                SetUserProperty(item, ExportedPropertyName, profile.Name);
+                OutlookUtility.SetUserProperty(item, ExportedPropertyName, profile.Name);
             if (profile.TurnOnHistory || profile.MarkExported)
                 item.Save();
             return true;
@@ -628,19 +628,7 @@ namespace MessageCenter
 
         #endregion
 
-        #region User properties and dialogs
-
-        static string GetUserProperty(MailItem item, string name)
-        {
-            UserProperty property = item.UserProperties.Find(name);
-            return property == null || property.Value == null ? null : property.Value.ToString();
-        }
-
-        static void SetUserProperty(MailItem item, string name, string value)
-        {
-            UserProperty property = item.UserProperties.Find(name) ?? item.UserProperties.Add(name, OlUserPropertyType.olText);
-            property.Value = value;
-        }
+        #region Dialogs
 
         static string ShowFolderDialog()
         {
