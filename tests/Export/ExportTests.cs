@@ -79,15 +79,19 @@ namespace MessageExport.Tests.Export
         [Fact]
         public void SelectionIsExportedInEachFormatNamedByTheWizardSchema()
         {
-            foreach (ExportFormat format in new[] { ExportFormat.Text, ExportFormat.HTML, ExportFormat.XML, ExportFormat.Calendar })
+            foreach (ExportFormat format in new[] { ExportFormat.Text, ExportFormat.HTML, ExportFormat.XML, ExportFormat.Calendar, ExportFormat.RTF, ExportFormat.XPS })
             {
                 ExportProfile profile = Profile(format);
                 profile.ExportName.WizardAdvancedNamingSchema.ActiveFields = new List<NSField> { new FromNameNSField(), new SubjectNSField() };
                 profile.RemoveLinks = true;
                 Export(profile);
             }
-            Assert.Equal(new[] { "Alice_Hello.html", "Alice_Hello.ics", "Alice_Hello.txt", "Alice_Hello.xml",
-                "Carol_Lunch_.html", "Carol_Lunch_.ics", "Carol_Lunch_.txt", "Carol_Lunch_.xml" }, Files());
+            Assert.Equal(new[] { "Alice_Hello.html", "Alice_Hello.ics", "Alice_Hello.rtf", "Alice_Hello.txt", "Alice_Hello.xml", "Alice_Hello.xps",
+                "Carol_Lunch_.html", "Carol_Lunch_.ics", "Carol_Lunch_.rtf", "Carol_Lunch_.txt", "Carol_Lunch_.xml", "Carol_Lunch_.xps" }, Files());
+            Assert.StartsWith(@"{\rtf1", Read("Carol_Lunch_.rtf"));
+            Assert.DoesNotContain("Subject", Read("Carol_Lunch_.rtf"));
+            using (ZipFile xps = new ZipFile(Path.Combine(output, "Carol_Lunch_.xps")))
+                Assert.Contains("UnicodeString=\"Noon?\"", new StreamReader(xps.GetInputStream(xps.GetEntry("Documents/1/Pages/1.fpage"))).ReadToEnd());
             Assert.Equal("Noon?", Read("Carol_Lunch_.txt").Trim());
             Assert.DoesNotContain("<a ", Read("Alice_Hello.html"));
             Assert.Contains("Hi Bob, look", Read("Alice_Hello.html"));
@@ -248,6 +252,11 @@ namespace MessageExport.Tests.Export
             Assert.Empty(Files());
             Assert.Contains(warnings, w => w.Contains("'Test' fixes no output folder"));
             ItemExporter.AskFolder = () => output;
+            profile.DisplayDialogBeforeExport = true;
+            ItemExporter.Confirm = question => false;
+            Export(profile, true);
+            Assert.Empty(Files());
+            ItemExporter.Confirm = question => true;
             Export(profile, true);
             Assert.Equal(2, Files().Length);
         }
