@@ -25,6 +25,7 @@ namespace MessageExport.Tests.Export
         readonly AddinModule module = new AddinModule();
         readonly Func<string, bool> confirm = ItemExporter.Confirm;
         readonly Func<string> askFolder = ItemExporter.AskFolder;
+        readonly Action<string> openFolder = ItemExporter.OpenFolder;
 
         public ExportTests()
         {
@@ -48,6 +49,7 @@ namespace MessageExport.Tests.Export
         {
             ItemExporter.Confirm = confirm;
             ItemExporter.AskFolder = askFolder;
+            ItemExporter.OpenFolder = openFolder;
             Directory.Delete(dir, true);
         }
 
@@ -261,15 +263,18 @@ namespace MessageExport.Tests.Export
             Assert.Equal(2, Files().Length);
         }
         [Fact]
-        public void AfterExportRunsTheShellCommandsAndKeepsTheItemTimes()
+        public void AfterExportRunsTheShellCommandsKeepsTheItemTimesAndOpensTheFolder()
         {
             string log = Path.Combine(dir, "log");
             ExportProfile profile = Profile();
-            profile.IsOnAfterExportEach = profile.IsOnAfterExportAll = profile.KeepExportedMsgAttributes = true;
+            profile.IsOnAfterExportEach = profile.IsOnAfterExportAll = profile.KeepExportedMsgAttributes = profile.IsOpenDestinationFolder = true;
+            string opened = null;
+            ItemExporter.OpenFolder = folder => opened = folder;
             profile.OnAfterExportEachShellCommand = profile.OnAfterExportAllShellCommand = "echo >> \"" + log + "\"";
             Export(profile);
             Assert.Equal(new[] { "Hello.txt", "Lunch_.txt", "" }, File.ReadAllLines(log).Select(l => l.Substring(output.Length).TrimStart('/', '\\')));
             Assert.Equal(new DateTime(2024, 5, 1, 10, 0, 0), File.GetLastWriteTime(Path.Combine(output, "Hello.txt")));
+            Assert.Equal(output, opened);
         }
 
         [Fact]

@@ -44,10 +44,11 @@ namespace MessageCenter
         readonly Log log = new Log("ItemExporter");
         int emptyNameIndex;
         string staging;
-        // Archive mode: entry name -> staged file.
+        // Archive mode: the archive, the entries it keeps, and this export's entries (name -> staged file).
         string archive;
         HashSet<string> oldEntries = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         Dictionary<string, string> archiveEntries = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        // The files this export leaves: exported files, attachments, zips or the archive.
         List<string> finalFiles = new List<string>();
 
         public ItemExporter(ExportProfile profile, bool interactive, string currentFolder)
@@ -56,9 +57,6 @@ namespace MessageCenter
             this.interactive = interactive;
             this.currentFolder = currentFolder;
         }
-
-        /// <summary>The files the last export left: exported files, attachments, zips or the archive.</summary>
-        public List<string> Files { get { return finalFiles; } }
 
         public void Export(IList<MailItem> items)
         {
@@ -188,7 +186,7 @@ namespace MessageCenter
             {
                 foreach (string file in files)
                 {
-                    string entry = ResolveExisting(Path.Combine(sub, Path.GetFileName(file)).Replace('\\', '/'), name => archiveEntries.ContainsKey(name) || oldEntries.Contains(name));
+                    string entry = ResolveExisting(Path.Combine(sub, Path.GetFileName(file)).Replace('\\', '/'), e => archiveEntries.ContainsKey(e) || oldEntries.Contains(e));
                     if (entry != null)
                         archiveEntries[entry] = file;
                 }
