@@ -20,6 +20,9 @@ namespace MessageExport.Tests.MessageExport
             string launcher = Updater.UpdateLauncher;
             string marker = Path.Combine(Path.GetTempPath(), root + ".args");
             Assert.Equal(Path.Combine(Path.GetDirectoryName(typeof(Updater).Assembly.Location), "DecodedString179"), launcher);
+            string standIn = launcher + ".standin";   // the build puts the launcher stand-in there
+            if (File.Exists(launcher))
+                File.Move(launcher, standIn);
             try
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallKey))
@@ -43,6 +46,8 @@ namespace MessageExport.Tests.MessageExport
             finally
             {
                 File.Delete(launcher);
+                if (File.Exists(standIn))
+                    File.Move(standIn, launcher);
                 File.Delete(marker);
                 Registry.CurrentUser.DeleteSubKeyTree("DecodedString183DecodedString184", false);
                 Registry.CurrentUser.DeleteSubKeyTree("DecodedString190", false);
