@@ -25,7 +25,7 @@ namespace MessageExport {
             this.module = module;
             // Every profile edit goes through UpdateProfile, so the pending lists follow the
             // settings without a restart.
-            AddinServices.Instance().GetExportPreferences().AddProfileChanged(new ProfileChangedHandler(ProfileChanged));
+            GUI.Context.Instance.Profiles.ScheduleChanged += new GUI.ProfileScheduleHandler(ProfileChanged);
             }
 
         void ProfileChanged(ExportProfile profile) {

@@ -136,12 +136,12 @@ namespace MessageExport.Logic.IncomingMessages
                 {
                     if (stores != null)
                     {
-                        Marshal.ReleaseComObject(stores);
+                        if (Marshal.IsComObject(stores)) Marshal.ReleaseComObject(stores);
                     }
 
                     if (outlookNameSpace != null)
                     {
-                        Marshal.ReleaseComObject(outlookNameSpace);
+                        if (Marshal.IsComObject(outlookNameSpace)) Marshal.ReleaseComObject(outlookNameSpace);
                     }
 
                     // Cleared in the finally so that an exception thrown by one store's scan
@@ -212,7 +212,7 @@ namespace MessageExport.Logic.IncomingMessages
                     // these are released and skipped.
                     if (!(currentItem is MailItem))
                     {
-                        Marshal.ReleaseComObject(currentItem);
+                        if (Marshal.IsComObject(currentItem)) Marshal.ReleaseComObject(currentItem);
                         continue;
                     }
 
@@ -257,7 +257,7 @@ namespace MessageExport.Logic.IncomingMessages
                         }
                     }
 
-                    Marshal.ReleaseComObject(currentItem);
+                    if (Marshal.IsComObject(currentItem)) Marshal.ReleaseComObject(currentItem);
 
                 }
 
@@ -289,19 +289,19 @@ namespace MessageExport.Logic.IncomingMessages
 
                 if (items != null)
                 {
-                    Marshal.ReleaseComObject(items);
+                    if (Marshal.IsComObject(items)) Marshal.ReleaseComObject(items);
                 }
 
                 if (sortedItems != null)
                 {
-                    Marshal.ReleaseComObject(sortedItems);
+                    if (Marshal.IsComObject(sortedItems)) Marshal.ReleaseComObject(sortedItems);
                 }
 
                 if (currentItem != null)
                 {
                     // The loop releases each item, so this reference may already have been
                     // released when it is released again here.
-                    Marshal.ReleaseComObject(currentItem);
+                    if (Marshal.IsComObject(currentItem)) Marshal.ReleaseComObject(currentItem);
                 }
 
 
@@ -350,7 +350,7 @@ namespace MessageExport.Logic.IncomingMessages
         {
             // Each File-target profile gets its own exporter; a failure or cancel in one profile
             // is logged and the loop moves on to the next profile.
-            foreach (ExportProfile profile in AddinServices.GetInstance().GetProfileStore().GetProfiles(false))
+            foreach (ExportProfile profile in GUI.Context.Instance.Profiles.ToArray(false))
             {
                 if (profile.ExportTarget == ExportTarget.File)
                 {
@@ -384,7 +384,7 @@ namespace MessageExport.Logic.IncomingMessages
         private bool isAnyIncomingProfiles()
         {
 
-            foreach (ExportProfile profile in AddinServices.GetInstance().GetProfileStore().GetProfiles(false))
+            foreach (ExportProfile profile in GUI.Context.Instance.Profiles.ToArray(false))
             {
                 if (profile.ExportTarget == ExportTarget.File)
                 {
