@@ -61,7 +61,7 @@ namespace MessageExport {
                     if (selection[i] is MailItem)
                         items.Add((MailItem)selection[i]);
                 }
-            new ItemExporter(Profile, interactive, null).Export(items);
+            new ItemExporter(Profile, interactive, interactive ? addinModule.PaneFolder : null).Export(items);
             }
         }
 }
