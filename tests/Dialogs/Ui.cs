@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,6 +18,8 @@ namespace MessageExport.Tests.Dialogs
         static readonly Queue<Action<Form>> _answers = new Queue<Action<Form>>();
         static readonly HashSet<Form> _seen = new HashSet<Form>();
         static readonly List<string> _unexpected = new List<string>();
+        static volatile bool _abort;
+        static Exception _failed;
 
         static void Start()
         {
@@ -42,6 +45,13 @@ namespace MessageExport.Tests.Dialogs
         /// <summary>Hands the newest modal window not yet seen to the next answer.</summary>
         static void Look()
         {
+            if (_abort)
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    if (open.Modal)
+                        open.DialogResult = DialogResult.Abort;
+                return;
+            }
             for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
             {
                 Form form = Application.OpenForms[i];
@@ -50,13 +60,28 @@ namespace MessageExport.Tests.Dialogs
                 _seen.Add(form);
                 form.VisibleChanged += Hidden;
                 if (_answers.Count > 0)
-                    form.BeginInvoke(_answers.Dequeue(), form);
+                {
+                    Action<Form> act = _answers.Dequeue();
+                    form.BeginInvoke((MethodInvoker)(() => Answered(act, form)));
+                }
                 else
                 {
                     _unexpected.Add(form.GetType().Name + " \"" + form.Text + "\" " + Text(form));
                     form.DialogResult = DialogResult.Abort;
                 }
                 return;
+            }
+        }
+
+        /// <summary>An answer that fails closes its window, and the run reports the failure.</summary>
+        static void Answered(Action<Form> act, Form form)
+        {
+            try { act(form); }
+            catch (Exception e)
+            {
+                if (_failed == null)
+                    _failed = e;
+                form.DialogResult = DialogResult.Abort;
             }
         }
 
@@ -82,15 +107,28 @@ namespace MessageExport.Tests.Dialogs
         {
             Start();
             Exception error = null;
-            _invoker.Invoke((MethodInvoker)delegate
+            IAsyncResult done = _invoker.BeginInvoke((MethodInvoker)delegate
             {
                 try { body(); }
                 catch (Exception e) { error = e; }
             });
+            // A window left open would hang the run: after a minute every modal window is closed.
+            bool hung = !done.AsyncWaitHandle.WaitOne(60000);
+            if (hung)
+            {
+                _abort = true;
+                done.AsyncWaitHandle.WaitOne(10000);
+                _abort = false;
+            }
+            if (error == null)
+                error = _failed;
+            _failed = null;
             int left = _answers.Count;
             _answers.Clear();
             string unexpected = string.Join("; ", _unexpected);
             _unexpected.Clear();
+            if (hung)
+                throw new TimeoutException("The windows did not close: " + (error == null ? unexpected : error.Message));
             if (error != null)
                 throw new Exception("On the UI thread: " + error.Message, error);
             if (unexpected.Length > 0)
