@@ -44,7 +44,7 @@ namespace MessageCenter
 
             TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = 2 };
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
-            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 88));
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 100));
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
@@ -59,7 +59,7 @@ namespace MessageCenter
 
         Button MakeButton(string text, EventHandler click)
         {
-            Button button = new Button { Text = text, Width = 80 };
+            Button button = new Button { Text = text, Width = 90, AutoSize = true };
             button.Click += click;
             return button;
         }
