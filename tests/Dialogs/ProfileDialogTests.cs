@@ -177,7 +177,12 @@ namespace MessageExport.Tests.Dialogs
                 Assert.Equal(EnumHelper.GetDescription(ExportTarget.Mailbox), target.SelectedItem);
                 Click(form, "btnOK");
             });
-            Assert.Equal(DialogResult.OK, Show(_profile));
+            var told = new List<ExportProfile>();
+            ProfileScheduleHandler tell = told.Add;
+            Context.Instance.Profiles.ScheduleChanged += tell;
+            try { Assert.Equal(DialogResult.OK, Show(_profile)); }
+            finally { Context.Instance.Profiles.ScheduleChanged -= tell; }
+            Assert.Equal(new[] { _profile }, told);
             Assert.True(_profile.SchedulerEnabled);
             Assert.Equal(ExportTarget.Mailbox, _profile.ExportTarget);
             Assert.Equal(_inbox.EntryID, _profile.PredefinedFolders.Single().EntryID);

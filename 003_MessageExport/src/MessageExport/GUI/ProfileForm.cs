@@ -182,9 +182,10 @@ namespace MessageExport.GUI
             _profile.SchedulerLastExeEnabled = Schedule.Data._lastExeEnabled;
             _profile.SchedulerLastExe = Schedule.Data._lastExe;
             
-            // The profile is edited in place: the list is told and saved with it. A copy not yet
-            // in the list is added by its caller.
+            // The profile is edited in place: the list and the scheduler are told, and the list is
+            // saved with it. A copy not yet in the list is added by its caller.
             Context.Instance.Profiles.NotifyThatProfilesChanged();
+            Context.Instance.Profiles.NotifyThatSchedulerChanged(_profile);
             Context.Instance.Profiles.Save();
         }
 
