@@ -27,13 +27,14 @@ namespace Host {
             if (sp >= 0 && sp + 1 < args.Length) {
                 library = new DocumentLibraryServer();
                 library.Start(args[sp + 1]);
-                Console.WriteLine("SharePoint library: " + library.Url + DocumentLibraryServer.LibraryPath);
+                Console.WriteLine("SharePoint library: " + library.Url);
                 string[] rest = new string[args.Length - 2];
                 Array.Copy(args, rest, sp);
                 Array.Copy(args, sp + 2, rest, sp, args.Length - sp - 2);
                 args = rest;
                 }
-            if (args.Length < 2 || !Directory.Exists(args[0])) {
+            string[] commands = { "export", "edit", "copy", "new", "lock", "unlock", "update", "tick", "pane", "deliver" };
+            if (args.Length < 2 || !Directory.Exists(args[0]) || Array.IndexOf(commands, args[1]) < 0 || (args[1] == "deliver" && args.Length < 3)) {
                 Console.Error.WriteLine(Usage);
                 return 2;
                 }
@@ -52,14 +53,10 @@ namespace Host {
                     case "tick": module.Tick(); break;
                     case "pane": ShowPane(module); break;
                     case "deliver":
-                        if (argument == null) goto default;
                         Outlook.MailItem item = outlook.Deliver(argument, args.Length > 3 ? args[3] : outlook.Session.Stores[1].DisplayName);
                         Console.WriteLine("delivered " + item.Subject);
                         module.Tick();
                         break;
-                    default:
-                        Console.Error.WriteLine(Usage);
-                        return 2;
                     }
                 foreach (Outlook.MailItem shown in outlook.DisplayedItems)
                     Console.WriteLine("displayed a new mail with " + shown.Attachments.Count + " attachments");
