@@ -18,7 +18,7 @@ namespace Host {
             "  pane               show the export pane\n" +
             "  update             check for updates\n" +
             "  deliver <message file> [store]   new mail arrives, then the timer ticks\n" +
-            "  tick               one beat of the add-in's timer";
+            "  tick [seconds]     one beat of the add-in's timer, or its timer running for that long";
 
         [STAThread]
         public static int Main(string[] args) {
@@ -50,7 +50,16 @@ namespace Host {
                     case "lock": module.LockProfiles(); break;
                     case "unlock": module.UnlockProfiles(); break;
                     case "update": module.CheckForUpdates(); break;
-                    case "tick": module.Tick(); break;
+                    case "tick":
+                        if (argument == null) {
+                            module.Tick();
+                            break;
+                            }
+                        Timer stop = new Timer { Interval = int.Parse(argument) * 1000 };
+                        stop.Tick += delegate { Application.ExitThread(); };
+                        stop.Start();
+                        Application.Run();
+                        break;
                     case "pane": ShowPane(module); break;
                     case "deliver":
                         Outlook.MailItem item = outlook.Deliver(argument, args.Length > 3 ? args[3] : outlook.Session.Stores[1].DisplayName);

@@ -19,7 +19,7 @@ namespace MessageExport.Tests.Start
     /// The six jobs, through AddinModule as the host starts it, on a copy of the sample
     /// mailbox. Each modal dialog the add-in shows goes to Answer, which fills and closes it.
     /// </summary>
-    public class StartTests : IDisposable
+    public partial class StartTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
         readonly string data = Folders.GetDataFolder();
@@ -36,7 +36,7 @@ namespace MessageExport.Tests.Start
             outlook = Outlook.Application.FromFolder(Path.Combine(dir, "mailbox"));
             timer.Tick += delegate
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !answered.Contains(f)).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != null && f.Modal && f.Visible && !answered.Contains(f)).ToList())
                 {
                     shown.Add(form);
                     answered.Add(form);

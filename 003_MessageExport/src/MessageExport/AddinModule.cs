@@ -78,6 +78,7 @@ namespace MessageExport {
                 foreach (ExportProfile profile in GUI.Context.Instance.Profiles.ToArray(false))
                     scheduleHandler.UpdateProfile(profile);
                 incomingMessageManager = new IncomingMessageManager(this);
+                outlookApp.NewMailEx += OnNewMailEx;
                 timer = new Timer();
                 timer.Interval = 10000;
                 timer.Tick += delegate { Tick(); };
@@ -90,6 +91,7 @@ namespace MessageExport {
             }
 
         public void Shutdown() {
+            outlookApp.NewMailEx -= OnNewMailEx;
             timer.Stop();
             timer.Dispose();
             ExportFolderExplorer.DoStartExport -= OnDoStartExport;
@@ -122,6 +124,10 @@ namespace MessageExport {
             get {
                 return paneFolder;
                 }
+            }
+
+        private void OnNewMailEx(string entryIDCollection) {
+            incomingMessageManager.CheckForAndProcessNewMessages();
             }
 
         private void OnDoStartExport(bool value, object sender) {
@@ -178,6 +184,7 @@ namespace MessageExport {
             if (ExportProfileWizard.EditProfile(profile) == DialogResult.OK) {
                 GUI.Context.Instance.Profiles.Add(profile);
                 GUI.Context.Instance.Profiles.Save();
+                GUI.Context.Instance.Profiles.NotifyThatSchedulerChanged(profile);
                 }
             }
 

@@ -69,7 +69,7 @@ namespace MessageCenter
                 && !Confirm(string.Format("Export {0} item(s) with the profile '{1}'?", items.Count, profile.Name)))
                 return;
             string root = GetOutputFolder();
-            if (root == null)
+            if (string.IsNullOrEmpty(root))
                 return;
             Directory.CreateDirectory(root);
             CompressZipMethod compress = profile.CompressOutput.CompressMethod;
