@@ -14,33 +14,11 @@ namespace MessageExport.Tests.Dialogs
     /// </summary>
     static class Ui
     {
-        static Control _invoker;
         static readonly Queue<Action<Form>> _answers = new Queue<Action<Form>>();
         static readonly HashSet<Form> _seen = new HashSet<Form>();
         static readonly List<string> _unexpected = new List<string>();
         static volatile bool _abort;
         static Exception _failed;
-
-        static void Start()
-        {
-            if (_invoker != null)
-                return;
-            ManualResetEvent ready = new ManualResetEvent(false);
-            Thread thread = new Thread(() =>
-            {
-                _invoker = new Control();
-                _invoker.CreateControl();
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += delegate { Look(); };
-                timer.Start();
-                ready.Set();
-                Application.Run();
-            });
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            ready.WaitOne();
-        }
 
         /// <summary>Hands the newest modal window not yet seen to the next answer.</summary>
         static void Look()
@@ -102,24 +80,21 @@ namespace MessageExport.Tests.Dialogs
             _answers.Enqueue(act);
         }
 
-        /// <summary>Runs body on the UI thread; fails when a window was unexpected or an answer unused.</summary>
+        /// <summary>Runs body; fails when a window was unexpected or an answer unused. A timer on this
+        /// thread answers the windows (Mono's X11 driver crashes when two threads pump at once).</summary>
         public static void Run(Action body)
         {
-            Start();
             Exception error = null;
-            IAsyncResult done = _invoker.BeginInvoke((MethodInvoker)delegate
-            {
-                try { body(); }
-                catch (Exception e) { error = e; }
-            });
             // A window left open would hang the run: after a minute every modal window is closed.
-            bool hung = !done.AsyncWaitHandle.WaitOne(60000);
-            if (hung)
-            {
-                _abort = true;
-                done.AsyncWaitHandle.WaitOne(10000);
-                _abort = false;
-            }
+            DateTime deadline = DateTime.Now.AddSeconds(60);
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate { _abort = DateTime.Now > deadline; Look(); };
+            timer.Start();
+            try { body(); }
+            catch (Exception e) { error = e; }
+            finally { timer.Dispose(); }
+            bool hung = _abort;
+            _abort = false;
             if (error == null)
                 error = _failed;
             _failed = null;

@@ -9,6 +9,7 @@ using MessageCenter;
 using MessageCenter.Utils;
 using MessageExport.GUI;
 using MessageExport.Logic.Updates;
+using MessageExport.Tests.MessageExport;
 using Xunit;
 using Zaltenor.Forms;
 using Outlook = Microsoft.Office.Interop.Outlook;
@@ -23,6 +24,7 @@ namespace MessageExport.Tests.Start
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
         readonly string data = Folders.GetDataFolder();
+        readonly ProfileFiles files = new ProfileFiles();   // no profiles, lock or switch left by other tests
         readonly Outlook.Application outlook;
         readonly List<Form> shown = new List<Form>(), answered = new List<Form>();
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -32,7 +34,6 @@ namespace MessageExport.Tests.Start
         public StartTests()
         {
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "Start", "mailbox"), Path.Combine(dir, "mailbox"));
-            DeleteProfiles();
             outlook = Outlook.Application.FromFolder(Path.Combine(dir, "mailbox"));
             timer.Tick += delegate
             {
@@ -54,14 +55,8 @@ namespace MessageExport.Tests.Start
         {
             module.Shutdown();
             timer.Dispose();
-            DeleteProfiles();
+            files.Dispose();
             Directory.Delete(dir, true);
-        }
-
-        void DeleteProfiles()
-        {
-            File.Delete(Path.Combine(data, "profiles.xml"));
-            File.Delete(Path.Combine(data, "profiles.dat"));
         }
 
         static void CopyFolder(string from, string to)
