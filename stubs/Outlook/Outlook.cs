@@ -179,15 +179,12 @@ namespace Microsoft.Office.Interop.Outlook
             Session = session;
             DisplayName = Path.GetFileName(dir);
             FilePath = dir;
-            StoreID = BitConverter.ToString(Encoding.UTF8.GetBytes(DisplayName)).Replace("-", "");
             root = new MAPIFolder(this, session, dir);
         }
 
         internal NameSpace Session { get; }
         public string DisplayName { get; }
         public string FilePath { get; }
-        public string StoreID { get; }
-
         public MAPIFolder GetRootFolder() { return root; }
 
         /// <summary>The folder of the default name under the root, or null when the store has none.</summary>
@@ -232,7 +229,6 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>The parent folder, or the NameSpace for a store's root folder.</summary>
         public object Parent { get; }
         public Store Store { get; }
-        public string StoreID { get { return Store.StoreID; } }
 
         public Items Items { get { return new Items(list); } }
     }

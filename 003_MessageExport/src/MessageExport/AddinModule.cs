@@ -164,8 +164,8 @@ namespace MessageExport {
         public void EditProfile(ExportProfile profile = null) {
             if (!AskPasswordIfLocked())
                 return;
-            if (ProfileForm.Show(profile ?? ActiveProfile) == DialogResult.OK)
-                GUI.Context.Instance.Profiles.Save();
+            // OK saves the list with the edited profile (ProfileForm.ApplyChanges).
+            ProfileForm.Show(profile ?? ActiveProfile);
             }
 
         /// <summary>
