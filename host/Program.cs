@@ -20,13 +20,16 @@ namespace Host {
             "  deliver <message file> [store]   new mail arrives, then the timer ticks\n" +
             "  tick [seconds]     one beat of the add-in's timer, or its timer running for that long";
 
+        /// <summary>The library's port, the same in every run, so that a URL saved in one run answers in the next.</summary>
+        const int SharePointPort = 18080;
+
         [STAThread]
         public static int Main(string[] args) {
             int sp = Array.IndexOf(args, "--sharepoint");
             DocumentLibraryServer library = null;
             if (sp >= 0 && sp + 1 < args.Length) {
                 library = new DocumentLibraryServer();
-                library.Start(args[sp + 1]);
+                library.Start(args[sp + 1], SharePointPort);
                 Console.WriteLine("SharePoint library: " + library.Url);
                 string[] rest = new string[args.Length - 2];
                 Array.Copy(args, rest, sp);

@@ -3,7 +3,7 @@
 //
 //   <mailbox>/<store display name>/<Outlook folder>/[<subfolder>/...]<item>.eml  (+ attachment files beside it)
 //
-// The default folders are the store's "Inbox", "Sent Items" and "Deleted Items". An item file is header lines,
+// The default folders are the store's "Inbox", "Sent Items" and "Deleted Items", made when first asked for. An item file is header lines,
 // a blank line, then the body:
 //   From: Name <address>          To: ...          Subject: ...
 //   Date: 2024-05-01T10:00:00     (ISO 8601; the creation and received time)
@@ -22,6 +22,7 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -116,10 +117,36 @@ namespace Microsoft.Office.Interop.Outlook
 
         public Stores Stores { get; }
 
-        /// <summary>The folder that PickFolder answers with; null means the user cancelled.</summary>
-        public MAPIFolder FolderToPick { get; set; }
+        /// <summary>Shows the folder chooser, a tree of the stores and their folders. Answers the folder selected
+        /// when OK is pressed, or null on Cancel or with none selected.</summary>
+        public MAPIFolder PickFolder()
+        {
+            using (var form = new Form { Text = "Select Folder", Width = 320, Height = 420, StartPosition = FormStartPosition.CenterScreen })
+            {
+                var tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
+                foreach (Store store in Stores.list)
+                    tree.Nodes.Add(Node(store.GetRootFolder()));
+                tree.ExpandAll();
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 140, Top = 8 };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Left = 220, Top = 8 };
+                var buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+                buttons.Controls.AddRange(new Control[] { ok, cancel });
+                form.Controls.AddRange(new Control[] { tree, buttons });
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                MAPIFolder picked = null;
+                form.FormClosing += delegate { picked = tree.SelectedNode?.Tag as MAPIFolder; };
+                return form.ShowDialog() == DialogResult.OK ? picked : null;
+            }
+        }
 
-        public MAPIFolder PickFolder() { return FolderToPick; }
+        private static TreeNode Node(MAPIFolder folder)
+        {
+            var node = new TreeNode(folder.Name) { Tag = folder };
+            foreach (MAPIFolder sub in folder.Folders.list)
+                node.Nodes.Add(Node(sub));
+            return node;
+        }
 
         public MailItem GetItemFromID(string EntryIDItem, object EntryIDStore = null)
         {
@@ -150,7 +177,7 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class Stores : IEnumerable
+    public class Stores
     {
         internal readonly List<Store> list = new List<Store>();
 
@@ -166,8 +193,6 @@ namespace Microsoft.Office.Interop.Outlook
                 return list[Convert.ToInt32(Index) - 1];
             }
         }
-
-        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Store
@@ -179,7 +204,7 @@ namespace Microsoft.Office.Interop.Outlook
             Session = session;
             DisplayName = Path.GetFileName(dir);
             FilePath = dir;
-            root = new MAPIFolder(this, session, dir);
+            root = new MAPIFolder(this, null, dir);
         }
 
         internal NameSpace Session { get; }
@@ -187,12 +212,15 @@ namespace Microsoft.Office.Interop.Outlook
         public string FilePath { get; }
         public MAPIFolder GetRootFolder() { return root; }
 
-        /// <summary>The folder of the default name under the root, or null when the store has none.</summary>
+        /// <summary>The folder of the default name under the root, made when the store has none yet.</summary>
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
         {
             string name = FolderType == OlDefaultFolders.olFolderInbox ? "Inbox"
                 : FolderType == OlDefaultFolders.olFolderSentMail ? "Sent Items" : "Deleted Items";
-            return root.Folders.list.FirstOrDefault(f => f.Name == name);
+            MAPIFolder folder = root.Folders.list.FirstOrDefault(f => f.Name == name);
+            if (folder == null)
+                root.Folders.list.Add(folder = new MAPIFolder(this, root, Directory.CreateDirectory(Path.Combine(FilePath, name)).FullName));
+            return folder;
         }
     }
 
@@ -201,14 +229,12 @@ namespace Microsoft.Office.Interop.Outlook
         internal readonly List<MailItem> list = new List<MailItem>();
         internal readonly string dir;
 
-        internal MAPIFolder(Store store, object parent, string dir)
+        internal MAPIFolder(Store store, MAPIFolder parent, string dir)
         {
             Store = store;
-            Parent = parent;
             this.dir = dir;
             Name = Path.GetFileName(dir);
-            MAPIFolder up = parent as MAPIFolder;
-            FolderPath = up == null ? "\\\\" + Name : up.FolderPath + "\\" + Name;
+            FolderPath = parent == null ? "\\\\" + Name : parent.FolderPath + "\\" + Name;
             EntryID = Application.Id(store.Session.mailbox, dir);
             Folders = new Folders();
             foreach (string sub in Directory.GetDirectories(dir).OrderBy(d => d, StringComparer.Ordinal))
@@ -226,31 +252,14 @@ namespace Microsoft.Office.Interop.Outlook
         public string FolderPath { get; }
         public Folders Folders { get; }
         public OlItemType DefaultItemType { get { return OlItemType.olMailItem; } }
-        /// <summary>The parent folder, or the NameSpace for a store's root folder.</summary>
-        public object Parent { get; }
         public Store Store { get; }
 
         public Items Items { get { return new Items(list); } }
     }
 
-    public class Folders : IEnumerable
+    public class Folders
     {
         internal readonly List<MAPIFolder> list = new List<MAPIFolder>();
-
-        public int Count { get { return list.Count; } }
-
-        /// <summary>1-based position, or the folder name.</summary>
-        public MAPIFolder this[object Index]
-        {
-            get
-            {
-                if (Index is string name)
-                    return list.FirstOrDefault(f => f.Name == name) ?? throw new COMException("No folder " + name);
-                return list[Convert.ToInt32(Index) - 1];
-            }
-        }
-
-        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Items : IEnumerable
@@ -329,15 +338,13 @@ namespace Microsoft.Office.Interop.Outlook
         public void ClearSelection() { selection.list.Clear(); }
     }
 
-    public class Selection : IEnumerable
+    public class Selection
     {
         internal readonly List<object> list = new List<object>();
 
         public int Count { get { return list.Count; } }
 
         public object this[object Index] { get { return list[Convert.ToInt32(Index) - 1]; } }
-
-        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
     }
 
     public class MailItem
@@ -368,19 +375,8 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>The folder that holds the item; null for a new or deleted item.</summary>
         public MAPIFolder Parent { get; internal set; }
 
-        /// <summary>Setting the plain body makes the item a plain-text one.</summary>
-        public string Body
-        {
-            get { return body; }
-            set { body = value ?? ""; html = null; }
-        }
-
-        /// <summary>Setting it also sets Body to its text; a plain item answers with its body as HTML.</summary>
-        public string HTMLBody
-        {
-            get { return html ?? "<html><body>" + HtmlText(body) + "</body></html>"; }
-            set { html = value ?? ""; body = PlainText(html); }
-        }
+        /// <summary>The plain body; an HTML item's is the text of its HTML.</summary>
+        public string Body { get { return body; } }
 
         /// <summary>Writes the item back to its message file, with its user properties and new attachments.</summary>
         public void Save()
@@ -405,8 +401,7 @@ namespace Microsoft.Office.Interop.Outlook
             File.WriteAllText(Path, text, new UTF8Encoding(false));
         }
 
-        /// <summary>Moves the item to its store's Deleted Items; deletes it for good when it is there already or the
-        /// store has no such folder.</summary>
+        /// <summary>Moves the item to its store's Deleted Items; deletes it for good when it is there already.</summary>
         public void Delete()
         {
             MAPIFolder deleted = Parent?.Store.GetDefaultFolder(OlDefaultFolders.olFolderDeletedItems);
@@ -481,10 +476,8 @@ namespace Microsoft.Office.Interop.Outlook
             }
             item.ReceivedTime = item.CreationTime;
             string text = string.Join("\n", lines.Skip(n + 1));
-            if (isHtml)
-                item.HTMLBody = text;
-            else
-                item.Body = text;
+            item.html = isHtml ? text : null;
+            item.body = isHtml ? PlainText(text) : text;
             return item;
         }
 
@@ -613,14 +606,12 @@ namespace Microsoft.Office.Interop.Outlook
         public Attachment this[object Index] { get { return list[Convert.ToInt32(Index) - 1]; } }
 
         /// <summary>Attaches the file at Source (a path).</summary>
-        public Attachment Add(object Source, object Type = null, object Position = null, object DisplayName = null)
+        public Attachment Add(object Source)
         {
             string path = System.IO.Path.GetFullPath((string)Source);
             if (!File.Exists(path))
                 throw new COMException("Cannot find the file " + path + ".");
             var a = new Attachment(path);
-            if (DisplayName is string name)
-                a.DisplayName = name;
             list.Add(a);
             return a;
         }
@@ -637,22 +628,16 @@ namespace Microsoft.Office.Interop.Outlook
         {
             this.source = source;
             FileName = Path.GetFileName(source);
-            DisplayName = FileName;
         }
 
         public string FileName { get; }
-        public string DisplayName { get; set; }
 
         public void SaveAsFile(string Path) { File.Copy(source, Path, true); }
     }
 
-    public class UserProperties : IEnumerable
+    public class UserProperties
     {
         internal readonly List<UserProperty> list = new List<UserProperty>();
-
-        public int Count { get { return list.Count; } }
-
-        public UserProperty this[object Index] { get { return list[Convert.ToInt32(Index) - 1]; } }
 
         /// <summary>The property of that name, or null.</summary>
         public UserProperty Find(string Name, object Custom = null)
@@ -664,23 +649,19 @@ namespace Microsoft.Office.Interop.Outlook
         {
             UserProperty p = Find(Name);
             if (p == null)
-                list.Add(p = new UserProperty(Name, Type));
+                list.Add(p = new UserProperty(Name));
             return p;
         }
-
-        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
     }
 
     public class UserProperty
     {
-        internal UserProperty(string name, OlUserPropertyType type)
+        internal UserProperty(string name)
         {
             Name = name;
-            Type = type;
         }
 
         public string Name { get; }
-        public OlUserPropertyType Type { get; }
         public object Value { get; set; } = "";
     }
 }

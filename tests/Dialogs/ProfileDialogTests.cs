@@ -167,11 +167,17 @@ namespace MessageExport.Tests.Dialogs
                 Select(form, "tabSchedule");
                 CheckBox enabled = Page<CheckBox>(form, "Schedule", "chEnabled");
                 ComboBoxEdit target = Page<ComboBoxEdit>(form, "tabNamingScheme", "cbExpTarget");
+                Answer(chooser => chooser.CancelButton.PerformClick());
                 enabled.Checked = true;
                 Assert.False(enabled.Checked);
                 Assert.Equal(EnumHelper.GetDescription(ExportTarget.File), target.SelectedItem);
 
-                _outlook.Session.FolderToPick = _inbox;
+                Answer(chooser =>
+                {
+                    TreeView tree = chooser.Controls.OfType<TreeView>().Single();
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Inbox");
+                    chooser.AcceptButton.PerformClick();
+                });
                 enabled.Checked = true;
                 Assert.True(enabled.Checked);
                 Assert.Equal(EnumHelper.GetDescription(ExportTarget.Mailbox), target.SelectedItem);

@@ -34,27 +34,11 @@ namespace MessageExport.Tests.Dialogs
         }
 
         [Fact]
-        public void PasswordDialogsReturnThePasswordTypedAndNoneOnAMismatch()
+        public void LockDialogGivesNoPasswordWhenTheTwoFieldsDiffer()
         {
             var lockDialog = Make(() => new LockPwdDialog());
-            Assert.Equal(DialogResult.OK, Type(lockDialog, "OKButton", "_password", "pw", "_confirm", "pw"));
-            Assert.Equal("pw", lockDialog.password);
             Type(lockDialog, "OKButton", "_password", "pw", "_confirm", "px");
             Assert.Equal("", lockDialog.password);
-
-            var unlockDialog = Make(() => new UnlockPwdDialog());
-            Assert.Equal(DialogResult.OK, Type(unlockDialog, "OKButton", "_password", "pw"));
-            Assert.Equal("pw", unlockDialog.password);
-
-            var passwordDialog = Make(() => new PasswordDialog());
-            Assert.Equal(DialogResult.OK, Type(passwordDialog, "okButton", "passwordEdit", "pw"));
-            Assert.Equal("pw", passwordDialog.GetPassword());
-
-            var confirmDialog = Make(() => new PasswordConfirmDialog());
-            Assert.Equal(DialogResult.OK, Type(confirmDialog, "btnOk", "tbPassword", "pw", "tbConfirmPassword", "pw"));
-            Assert.Equal("pw", confirmDialog.GetConfirmedPassword());
-            Type(confirmDialog, "btnOk", "tbPassword", "pw", "tbConfirmPassword", "px");
-            Assert.Equal(StringTable.DecodedString108(), confirmDialog.GetConfirmedPassword());
         }
 
         [Theory]

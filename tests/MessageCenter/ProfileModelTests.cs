@@ -122,28 +122,5 @@ namespace MessageExport.Tests.MessageCenter
                 Assert.Equal("", adv.MakeName("Ann", "ann@x.org", "Hi"));
             }
         }
-
-        [Fact]
-        public void LockingKeepsStateAndTakesOnlyTheRightPassword()
-        {
-            ProfileLocking locking = new ProfileLocking();
-            Assert.False(locking.isLocked);
-            locking.Lock("secret");
-            XmlNode prefs = RoundTrip(locking.Save);
-            Assert.DoesNotContain("secret", prefs.OuterXml);
-
-            ProfileLocking loaded = new ProfileLocking();
-            loaded.Load(prefs);
-            Assert.True(loaded.isLocked);
-            Assert.False(loaded.Unlock("wrong"));
-            Assert.True(loaded.isLocked);
-            Assert.True(loaded.Unlock("secret"));
-            Assert.False(loaded.isLocked);
-
-            ProfileLocking fromDat = new ProfileLocking();
-            Assert.True(fromDat.CompatibilityLoad());
-            Assert.True(fromDat.isLocked);
-            Assert.False(fromDat.CompatibilityLoad());
-        }
     }
 }

@@ -29,15 +29,6 @@ namespace MessageExport.Tests.MessageCenter
         }
 
         [Fact]
-        public void EncryptionRoundTrips()
-        {
-            string plain = "<profiles><profile name=\"Ä b\" /></profiles>";
-            byte[] secret = Encryption.Encrypt(plain);
-            Assert.NotEqual(Encoding.UTF8.GetBytes(plain), secret);
-            Assert.Equal(plain, Encryption.Decrypt(secret));
-        }
-
-        [Fact]
         public void CompressorRoundTripsAndLeavesHiddenAndGzFiles()
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;

@@ -95,7 +95,6 @@ namespace MessageExport.Tests.MessageExport
             string mailbox = Path.Combine(Path.GetTempPath(), "syncmb" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(mailbox, "One", "Inbox"));
             Directory.CreateDirectory(Path.Combine(mailbox, "Two", "Inbox"));
-            Directory.CreateDirectory(Path.Combine(mailbox, "Archive", "Notes"));    // a store without an Inbox
             try
             {
                 Application app = Application.FromFolder(mailbox);

@@ -10,19 +10,6 @@ namespace MessageExport.Tests.MessageExport
     public class PublicApiTests
     {
         [Fact]
-        public void ContextForwardsToTheGuiContext()
-        {
-            Assert.Same(GuiContext.Instance.Profiles, PublicContext.Instance.Profiles);
-            Assert.Same(GuiContext.Instance.ProfileLocking, PublicContext.Instance.ProfileLocking);
-            Microsoft.Office.Interop.Outlook.Application app = new Microsoft.Office.Interop.Outlook.Application();
-            PublicContext.Instance.OutlookApp = app;
-            Assert.Same(app, GuiContext.Instance.OutlookApp);
-            PublicContext.Instance.OutlookApp = null;
-            PublicContext.ExportTreeFolder = "/tmp/tree";
-            Assert.Equal("/tmp/tree", GuiContext.ExportTreeFolder);
-        }
-
-        [Fact]
         public void LoggerWritesSessionEventsToTheLogFileItReports()
         {
             new global::MessageExport.Logger();

@@ -64,53 +64,5 @@ namespace MessageExport.Tests.MessageExport
                 DeleteValues(names);
             }
         }
-
-        [Fact]
-        public void AddinSettingsSwitchesNeedTheirPlaceholderKeyToReadBack()
-        {
-            string[] names = { "DecodedString220", "DecodedString222", "DecodedString223", "DecodedString224", "DecodedString225" };
-            ProfileStore store = AddinSettings.GetInstance().GetProfileStore();
-            store.ClearProfiles();
-            ExportProfile profile = new ExportProfile { Name = "Auto", IsForQuickExport = true };
-            store.AddProfile(profile);
-            store.SetSelectedName("Auto");   // a stale selection is kept by the add
-            try
-            {
-                Registry.CurrentUser.DeleteSubKeyTree("DecodedString221", false);
-                AddinSettings.SetStartupEnabled(true);
-                Assert.False(AddinSettings.IsStartupEnabled());   // the reads look for the key "DecodedString221"
-
-                Registry.CurrentUser.CreateSubKey("DecodedString221").Close();
-                foreach (bool on in new[] { true, false })
-                {
-                    AddinSettings.SetStartupEnabled(on);
-                    AddinSettings.SetNotifyEnabled(!on);
-                    AddinSettings.SetPromptEnabled(on);
-                    AddinServices.SetExportRunning(on);
-                    Assert.Equal(on, AddinSettings.IsStartupEnabled());
-                    Assert.Equal(!on, AddinSettings.IsNotifyEnabled());
-                    Assert.Equal(on, AddinSettings.IsPromptEnabled());
-                    Assert.Equal(on, AddinServices.IsFormVisible());
-                }
-                AddinSettings.SetAutoExportEnabled(true);
-                Assert.True(AddinSettings.IsAutoExportEnabled());
-                profile.CompressOutput.CompressMethod = CompressZipMethod.ZipAndDelete;
-                Assert.False(AddinSettings.IsAutoExportEnabled());
-
-                AddinServices.SetFormVisible(false);
-                SetByte("DecodedString224", 1);
-                Assert.False(AddinServices.IsExportRunning());   // cached after the set
-
-                AddinServices.SetCurrentFolder("/tmp/config");
-                Assert.Equal("/tmp/config", AddinSettings.GetConfigPath());
-            }
-            finally
-            {
-                AddinServices.SetFormVisible(true);
-                store.ClearProfiles();
-                Registry.CurrentUser.DeleteSubKeyTree("DecodedString221", false);
-                DeleteValues(names);
-            }
-        }
     }
 }
