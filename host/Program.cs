@@ -70,8 +70,6 @@ namespace Host {
                         module.Tick();
                         break;
                     }
-                foreach (Outlook.MailItem shown in outlook.DisplayedItems)
-                    Console.WriteLine("displayed a new mail with " + shown.Attachments.Count + " attachments");
                 }
             finally {
                 module.Shutdown();

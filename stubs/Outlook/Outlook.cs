@@ -8,7 +8,7 @@
 //   From: Name <address>          To: ...          Subject: ...
 //   Date: 2024-05-01T10:00:00     (ISO 8601; the creation and received time)
 //   Sent: no                      (optional; items are sent by default)
-//   Content-Type: text/html       (optional; the body is then HTMLBody)
+//   Content-Type: text/html       (optional; the body is then HTML)
 //   Attachment: report.pdf        (one line per file lying beside the item file)
 //   X-Property-<name>: value      (user properties, written back by Save)
 // Entry ids are the hex of the path relative to the mailbox folder, so they survive a reload.
@@ -417,7 +417,12 @@ namespace Microsoft.Office.Interop.Outlook
             file = null;
         }
 
-        public void Display(object Modal = null) { Application.DisplayedItems.Add(this); }
+        /// <summary>Shows the mail as one line on standard output: its subject and its attachments' file names.</summary>
+        public void Display(object Modal = null)
+        {
+            Application.DisplayedItems.Add(this);
+            Console.WriteLine("Mail \"" + Subject + "\" with attachments: " + string.Join(", ", Attachments.list.Select(a => a.FileName)));
+        }
 
         /// <summary>Puts the item into a folder, writing its message file there (under a free name).</summary>
         internal void MoveTo(MAPIFolder folder, bool removeOld)

@@ -178,6 +178,18 @@ namespace MessageExport.Tests.Start
         }
 
         [Fact]
+        public void ThePaneShowsOnlyWithTheExportTreeSwitchOn()
+        {
+            foreach (bool on in new[] { true, false })
+            {
+                global::MessageExport.Context.ShowExportTree = on;
+                module.ExportPane.Show();
+                Assert.Equal(on, module.ExportPane.Visible);
+                module.ExportPane.Hide();
+            }
+        }
+
+        [Fact]
         public void NewMailFromFilesAttachesThem()
         {
             string[] files = { Path.Combine(dir, "a.txt"), Path.Combine(dir, "b.txt") };

@@ -13,9 +13,8 @@ namespace ProfileTabs {
 		}
 
 		/// <summary>
-		/// SetExportRunning and IsFormVisible share the auto-export flag, while SetFormVisible and
-		/// IsExportRunning share the mail flag. Setting one member of a pair changes what the other
-		/// reads.
+		/// IsFormVisible reads the export tree switch of MessageExport.GUI.Context. SetFormVisible and
+		/// IsExportRunning share the mail flag; setting one changes what the other reads.
 		/// </summary>
 		public static void SetExportRunning(bool value)
 		{
@@ -24,7 +23,7 @@ namespace ProfileTabs {
 
 		public static bool IsFormVisible()
 		{
-			return AddinSettings.IsAutoExportEnabled();
+			return MessageExport.GUI.Context.ShowExportTree;
 		}
 
 		public static void SetCurrentFolder(string path)
