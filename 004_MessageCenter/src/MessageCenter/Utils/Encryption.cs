@@ -21,9 +21,12 @@ namespace MessageCenter.Utils {
                     0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
                 };
 
-			crypto = new DESCryptoServiceProvider();
-            crypto.Key = Key;
-            crypto.IV = Vector;
+			// The provider is published only once its key is set, so a second thread never
+			// encrypts with a random key.
+			DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
+            provider.Key = Key;
+            provider.IV = Vector;
+            crypto = provider;
         }
 
 		//===========================================
