@@ -330,6 +330,8 @@ namespace MessageExport.Tests.Dialogs
             });
             Run(() => result = ExportProfileWizard.EditProfile(profile));
             Assert.Equal(StringTable.DecodedString458(), profile.Name);
+            Assert.Equal(OutputFolderSelect.PredefinedFolder, profile.OutputFolder.OutputFolderSelected);   // the saved folder stays
+            Assert.Equal("/w/yz", profile.OutputFolder.PredefinedFolder);
         }
     }
 }

@@ -37,6 +37,15 @@ namespace MessageExport.Tests.MessageExport
                 Assert.Equal("Quick~", List.Active);
                 List.Remove("Quick~");
                 Assert.Null(List.Active);
+
+                File.WriteAllText(Path.Combine(files.Data, "profiles.xml"), ProfileFiles.Xml(ProfileFiles.Profile("One", true), ProfileFiles.Profile("Two", true)));
+                List.Load();
+                List.Active = "Two";
+                List.Load();                    // the stored choice stays active
+                Assert.Equal("Two", List.Active);
+                List.Remove("One");
+                List.Remove("Two");             // the only profile, and the active one
+                Assert.Null(List.Active);
             }
         }
 
@@ -109,14 +118,23 @@ namespace MessageExport.Tests.MessageExport
                 files.WriteUpdate("rb_replace", "-");
                 List.Load();
                 Assert.Equal(new[] { "Company2" }, Names());
+                File.WriteAllBytes(Path.Combine(files.Installed, "profiles.dat"), global::MessageCenter.Utils.Encryption.Encrypt(ProfileFiles.Xml(ProfileFiles.Profile("Locked", true))));
+                List.Load();                    // profiles.dat is read in place of profiles.xml
+                Assert.Equal(new[] { "Locked" }, Names());
+                File.WriteAllText(user, mine);
+                List.Load();                    // and is not taken again while unchanged
+                Assert.Equal(new[] { "Mine" }, Names());
 
                 string external = Path.Combine(files.Installed, "external.xml");
                 File.WriteAllText(external, ProfileFiles.Xml(ProfileFiles.Profile("External", true)));
                 File.WriteAllText(user, mine);
                 files.WriteUpdate("rb_external", external);
                 List.Load();
-                File.Delete(external);
                 Assert.Equal(new[] { "External" }, Names());
+                File.WriteAllText(user, mine);
+                List.Load();                    // the same external file is not taken twice
+                File.Delete(external);
+                Assert.Equal(new[] { "Mine" }, Names());
             }
         }
     }

@@ -61,10 +61,12 @@ namespace ProfileTabs
             
                 // The instance is kept in a static field because FillForm and the Finish handler
                 // reach the controls and the profile through it; opening a second wizard replaces
-                // it.
-                current = new ExportProfileWizard {profile = profile};
-                current.FillForm();
-                return current.ShowDialog();
+                // it. It is disposed once closed.
+                using (current = new ExportProfileWizard {profile = profile})
+                {
+                    current.FillForm();
+                    return current.ShowDialog();
+                }
             
         }
 
@@ -89,6 +91,10 @@ namespace ProfileTabs
             // Selecting by description text only works if the description matches one of the items
             // added above; otherwise nothing is selected and Finish fails on a null SelectedItem.
             formatComboBox.SelectedItem = EnumHelper.GetDescription(profile.ExportFormat);
+            // The saved folder and its radio choice, which Finish writes back.
+            outputPathEdit.Text = profile.OutputFolder.PredefinedFolder;
+            if (profile.OutputFolder.OutputFolderSelected == OutputFolderSelect.PredefinedFolder)
+                OnPredefinedOutputFolderSelected(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -350,7 +350,7 @@ namespace ProfileTabs
 				// Both branches read through this path: the plain data file, or a temporary file
 				// holding the decrypted text when an encrypted copy exists beside it. The
 				// encrypted copy therefore takes precedence over the plain one.
-				XmlTextReader xmlTextReader = new XmlTextReader(path);
+				using XmlTextReader xmlTextReader = new XmlTextReader(path);
 				xmlTextReader.XmlResolver = null;
 				xmlTextReader.Normalization = true;
 				xmlTextReader.WhitespaceHandling = WhitespaceHandling.None;
@@ -386,8 +386,9 @@ namespace ProfileTabs
 				}
 				xmlTextReader.Close();
 				// Throws when the file held no profiles, which sends an empty file down the same
-				// recovery path as an unreadable one.
-				this.SetSelectedName(profiles[0].Name);
+				// recovery path as an unreadable one. The name is not stored, so NormalizeSelection
+				// still reads the user's stored choice.
+				selectedName = profiles[0].Name;
 				if (File.Exists(text))
 				{
 					// Only the temporary decrypted copy is deleted here; the user's plain file is
@@ -584,9 +585,9 @@ namespace ProfileTabs
 					log.Info(defaultProfilesFolder + StringTable.DecodedString426());
 					return false;
 				}
-				// Either the plain or the encrypted default file counts as changed when its
-				// checksum differs from the single stored hash.
-				if (File.Exists(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())) && CRC.CreateFromFile(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())).Hash != this.GetDefaultsHash())
+				// The default file that the merge reads, the encrypted one or else the plain one,
+				// counts as changed when its checksum differs from the single stored hash.
+				if (File.Exists(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())) && !File.Exists(Path.Combine(defaultProfilesFolder, StringTable.DecodedString267())) && CRC.CreateFromFile(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())).Hash != this.GetDefaultsHash())
 				{
 					return true;
 				}
@@ -618,7 +619,7 @@ namespace ProfileTabs
 					{
 						return false;
 					}
-					if (File.Exists(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())) && CRC.CreateFromFile(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())).Hash != this.GetDefaultsHash())
+					if (File.Exists(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())) && !File.Exists(Path.Combine(defaultProfilesFolder, StringTable.DecodedString267())) && CRC.CreateFromFile(Path.Combine(defaultProfilesFolder, StringTable.DecodedString269())).Hash != this.GetDefaultsHash())
 					{
 						return true;
 					}
@@ -708,10 +709,14 @@ namespace ProfileTabs
 					}
 				}
 				xmlTextReader.Close();
-				// The stored hash must come from the file the checks compare against. The
-				// encrypted default's checksum is taken over its encrypted bytes, not the
-				// decrypted temporary copy, so the next start sees no change.
-				if (File.Exists(path))
+				// The stored hash must come from the file the checks compare against: the explicit
+				// file, or else the default one. The encrypted default's checksum is taken over its
+				// encrypted bytes, not the decrypted temporary copy, so the next start sees no change.
+				if (mode == StringTable.DecodedString445())
+				{
+					this.SetDefaultsHash(CRC.CreateFromFile(file).Hash);
+				}
+				else if (File.Exists(path))
 				{
 					this.SetDefaultsHash(CRC.CreateFromFile(path).Hash);
 				}
@@ -835,7 +840,7 @@ namespace ProfileTabs
 			}
 		}
 
-		private void EncryptProfileFile(string sourcePath, string targetPath)
+		private void EncryptProfileFile(string sourcePath, string targetPath, int attempts = 10)
 		{
 			try
 			{
@@ -846,9 +851,13 @@ namespace ProfileTabs
 			}
 			catch (Exception)
 			{
-				// A failure retries with no limit or delay, so a persistent I/O error keeps
-				// recursing until the stack is exhausted.
-				this.EncryptProfileFile(sourcePath, targetPath);
+				// A failure is tried up to 10 times in all; the last one is rethrown, and
+				// SaveProfiles logs it.
+				if (attempts <= 1)
+				{
+					throw;
+				}
+				this.EncryptProfileFile(sourcePath, targetPath, attempts - 1);
 			}
 		}
 

@@ -134,9 +134,8 @@ namespace MessageExport.GUI
             tabPropertiesControl.Deploy(_profile);
             tabMessageActionsOptions.Deploy(_profile);
             tabCleanUpControl.Deploy(_profile);
-            // The schedule fields are written after Deploy, so the values set here are the ones
-            // the editor holds when shown.
-            Schedule.Deploy();
+            // The schedule fields are written before Deploy, so the editor shows this profile's
+            // schedule and OK keeps it even when the schedule page was never opened.
             Schedule.Data._enabled = _profile.SchedulerEnabled;
             Schedule.Data._firstExe = _profile.SchedulerFirstExe;
             Schedule.Data._repeat = _profile.SchedulerRepeat;
@@ -145,7 +144,7 @@ namespace MessageExport.GUI
             Schedule.Data._seconds = _profile.SchedulerSeconds;
             Schedule.Data._lastExeEnabled = _profile.SchedulerLastExeEnabled;
             Schedule.Data._lastExe = _profile.SchedulerLastExe;
-
+            Schedule.Deploy();
         }
 
         private void ApplyLanguage()

@@ -13,6 +13,7 @@ namespace MessageExport.GUI
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            ProfileForm_SharePoint.EventSharePointEnabled -= ExportToSharePointEnabledHandler;
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -72,6 +72,7 @@ namespace MessageExport.GUI
             // Load selects an index in this list, so Prepare has to fill it first.
             _compresslevel_co.Properties.Items.Clear();
             _compresslevel_co.Properties.Items.AddRange(EnumHelper.ToDescriptionList(typeof(ZipCompressLevel)).ToArray());
+            ProfileForm_SharePoint.EventSharePointEnabled -= ExportToSharePointEnabledHandler;
             ProfileForm_SharePoint.EventSharePointEnabled += new ExportToSharePointHandler(ExportToSharePointEnabledHandler);
         }
 

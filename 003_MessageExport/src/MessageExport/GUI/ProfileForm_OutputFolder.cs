@@ -53,11 +53,12 @@ namespace MessageExport.GUI
 
         /// <summary>
         /// Listens to a static event of the compress tab so an archive choice there updates this
-        /// tab; each call adds one more subscription.
+        /// tab; each call keeps one subscription, and Dispose removes it.
         /// </summary>
         private void OutputFolderPrepare()
         {
             // Register extact settings
+            ProfileForm_CompressOutput.EventArchiveSpecified -= EventArchiveSpecifiedHandler;
             ProfileForm_CompressOutput.EventArchiveSpecified +=new ArchiveSpecifiedHandler(EventArchiveSpecifiedHandler);
 
         }
@@ -260,6 +261,7 @@ namespace MessageExport.GUI
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            ProfileForm_CompressOutput.EventArchiveSpecified -= EventArchiveSpecifiedHandler;
             if (disposing && (components != null))
             {
                 components.Dispose();

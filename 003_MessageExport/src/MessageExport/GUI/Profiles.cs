@@ -142,8 +142,9 @@ namespace MessageExport.GUI
         }
 
         /// <summary>
-        /// A merge is due only for "rb_merge", and only when profiles.xml or profiles.dat in the
-        /// default profiles folder hashes differently from the CRC of the last import. This stops
+        /// A merge is due only for "rb_merge", and only when the file it reads from the default
+        /// profiles folder, profiles.dat or else profiles.xml, hashes differently from the CRC of
+        /// the last import. This stops
         /// the same installed profiles from being merged again on every start.
         /// </summary>
         private bool MergeNeeded(string action)
@@ -167,10 +168,10 @@ namespace MessageExport.GUI
                     }
 
                     // Do CRC profiles.xml
-                    if (File.Exists(Path.Combine(folder, "profiles.xml")))
+                    if (File.Exists(Path.Combine(folder, "profiles.xml")) && !File.Exists(Path.Combine(folder, "profiles.dat")))
                     {
-                        // profiles.xml is compared first. If it matches the last CRC, profiles.dat
-                        // still gets its own check below.
+                        // The merge reads profiles.dat when it is there, so profiles.xml is
+                        // compared only when it is the file read.
                         if (CRC.CreateFromFile(Path.Combine(folder, "profiles.xml")).Hash != LastImportCRC)
                             return true;
                     }
@@ -192,7 +193,7 @@ namespace MessageExport.GUI
         }
 
         /// <summary>
-        /// A replace is due for "rb_replace" when a default-folder file has changed, or for
+        /// A replace is due for "rb_replace" when the default-folder file it reads has changed, or for
         /// "rb_external" when the given external file exists and its CRC differs from the last
         /// import. A missing external file counts as no replace.
         /// </summary>
@@ -216,8 +217,8 @@ namespace MessageExport.GUI
                         if (!Directory.Exists(folder))
                             return false;
 
-                        // Do CRC profiles.xml
-                        if (File.Exists(Path.Combine(folder, "profiles.xml")))
+                        // Do CRC profiles.xml, read only when there is no profiles.dat
+                        if (File.Exists(Path.Combine(folder, "profiles.xml")) && !File.Exists(Path.Combine(folder, "profiles.dat")))
                         {
                             if (CRC.CreateFromFile(Path.Combine(folder, "profiles.xml")).Hash != LastImportCRC)
                                 return true;
@@ -342,8 +343,10 @@ namespace MessageExport.GUI
 
                     reader.Close();
 
-                    // Save CRC from encrypted file.
-                    if (File.Exists(filenameDat))
+                    // Save CRC of the file read: the external one, else the encrypted one.
+                    if (action == "rb_external")
+                        LastImportCRC = CRC.CreateFromFile(fileExternal).Hash;
+                    else if (File.Exists(filenameDat))
                         LastImportCRC = CRC.CreateFromFile(filenameDat).Hash;
                     else
                         LastImportCRC = CRC.CreateFromFile(filenameXml).Hash;
@@ -696,10 +699,10 @@ namespace MessageExport.GUI
             {
                 _listprofiles.RemoveAt(i);
                 // Removing the active profile moves the active name to the new first item without
-                // storing it. This throws if the list is now empty.
+                // storing it, or to none when the list is now empty.
                 if (name == _active)
                 {
-                    _active = _listprofiles[0].Name;
+                    _active = _listprofiles.Count > 0 ? _listprofiles[0].Name : null;
                 }
                 _NotifyThatProfilesChanged();
                 _CheckActiveProfile(false);
@@ -815,7 +818,7 @@ namespace MessageExport.GUI
 
                     }
 
-                    XmlTextReader reader = new XmlTextReader(fname);
+                    using XmlTextReader reader = new XmlTextReader(fname);
                     reader.Normalization = true;
                     reader.WhitespaceHandling = WhitespaceHandling.None;
 
@@ -858,8 +861,9 @@ namespace MessageExport.GUI
                     reader.Close();
 
                     // An empty file makes this throw, which sends the load to the installed or
-                    // default fallback.
-                    Active = _listprofiles[0].Name; //Now we need active profile info
+                    // default fallback. The name is not stored, so PostLoad still reads the
+                    // user's stored choice.
+                    _active = _listprofiles[0].Name; //Now we need active profile info
 
                     if (File.Exists(encrypted_filename))        
                         File.Delete(fname);                

@@ -123,10 +123,11 @@ namespace MessageExport.Logic.IncomingMessages
                             if (folder != null)
                             {
                                 log.Debug(StringTable.DecodedString203() + store.FilePath + StringTable.DecodedString204());
-                                // Only the last store and inbox are held in these variables;
-                                // earlier ones are neither released nor tracked here.
+                                // Each store and inbox is released once its scan is done.
                                 CheckFolderForMessages(folder);
+                                if (Marshal.IsComObject(folder)) Marshal.ReleaseComObject(folder);
                             }
+                            if (Marshal.IsComObject(store)) Marshal.ReleaseComObject(store);
                         }
 
                     }
@@ -213,6 +214,7 @@ namespace MessageExport.Logic.IncomingMessages
                     if (!(currentItem is MailItem))
                     {
                         if (Marshal.IsComObject(currentItem)) Marshal.ReleaseComObject(currentItem);
+                        currentItem = null;
                         continue;
                     }
 
@@ -258,6 +260,7 @@ namespace MessageExport.Logic.IncomingMessages
                     }
 
                     if (Marshal.IsComObject(currentItem)) Marshal.ReleaseComObject(currentItem);
+                    currentItem = null;
 
                 }
 
@@ -299,8 +302,8 @@ namespace MessageExport.Logic.IncomingMessages
 
                 if (currentItem != null)
                 {
-                    // The loop releases each item, so this reference may already have been
-                    // released when it is released again here.
+                    // Only an item that the loop left without releasing, when an exception
+                    // stopped it, is still held here.
                     if (Marshal.IsComObject(currentItem)) Marshal.ReleaseComObject(currentItem);
                 }
 
