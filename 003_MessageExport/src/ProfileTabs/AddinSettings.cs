@@ -70,10 +70,11 @@ namespace ProfileTabs
             if (profile.OutputFolder.OutputFolderSelected == OutputFolderSelect.SpecificFolder
                 && profile.CompressOutput.CompressMethod != CompressZipMethod.ZipAndDelete)
             {
-                if (Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221()) == null)
+                using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+                if (root == null)
                     return false;
 
-                RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+                using RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
                 if (result.GetValue(StringTable.DecodedString220()) == null)
                     return false;
                 else
@@ -103,10 +104,11 @@ namespace ProfileTabs
 		}
 		public static bool IsStartupEnabled()
 		{
-            if (Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221()) == null)
+            using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+            if (root == null)
 				return false;
 
-            RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadSubTree);
+            using RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadSubTree);
             if (result.GetValue(StringTable.DecodedString222()) == null)
 				return false;
 			else
@@ -134,10 +136,11 @@ namespace ProfileTabs
         }
         public static bool IsNotifyEnabled()
         {
-            if (Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221()) == null)
+            using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+            if (root == null)
                 return false;
 
-            RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadSubTree);
+            using RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadSubTree);
             if (result.GetValue(StringTable.DecodedString223()) == null)
                 return false;
             else
@@ -189,11 +192,12 @@ namespace ProfileTabs
         {
             if (_adXMLEnabled2 == false)
             {
-                if (Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221()) == null)
+                using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+                if (root == null)
                     _adXMLEnabled = true;
                 else
                 {
-                    RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    using RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
                     if (result.GetValue(StringTable.DecodedString224()) == null)
                         _adXMLEnabled = true;
                     else
@@ -225,10 +229,11 @@ namespace ProfileTabs
         }
         public static bool IsPromptEnabled()
         {
-            if (Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221()) == null)
+            using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+            if (root == null)
                 return false;
 
-            RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+            using RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
             if (result.GetValue(StringTable.DecodedString225()) == null)
                 return false;
             else

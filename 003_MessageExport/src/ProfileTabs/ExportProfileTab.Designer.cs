@@ -402,7 +402,7 @@ namespace ProfileTabs
 
         private DialogResult ShowControlForm(UserControl formContent, string caption)
         {
-            Zaltenor.Forms.ControlContainerForm controlContainerForm = new Zaltenor.Forms.ControlContainerForm(formContent);
+            using Zaltenor.Forms.ControlContainerForm controlContainerForm = new Zaltenor.Forms.ControlContainerForm(formContent);
             controlContainerForm.StartPosition = FormStartPosition.CenterParent;
             formContent.Text = caption;
             controlContainerForm.Text = caption;

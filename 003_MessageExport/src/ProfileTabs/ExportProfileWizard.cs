@@ -128,7 +128,7 @@ namespace ProfileTabs
 
         private void OnSelectFolder(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlg = new FolderBrowserDialog
+            using FolderBrowserDialog dlg = new FolderBrowserDialog
                                           {
                                               RootFolder = Environment.SpecialFolder.MyComputer,
                                               Description = StringTable.DecodedString457()

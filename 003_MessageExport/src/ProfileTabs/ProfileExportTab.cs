@@ -304,7 +304,7 @@ namespace ProfileTabs
         /// </summary>
         private void OpenFileDialogButton_Click(object sender, EventArgs e)
         {
-            SaveFileDialog saveFileDialog = new SaveFileDialog();
+            using SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Title = StringTable.DecodedString601();
             saveFileDialog.Filter = StringTable.DecodedString602();
             if (DialogResult.OK == saveFileDialog.ShowDialog())

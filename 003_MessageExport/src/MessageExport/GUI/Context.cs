@@ -31,11 +31,11 @@ namespace MessageExport.GUI
 					return false;
 				}
 				// If the per-user product key does not exist yet, the switch reads as false.
-				RegistryKey rr = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
+				using RegistryKey rr = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
 				if (rr == null)
 					return false;
 
-				RegistryKey software = MessageCenter.Utils.Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+				using RegistryKey software = MessageCenter.Utils.Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
 
 				if (software.GetValue("ShowExportTree") == null)
 					return false;
@@ -150,13 +150,13 @@ namespace MessageExport.GUI
 				// changes it.
 				if (!_showCommandBarCached)
 				{
-					RegistryKey rr = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
+					using RegistryKey rr = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
 
 					if (rr == null)
 						_showCommandBar = true;
 					else
 					{
-						RegistryKey software = MessageCenter.Utils.Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+						using RegistryKey software = MessageCenter.Utils.Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
 
 						if (software.GetValue("ShowCommandBar") == null)
 							_showCommandBar = true;

@@ -241,12 +241,12 @@ namespace MessageExport.GUI
                 }
                 case 4: // Actions Tab
                 {
-                    Help.ShowHelp(null, Globals.Root.HelpFileName, strings.HelpUrlCleanUp);
+                    Help.ShowHelp(null, Globals.Root.HelpFileName, strings.ActionsTabHelpUrl);
                     break;
                 }
                 case 5: // Clean up Tab
                 {
-                    Help.ShowHelp(null, Globals.Root.HelpFileName, strings.ActionsTabHelpUrl);
+                    Help.ShowHelp(null, Globals.Root.HelpFileName, strings.HelpUrlCleanUp);
                     break;
                 }
                 case 6: // Schedule Tab

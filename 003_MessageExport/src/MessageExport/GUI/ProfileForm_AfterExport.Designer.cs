@@ -138,7 +138,7 @@ namespace MessageExport.GUI
             this.groupControl1.Controls.Add(this._each_shell_cmd);
             this.groupControl1.Location = new System.Drawing.Point(12, 4);
             this.groupControl1.Name = "groupControl1";
-            this.groupControl1.Size = new System.Drawing.Size(466, 174);
+            this.groupControl1.Size = new System.Drawing.Size(466, 140);
             this.groupControl1.TabIndex = 52;
             this.groupControl1.Text = "For each item";
             // 

@@ -229,7 +229,7 @@ namespace MessageExport.GUI
 
         private void _btbrowse_co_Click(object sender, EventArgs e)
         {
-            SaveFileDialog fd = new SaveFileDialog();
+            using SaveFileDialog fd = new SaveFileDialog();
             fd.Title = "Select archive file name";
             fd.Filter = "Zip files (*.zip)|*.zip|All files (*.*)|*.*";
             if (System.Windows.Forms.DialogResult.OK == fd.ShowDialog())

@@ -224,6 +224,9 @@ namespace MessageExport.GUI {
             if( disposing && components != null ) {
                 components.Dispose();
             }
+            if( disposing ) {
+                _custNameFieldDialog.Dispose();
+            }
             base.Dispose( disposing );
         }
 

@@ -220,7 +220,7 @@ namespace MessageExport.GUI
 
         private void btbrowse_of_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog FolderDialog = new FolderBrowserDialog();
+            using FolderBrowserDialog FolderDialog = new FolderBrowserDialog();
             FolderDialog.Description = "Select base folder for export";
             if (DialogResult.OK == FolderDialog.ShowDialog())
             {

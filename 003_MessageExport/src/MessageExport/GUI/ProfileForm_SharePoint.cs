@@ -167,7 +167,7 @@ namespace MessageExport.GUI
             label1.Enabled = _chk_export_to_sharepoint.Checked;
             label2.Enabled = _chk_export_to_sharepoint.Checked;
 
-            bt_verify.Enabled = sharepoint_address.Text.Length > 0 && sharepoint_address.Text != "http://" && sharepoint_address.Text != "https://";
+            bt_verify.Enabled = _chk_export_to_sharepoint.Checked && sharepoint_address.Text.Length > 0 && sharepoint_address.Text != "http://" && sharepoint_address.Text != "https://";
             FireEvent();
         }
 
@@ -271,7 +271,7 @@ namespace MessageExport.GUI
 
         private void sharepoint_address_TextChanged(object sender, EventArgs e)
         {
-            bt_verify.Enabled = sharepoint_address.Text.Length > 0 && sharepoint_address.Text != "http://" && sharepoint_address.Text != "https://";
+            bt_verify.Enabled = _chk_export_to_sharepoint.Checked && sharepoint_address.Text.Length > 0 && sharepoint_address.Text != "http://" && sharepoint_address.Text != "https://";
         }
 
         private void checkEditUseDefaultCredentials_CheckedChanged(object sender, EventArgs e)

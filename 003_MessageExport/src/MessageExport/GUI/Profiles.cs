@@ -457,13 +457,13 @@ namespace MessageExport.GUI
         {
             get
             {
-                RegistryKey oldRootKey = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
+                using RegistryKey oldRootKey = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
                 if (oldRootKey == null)
                 {
                     return "";
                 }
 
-                RegistryKey key = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+                using RegistryKey key = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
                 if (key.GetValue(this.LastKeyCRC) == null)
                 {
                     return "";
@@ -519,7 +519,7 @@ namespace MessageExport.GUI
             String result;
 
             // Profile from current user registry.
-            RegistryKey oldRootKey = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
+            using RegistryKey oldRootKey = Registry.CurrentUser.OpenSubKey("Software\\Zaltenor, LLC\\MessageExport");
 
             if (oldRootKey == null)
             {
@@ -534,7 +534,7 @@ namespace MessageExport.GUI
             }
 
             // Profile from installer package.
-            RegistryKey key = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+            using RegistryKey key = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
 
             if (key == null)
             {

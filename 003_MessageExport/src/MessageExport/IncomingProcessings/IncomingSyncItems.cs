@@ -110,6 +110,7 @@ namespace MessageExport.IncomingProcessings
 		public void Load()
 		{				
 			Items.Clear();
+			SyncTimes.Clear();
 			
 			if(CheckFile()){
 				
@@ -325,10 +326,12 @@ namespace MessageExport.IncomingProcessings
 						for (int x = 1; x <= total; x ++){
 							Microsoft.Office.Interop.Outlook.Store oStore = store[x];
 							if (oStore != null) {
-								Microsoft.Office.Interop.Outlook.MAPIFolder folderdefault = store[x].GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderInbox);
+								Microsoft.Office.Interop.Outlook.MAPIFolder folderdefault = oStore.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderInbox);
 								if (folderdefault != null) { 
 									list.Add(folderdefault.EntryID); 
+									if (Marshal.IsComObject(folderdefault)) Marshal.ReleaseComObject(folderdefault);
 								}
+								if (Marshal.IsComObject(oStore)) Marshal.ReleaseComObject(oStore);
 							}
 						}
 					}
@@ -371,7 +374,7 @@ namespace MessageExport.IncomingProcessings
 					for (int x = 1; x <= total; x ++){
 						Microsoft.Office.Interop.Outlook.Store oStore = store[x];
 						if (oStore != null) {
-							Microsoft.Office.Interop.Outlook.MAPIFolder folder = store[x].GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderInbox);
+							Microsoft.Office.Interop.Outlook.MAPIFolder folder = oStore.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderInbox);
 							if (folder!=null) {
 								SyncTime time_ = new SyncTime();
 								time_.AccountID = folder.EntryID;
@@ -379,6 +382,7 @@ namespace MessageExport.IncomingProcessings
 								this.SyncTimes.Add(time_);	
 								if (Marshal.IsComObject(folder)) Marshal.ReleaseComObject(folder);
 							}
+							if (Marshal.IsComObject(oStore)) Marshal.ReleaseComObject(oStore);
 						}
 					}
 				}

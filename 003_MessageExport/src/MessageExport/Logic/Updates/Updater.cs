@@ -95,7 +95,9 @@ namespace MessageExport.Logic.Updates {
                 if (!string.IsNullOrEmpty(rootKey)) {
                     // If the key is missing, OpenSubKey returns null and this call throws. The
                     // catch below turns that into -1.
-                    string[] valueNames = Registry.CurrentUser.OpenSubKey(rootKey).GetValueNames();
+                    string[] valueNames;
+                    using (RegistryKey root = Registry.CurrentUser.OpenSubKey(rootKey))
+                        valueNames = root.GetValueNames();
                     bool found = false;
                     string codeBase = Assembly.GetExecutingAssembly().CodeBase;
                     foreach (string name in valueNames) {
@@ -117,6 +119,7 @@ namespace MessageExport.Logic.Updates {
                                 // leaves -1.
                                 if (value != null && value is int)
                                     option = (int)value;
+                                key.Close();
                                 }
                             }
                         }
@@ -142,6 +145,7 @@ namespace MessageExport.Logic.Updates {
                     if (key != null) {
                         object value = option;
                         key.SetValue(StringTable.DecodedString192(), value, RegistryValueKind.DWord);
+                        key.Close();
                         }
                     }
                 }
