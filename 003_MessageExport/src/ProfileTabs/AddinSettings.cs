@@ -246,7 +246,7 @@ namespace ProfileTabs
         /// </summary>
         public static void OpenHelpFile()
         {
-            System.Diagnostics.Process myProcess = new Process();
+            using System.Diagnostics.Process myProcess = new Process();
             myProcess.StartInfo.FileName = StringTable.DecodedString226();
             myProcess.StartInfo.Verb = StringTable.DecodedString133();
             myProcess.StartInfo.WindowStyle = ProcessWindowStyle.Normal;

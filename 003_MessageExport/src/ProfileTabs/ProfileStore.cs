@@ -133,11 +133,12 @@ namespace ProfileTabs
 		{
 			// Without the settings key, the stored hash reads as the shared default string, so any
 			// default file counts as changed.
-			if (Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221()) == null)
+			using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+			if (root == null)
 			{
 				return StringTable.DecodedString108();
 			}
-			RegistryKey registryKey = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+			using RegistryKey registryKey = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
 			if (registryKey.GetValue(this.GetHashValueName()) == null)
 			{
 				return StringTable.DecodedString108();
@@ -163,7 +164,7 @@ namespace ProfileTabs
 
 		private string ReadSelectedName()
 		{
-			RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
+			using RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
 			if (registryKey == null)
 			{
 				return StringTable.DecodedString108();
@@ -175,7 +176,7 @@ namespace ProfileTabs
 			{
 				return text;
 			}
-			RegistryKey registryKey2 = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
+			using RegistryKey registryKey2 = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
 			if (registryKey2 == null)
 			{
 				return StringTable.DecodedString108();
@@ -342,7 +343,7 @@ namespace ProfileTabs
 				{
 					log.Info(StringTable.DecodedString423());
 					path = Folders.GetTemp();
-					StreamWriter streamWriter = new StreamWriter(path);
+					using StreamWriter streamWriter = new StreamWriter(path);
 					streamWriter.WriteLine(Encryption.Decrypt(File.ReadAllBytes(text)));
 					streamWriter.Close();
 					flag = AddinSettings.GetInstance().GetProfileLocking().CompatibilityLoad();
@@ -683,12 +684,12 @@ namespace ProfileTabs
 					if (File.Exists(path))
 					{
 						text = Folders.GetTemp();
-						StreamWriter streamWriter2 = new StreamWriter(text);
+						using StreamWriter streamWriter2 = new StreamWriter(text);
 						streamWriter2.WriteLine(Encryption.Decrypt(File.ReadAllBytes(path)));
 						streamWriter2.Close();
 					}
 				}
-				XmlTextReader xmlTextReader = new XmlTextReader(text);
+				using XmlTextReader xmlTextReader = new XmlTextReader(text);
 				xmlTextReader.XmlResolver = null;
 				xmlTextReader.Normalization = true;
 				xmlTextReader.WhitespaceHandling = WhitespaceHandling.None;
@@ -709,6 +710,11 @@ namespace ProfileTabs
 					}
 				}
 				xmlTextReader.Close();
+				// The decrypted temporary copy is deleted once read.
+				if (text != file && text != Path.Combine(defaultProfilesFolder, StringTable.DecodedString269()))
+				{
+					File.Delete(text);
+				}
 				// The stored hash must come from the file the checks compare against: the explicit
 				// file, or else the default one. The encrypted default's checksum is taken over its
 				// encrypted bytes, not the decrypted temporary copy, so the next start sees no change.
@@ -743,11 +749,11 @@ namespace ProfileTabs
 				if (File.Exists(path))
 				{
 					text = Folders.GetTemp();
-					StreamWriter streamWriter = new StreamWriter(text);
+					using StreamWriter streamWriter = new StreamWriter(text);
 					streamWriter.WriteLine(Encryption.Decrypt(File.ReadAllBytes(path)));
 					streamWriter.Close();
 				}
-				XmlTextReader xmlTextReader = new XmlTextReader(text);
+				using XmlTextReader xmlTextReader = new XmlTextReader(text);
 				xmlTextReader.XmlResolver = null;
 				xmlTextReader.Normalization = true;
 				xmlTextReader.WhitespaceHandling = WhitespaceHandling.None;
@@ -773,6 +779,11 @@ namespace ProfileTabs
 					}
 				}
 				xmlTextReader.Close();
+				if (File.Exists(path))
+				{
+					// The decrypted temporary copy is deleted once read.
+					File.Delete(text);
+				}
 				if (File.Exists(path))
 				{
 					this.SetDefaultsHash(CRC.CreateFromFile(path).Hash);
@@ -808,7 +819,7 @@ namespace ProfileTabs
 				{
 					File.Delete(text2);
 				}
-				XmlTextWriter xmlTextWriter = new XmlTextWriter(text, Encoding.UTF8);
+				using XmlTextWriter xmlTextWriter = new XmlTextWriter(text, Encoding.UTF8);
 				xmlTextWriter.Formatting = Formatting.Indented;
 				xmlTextWriter.Indentation = 4;
 				xmlTextWriter.IndentChar = ' ';

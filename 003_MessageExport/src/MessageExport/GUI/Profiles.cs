@@ -301,7 +301,7 @@ namespace MessageExport.GUI
                         if (File.Exists(filenameDat))
                         {
                             filenameXml = Folders.GetTemp();
-                            TextWriter writer = new StreamWriter(filenameXml);
+                            using TextWriter writer = new StreamWriter(filenameXml);
                             writer.WriteLine(Encryption.Decrypt(File.ReadAllBytes(filenameDat)));
                             writer.Close();
                         }
@@ -310,7 +310,7 @@ namespace MessageExport.GUI
                     // The first Read moves past the XML declaration. Each later ReadNode takes in
                     // a whole top-level element, and its children are either the "preferences"
                     // element or profiles.
-                    XmlTextReader reader = new XmlTextReader(filenameXml);
+                    using XmlTextReader reader = new XmlTextReader(filenameXml);
                     reader.Normalization = true;
                     reader.WhitespaceHandling = WhitespaceHandling.None;
 
@@ -342,6 +342,10 @@ namespace MessageExport.GUI
                     }
 
                     reader.Close();
+
+                    // The decrypted temp copy is deleted once read.
+                    if (filenameXml != fileExternal && filenameXml != Path.Combine(path, "profiles.xml"))
+                        File.Delete(filenameXml);
 
                     // Save CRC of the file read: the external one, else the encrypted one.
                     if (action == "rb_external")
@@ -380,12 +384,12 @@ namespace MessageExport.GUI
                     if (File.Exists(filenameDat))
                     {
                         filenameXml = Folders.GetTemp();
-                        TextWriter writer = new StreamWriter(filenameXml);
+                        using TextWriter writer = new StreamWriter(filenameXml);
                         writer.WriteLine(Encryption.Decrypt(File.ReadAllBytes(filenameDat)));
                         writer.Close();
                     }
 
-                    XmlTextReader reader = new XmlTextReader(filenameXml);
+                    using XmlTextReader reader = new XmlTextReader(filenameXml);
                     reader.Normalization = true;
                     reader.WhitespaceHandling = WhitespaceHandling.None;
 
@@ -416,6 +420,9 @@ namespace MessageExport.GUI
                     }
 
                     reader.Close();
+
+                    if (File.Exists(filenameDat))
+                        File.Delete(filenameXml);       // the decrypted temp copy
 
                     // Save CRC from encrypted file.
                     if (File.Exists(filenameDat))
@@ -808,7 +815,7 @@ namespace MessageExport.GUI
                     {
                         log.Info("Encrypted");
                         fname = Folders.GetTemp();
-                        TextWriter writer = new StreamWriter(fname);
+                        using TextWriter writer = new StreamWriter(fname);
                         writer.WriteLine(Encryption.Decrypt(File.ReadAllBytes(encrypted_filename)));
                         writer.Close();
 
@@ -1007,7 +1014,7 @@ namespace MessageExport.GUI
                     else
                         File.Delete(encrypted_filename);    // remove the encrypted file
 
-                    XmlTextWriter x = new XmlTextWriter(fname, System.Text.Encoding.UTF8);
+                    using XmlTextWriter x = new XmlTextWriter(fname, System.Text.Encoding.UTF8);
                     x.Formatting = Formatting.Indented;
                     x.Indentation = 4;
                     x.IndentChar = ' ';
