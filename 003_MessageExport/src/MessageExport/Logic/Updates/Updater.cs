@@ -213,16 +213,26 @@ namespace MessageExport.Logic.Updates {
 
         private static object ReadRegistry32(string keyPath, string valueName) {
             // The null-conditional yields null for a missing key, so the HKLM fallback still runs.
-            object value = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32).OpenSubKey(keyPath)?.GetValue(valueName);
+            object value;
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32))
+            using (RegistryKey key = baseKey.OpenSubKey(keyPath))
+                value = key?.GetValue(valueName);
             if (value == null)
-                value = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(keyPath)?.GetValue(valueName);
+                using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+                using (RegistryKey key = baseKey.OpenSubKey(keyPath))
+                    value = key?.GetValue(valueName);
             return value;
             }
 
         private static object ReadRegistry64(string keyPath, string valueName) {
-            object value = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64).OpenSubKey(keyPath)?.GetValue(valueName);
+            object value;
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64))
+            using (RegistryKey key = baseKey.OpenSubKey(keyPath))
+                value = key?.GetValue(valueName);
             if (value == null)
-                value = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(keyPath)?.GetValue(valueName);
+                using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                using (RegistryKey key = baseKey.OpenSubKey(keyPath))
+                    value = key?.GetValue(valueName);
             return value;
             }
         }
