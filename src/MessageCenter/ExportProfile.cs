@@ -209,45 +209,45 @@ namespace MessageCenter
 
         public void Save(XmlTextWriter x)
         {
-            W(x, "Name", Name);
-            W(x, "OrderNo", OrderNo);
-            W(x, "IsForQuickExport", IsForQuickExport);
-            W(x, "ExportFormat", ExportFormat);
-            W(x, "ExportTarget", ExportTarget);
-            W(x, "ExportAttachments", ExportAttachments);
-            W(x, "ActionForExistingFiles", ActionForExistingFiles);
-            W(x, "DisplayDialogBeforeExport", DisplayDialogBeforeExport);
-            W(x, "IncludeMailHeader", IncludeMailHeader);
-            W(x, "IncludeBreadcrumbs", IncludeBreadcrumbs);
-            W(x, "RemoveLinks", RemoveLinks);
-            W(x, "MarkExported", MarkExported);
-            W(x, "TurnOnHistory", TurnOnHistory);
-            W(x, "KeepExportedMsgAttributes", KeepExportedMsgAttributes);
+            WriteElement(x, "Name", Name);
+            WriteElement(x, "OrderNo", OrderNo);
+            WriteElement(x, "IsForQuickExport", IsForQuickExport);
+            WriteElement(x, "ExportFormat", ExportFormat);
+            WriteElement(x, "ExportTarget", ExportTarget);
+            WriteElement(x, "ExportAttachments", ExportAttachments);
+            WriteElement(x, "ActionForExistingFiles", ActionForExistingFiles);
+            WriteElement(x, "DisplayDialogBeforeExport", DisplayDialogBeforeExport);
+            WriteElement(x, "IncludeMailHeader", IncludeMailHeader);
+            WriteElement(x, "IncludeBreadcrumbs", IncludeBreadcrumbs);
+            WriteElement(x, "RemoveLinks", RemoveLinks);
+            WriteElement(x, "MarkExported", MarkExported);
+            WriteElement(x, "TurnOnHistory", TurnOnHistory);
+            WriteElement(x, "KeepExportedMsgAttributes", KeepExportedMsgAttributes);
 
             x.WriteStartElement("OutputFolder");
-            W(x, "OutputFolderSelected", OutputFolder.OutputFolderSelected);
-            W(x, "GenerateFolderTree", OutputFolder.GenerateFolderTree);
-            W(x, "PredefinedFolder", OutputFolder.PredefinedFolder);
+            WriteElement(x, "OutputFolderSelected", OutputFolder.OutputFolderSelected);
+            WriteElement(x, "GenerateFolderTree", OutputFolder.GenerateFolderTree);
+            WriteElement(x, "PredefinedFolder", OutputFolder.PredefinedFolder);
             x.WriteStartElement("WizardNamingSchema");
             OutputFolder.WizardNamingSchema.Save(x);
             x.WriteEndElement();
             x.WriteEndElement();
 
             x.WriteStartElement("CompressOutput");
-            W(x, "CompressMethod", CompressOutput.CompressMethod);
-            W(x, "Level", CompressOutput.Level);
-            W(x, "IsProtected", CompressOutput.IsProtected);
-            W(x, "Password", CompressOutput.Password);
-            W(x, "PredefinedFileName", CompressOutput.PredefinedFileName);
-            W(x, "AskForOverwrite", CompressOutput.AskForOverwrite);
-            W(x, "OverwriteExistedFiles", CompressOutput.OverwriteExistedFiles);
+            WriteElement(x, "CompressMethod", CompressOutput.CompressMethod);
+            WriteElement(x, "Level", CompressOutput.Level);
+            WriteElement(x, "IsProtected", CompressOutput.IsProtected);
+            WriteElement(x, "Password", CompressOutput.Password);
+            WriteElement(x, "PredefinedFileName", CompressOutput.PredefinedFileName);
+            WriteElement(x, "AskForOverwrite", CompressOutput.AskForOverwrite);
+            WriteElement(x, "OverwriteExistedFiles", CompressOutput.OverwriteExistedFiles);
             x.WriteEndElement();
 
             x.WriteStartElement("ExportName");
-            W(x, "ExportNameSelection", ExportName.ExportNameSelection);
-            W(x, "ExportNameEmptySelection", ExportName.ExportNameEmptySelection);
-            W(x, "ForEmptyDefinedIndex", ExportName.ForEmptyDefinedIndex);
-            W(x, "ShortenFileNameAutomatically", ExportName.ShortenFileNameAutomatically);
+            WriteElement(x, "ExportNameSelection", ExportName.ExportNameSelection);
+            WriteElement(x, "ExportNameEmptySelection", ExportName.ExportNameEmptySelection);
+            WriteElement(x, "ForEmptyDefinedIndex", ExportName.ForEmptyDefinedIndex);
+            WriteElement(x, "ShortenFileNameAutomatically", ExportName.ShortenFileNameAutomatically);
             x.WriteStartElement("WizardAdvancedNamingSchema");
             ExportName.WizardAdvancedNamingSchema.Save(x);
             x.WriteEndElement();
@@ -256,7 +256,7 @@ namespace MessageCenter
             x.WriteEndElement();
             x.WriteEndElement();
 
-            W(x, "ExportHistory", ExportHistory.Key);
+            WriteElement(x, "ExportHistory", ExportHistory.Key);
 
             x.WriteStartElement("FormatProperties");
             foreach (KeyValuePair<string, string> pair in FormatProperties)
@@ -281,60 +281,60 @@ namespace MessageCenter
                 x.WriteEndElement();
             }
 
-            W(x, "ManuallySelectAttachments", ManuallySelectAttachments);
-            W(x, "ManuallySelectAttachmentsAllByDefault", ManuallySelectAttachmentsAllByDefault);
-            W(x, "ManuallySelectAttachmentsAlwaysSelected", ManuallySelectAttachmentsAlwaysSelected);
-            W(x, "ManuallySelectAttachmentsNeverSelected", ManuallySelectAttachmentsNeverSelected);
+            WriteElement(x, "ManuallySelectAttachments", ManuallySelectAttachments);
+            WriteElement(x, "ManuallySelectAttachmentsAllByDefault", ManuallySelectAttachmentsAllByDefault);
+            WriteElement(x, "ManuallySelectAttachmentsAlwaysSelected", ManuallySelectAttachmentsAlwaysSelected);
+            WriteElement(x, "ManuallySelectAttachmentsNeverSelected", ManuallySelectAttachmentsNeverSelected);
 
-            W(x, "IsOnAfterExportAll", IsOnAfterExportAll);
-            W(x, "IsOnAfterExportAllAsk", IsOnAfterExportAllAsk);
-            W(x, "IsOnAfterExportAllRemoveSrcMsg", IsOnAfterExportAllRemoveSrcMsg);
-            W(x, "OnAfterExportAllShellCommand", OnAfterExportAllShellCommand);
-            W(x, "IsOnAfterExportEach", IsOnAfterExportEach);
-            W(x, "IsOnAfterExportEachAsk", IsOnAfterExportEachAsk);
-            W(x, "IsOnAfterExportEachPrint", IsOnAfterExportEachPrint);
-            W(x, "OnAfterExportEachShellCommand", OnAfterExportEachShellCommand);
-            W(x, "IsOpenDestinationFolder", IsOpenDestinationFolder);
+            WriteElement(x, "IsOnAfterExportAll", IsOnAfterExportAll);
+            WriteElement(x, "IsOnAfterExportAllAsk", IsOnAfterExportAllAsk);
+            WriteElement(x, "IsOnAfterExportAllRemoveSrcMsg", IsOnAfterExportAllRemoveSrcMsg);
+            WriteElement(x, "OnAfterExportAllShellCommand", OnAfterExportAllShellCommand);
+            WriteElement(x, "IsOnAfterExportEach", IsOnAfterExportEach);
+            WriteElement(x, "IsOnAfterExportEachAsk", IsOnAfterExportEachAsk);
+            WriteElement(x, "IsOnAfterExportEachPrint", IsOnAfterExportEachPrint);
+            WriteElement(x, "OnAfterExportEachShellCommand", OnAfterExportEachShellCommand);
+            WriteElement(x, "IsOpenDestinationFolder", IsOpenDestinationFolder);
 
-            W(x, "SchedulerEnabled", SchedulerEnabled);
-            W(x, "SchedulerFirstExe", SchedulerFirstExe);
-            W(x, "SchedulerRepeat", SchedulerRepeat);
-            W(x, "SchedulerHours", SchedulerHours);
-            W(x, "SchedulerMinutes", SchedulerMinutes);
-            W(x, "SchedulerSeconds", SchedulerSeconds);
-            W(x, "SchedulerLastExeEnabled", SchedulerLastExeEnabled);
-            W(x, "SchedulerLastExe", SchedulerLastExe);
+            WriteElement(x, "SchedulerEnabled", SchedulerEnabled);
+            WriteElement(x, "SchedulerFirstExe", SchedulerFirstExe);
+            WriteElement(x, "SchedulerRepeat", SchedulerRepeat);
+            WriteElement(x, "SchedulerHours", SchedulerHours);
+            WriteElement(x, "SchedulerMinutes", SchedulerMinutes);
+            WriteElement(x, "SchedulerSeconds", SchedulerSeconds);
+            WriteElement(x, "SchedulerLastExeEnabled", SchedulerLastExeEnabled);
+            WriteElement(x, "SchedulerLastExe", SchedulerLastExe);
 
-            W(x, "DoExportToSharePoint", DoExportToSharePoint);
-            W(x, "SharePointURL", SharePointURL);
-            W(x, "SharePointUseWinLogon", SharePointUseWinLogon);
-            W(x, "SharePointLogin", SharePointLogin);
-            W(x, "SharePointPassword", SharePointPassword);
+            WriteElement(x, "DoExportToSharePoint", DoExportToSharePoint);
+            WriteElement(x, "SharePointURL", SharePointURL);
+            WriteElement(x, "SharePointUseWinLogon", SharePointUseWinLogon);
+            WriteElement(x, "SharePointLogin", SharePointLogin);
+            WriteElement(x, "SharePointPassword", SharePointPassword);
         }
 
         public void Load(XmlNode node)
         {
-            Name = S(node, "Name", Name);
-            OrderNo = I(node, "OrderNo", OrderNo);
-            IsForQuickExport = B(node, "IsForQuickExport", IsForQuickExport);
-            ExportFormat = E(node, "ExportFormat", ExportFormat);
-            ExportTarget = E(node, "ExportTarget", ExportTarget);
-            ExportAttachments = E(node, "ExportAttachments", ExportAttachments);
-            ActionForExistingFiles = E(node, "ActionForExistingFiles", ActionForExistingFiles);
-            DisplayDialogBeforeExport = B(node, "DisplayDialogBeforeExport", DisplayDialogBeforeExport);
-            IncludeMailHeader = B(node, "IncludeMailHeader", IncludeMailHeader);
-            IncludeBreadcrumbs = B(node, "IncludeBreadcrumbs", IncludeBreadcrumbs);
-            RemoveLinks = B(node, "RemoveLinks", RemoveLinks);
-            MarkExported = B(node, "MarkExported", MarkExported);
-            TurnOnHistory = B(node, "TurnOnHistory", TurnOnHistory);
-            KeepExportedMsgAttributes = B(node, "KeepExportedMsgAttributes", KeepExportedMsgAttributes);
+            Name = ReadString(node, "Name", Name);
+            OrderNo = ReadInt(node, "OrderNo", OrderNo);
+            IsForQuickExport = ReadBool(node, "IsForQuickExport", IsForQuickExport);
+            ExportFormat = ReadEnum(node, "ExportFormat", ExportFormat);
+            ExportTarget = ReadEnum(node, "ExportTarget", ExportTarget);
+            ExportAttachments = ReadEnum(node, "ExportAttachments", ExportAttachments);
+            ActionForExistingFiles = ReadEnum(node, "ActionForExistingFiles", ActionForExistingFiles);
+            DisplayDialogBeforeExport = ReadBool(node, "DisplayDialogBeforeExport", DisplayDialogBeforeExport);
+            IncludeMailHeader = ReadBool(node, "IncludeMailHeader", IncludeMailHeader);
+            IncludeBreadcrumbs = ReadBool(node, "IncludeBreadcrumbs", IncludeBreadcrumbs);
+            RemoveLinks = ReadBool(node, "RemoveLinks", RemoveLinks);
+            MarkExported = ReadBool(node, "MarkExported", MarkExported);
+            TurnOnHistory = ReadBool(node, "TurnOnHistory", TurnOnHistory);
+            KeepExportedMsgAttributes = ReadBool(node, "KeepExportedMsgAttributes", KeepExportedMsgAttributes);
 
             XmlNode of = node["OutputFolder"];
             if (of != null)
             {
-                OutputFolder.OutputFolderSelected = E(of, "OutputFolderSelected", OutputFolder.OutputFolderSelected);
-                OutputFolder.GenerateFolderTree = E(of, "GenerateFolderTree", OutputFolder.GenerateFolderTree);
-                OutputFolder.PredefinedFolder = S(of, "PredefinedFolder", OutputFolder.PredefinedFolder);
+                OutputFolder.OutputFolderSelected = ReadEnum(of, "OutputFolderSelected", OutputFolder.OutputFolderSelected);
+                OutputFolder.GenerateFolderTree = ReadEnum(of, "GenerateFolderTree", OutputFolder.GenerateFolderTree);
+                OutputFolder.PredefinedFolder = ReadString(of, "PredefinedFolder", OutputFolder.PredefinedFolder);
                 if (of["WizardNamingSchema"] != null)
                     OutputFolder.WizardNamingSchema.Load(of["WizardNamingSchema"]);
             }
@@ -342,29 +342,29 @@ namespace MessageCenter
             XmlNode co = node["CompressOutput"];
             if (co != null)
             {
-                CompressOutput.CompressMethod = E(co, "CompressMethod", CompressOutput.CompressMethod);
-                CompressOutput.Level = E(co, "Level", CompressOutput.Level);
-                CompressOutput.IsProtected = B(co, "IsProtected", CompressOutput.IsProtected);
-                CompressOutput.Password = S(co, "Password", CompressOutput.Password);
-                CompressOutput.PredefinedFileName = S(co, "PredefinedFileName", CompressOutput.PredefinedFileName);
-                CompressOutput.AskForOverwrite = B(co, "AskForOverwrite", CompressOutput.AskForOverwrite);
-                CompressOutput.OverwriteExistedFiles = B(co, "OverwriteExistedFiles", CompressOutput.OverwriteExistedFiles);
+                CompressOutput.CompressMethod = ReadEnum(co, "CompressMethod", CompressOutput.CompressMethod);
+                CompressOutput.Level = ReadEnum(co, "Level", CompressOutput.Level);
+                CompressOutput.IsProtected = ReadBool(co, "IsProtected", CompressOutput.IsProtected);
+                CompressOutput.Password = ReadString(co, "Password", CompressOutput.Password);
+                CompressOutput.PredefinedFileName = ReadString(co, "PredefinedFileName", CompressOutput.PredefinedFileName);
+                CompressOutput.AskForOverwrite = ReadBool(co, "AskForOverwrite", CompressOutput.AskForOverwrite);
+                CompressOutput.OverwriteExistedFiles = ReadBool(co, "OverwriteExistedFiles", CompressOutput.OverwriteExistedFiles);
             }
 
             XmlNode en = node["ExportName"];
             if (en != null)
             {
-                ExportName.ExportNameSelection = E(en, "ExportNameSelection", ExportName.ExportNameSelection);
-                ExportName.ExportNameEmptySelection = E(en, "ExportNameEmptySelection", ExportName.ExportNameEmptySelection);
-                ExportName.ForEmptyDefinedIndex = S(en, "ForEmptyDefinedIndex", ExportName.ForEmptyDefinedIndex);
-                ExportName.ShortenFileNameAutomatically = B(en, "ShortenFileNameAutomatically", ExportName.ShortenFileNameAutomatically);
+                ExportName.ExportNameSelection = ReadEnum(en, "ExportNameSelection", ExportName.ExportNameSelection);
+                ExportName.ExportNameEmptySelection = ReadEnum(en, "ExportNameEmptySelection", ExportName.ExportNameEmptySelection);
+                ExportName.ForEmptyDefinedIndex = ReadString(en, "ForEmptyDefinedIndex", ExportName.ForEmptyDefinedIndex);
+                ExportName.ShortenFileNameAutomatically = ReadBool(en, "ShortenFileNameAutomatically", ExportName.ShortenFileNameAutomatically);
                 if (en["WizardAdvancedNamingSchema"] != null)
                     ExportName.WizardAdvancedNamingSchema.Load(en["WizardAdvancedNamingSchema"]);
                 if (en["AdvancedNamingSchema"] != null)
                     ExportName.AdvancedNamingSchema.Load(en["AdvancedNamingSchema"]);
             }
 
-            ExportHistory.Key = S(node, "ExportHistory", ExportHistory.Key);
+            ExportHistory.Key = ReadString(node, "ExportHistory", ExportHistory.Key);
 
             XmlNode fp = node["FormatProperties"];
             if (fp != null)
@@ -386,38 +386,38 @@ namespace MessageCenter
                             f.Attributes["entryid"] == null ? "" : f.Attributes["entryid"].Value));
             }
 
-            ManuallySelectAttachments = B(node, "ManuallySelectAttachments", ManuallySelectAttachments);
-            ManuallySelectAttachmentsAllByDefault = B(node, "ManuallySelectAttachmentsAllByDefault", ManuallySelectAttachmentsAllByDefault);
-            ManuallySelectAttachmentsAlwaysSelected = S(node, "ManuallySelectAttachmentsAlwaysSelected", ManuallySelectAttachmentsAlwaysSelected);
-            ManuallySelectAttachmentsNeverSelected = S(node, "ManuallySelectAttachmentsNeverSelected", ManuallySelectAttachmentsNeverSelected);
+            ManuallySelectAttachments = ReadBool(node, "ManuallySelectAttachments", ManuallySelectAttachments);
+            ManuallySelectAttachmentsAllByDefault = ReadBool(node, "ManuallySelectAttachmentsAllByDefault", ManuallySelectAttachmentsAllByDefault);
+            ManuallySelectAttachmentsAlwaysSelected = ReadString(node, "ManuallySelectAttachmentsAlwaysSelected", ManuallySelectAttachmentsAlwaysSelected);
+            ManuallySelectAttachmentsNeverSelected = ReadString(node, "ManuallySelectAttachmentsNeverSelected", ManuallySelectAttachmentsNeverSelected);
 
-            IsOnAfterExportAll = B(node, "IsOnAfterExportAll", IsOnAfterExportAll);
-            IsOnAfterExportAllAsk = B(node, "IsOnAfterExportAllAsk", IsOnAfterExportAllAsk);
-            IsOnAfterExportAllRemoveSrcMsg = B(node, "IsOnAfterExportAllRemoveSrcMsg", IsOnAfterExportAllRemoveSrcMsg);
-            OnAfterExportAllShellCommand = S(node, "OnAfterExportAllShellCommand", OnAfterExportAllShellCommand);
-            IsOnAfterExportEach = B(node, "IsOnAfterExportEach", IsOnAfterExportEach);
-            IsOnAfterExportEachAsk = B(node, "IsOnAfterExportEachAsk", IsOnAfterExportEachAsk);
-            IsOnAfterExportEachPrint = B(node, "IsOnAfterExportEachPrint", IsOnAfterExportEachPrint);
-            OnAfterExportEachShellCommand = S(node, "OnAfterExportEachShellCommand", OnAfterExportEachShellCommand);
-            IsOpenDestinationFolder = B(node, "IsOpenDestinationFolder", IsOpenDestinationFolder);
+            IsOnAfterExportAll = ReadBool(node, "IsOnAfterExportAll", IsOnAfterExportAll);
+            IsOnAfterExportAllAsk = ReadBool(node, "IsOnAfterExportAllAsk", IsOnAfterExportAllAsk);
+            IsOnAfterExportAllRemoveSrcMsg = ReadBool(node, "IsOnAfterExportAllRemoveSrcMsg", IsOnAfterExportAllRemoveSrcMsg);
+            OnAfterExportAllShellCommand = ReadString(node, "OnAfterExportAllShellCommand", OnAfterExportAllShellCommand);
+            IsOnAfterExportEach = ReadBool(node, "IsOnAfterExportEach", IsOnAfterExportEach);
+            IsOnAfterExportEachAsk = ReadBool(node, "IsOnAfterExportEachAsk", IsOnAfterExportEachAsk);
+            IsOnAfterExportEachPrint = ReadBool(node, "IsOnAfterExportEachPrint", IsOnAfterExportEachPrint);
+            OnAfterExportEachShellCommand = ReadString(node, "OnAfterExportEachShellCommand", OnAfterExportEachShellCommand);
+            IsOpenDestinationFolder = ReadBool(node, "IsOpenDestinationFolder", IsOpenDestinationFolder);
 
-            SchedulerEnabled = B(node, "SchedulerEnabled", SchedulerEnabled);
-            SchedulerFirstExe = D(node, "SchedulerFirstExe", SchedulerFirstExe);
-            SchedulerRepeat = B(node, "SchedulerRepeat", SchedulerRepeat);
-            SchedulerHours = I(node, "SchedulerHours", SchedulerHours);
-            SchedulerMinutes = I(node, "SchedulerMinutes", SchedulerMinutes);
-            SchedulerSeconds = I(node, "SchedulerSeconds", SchedulerSeconds);
-            SchedulerLastExeEnabled = B(node, "SchedulerLastExeEnabled", SchedulerLastExeEnabled);
-            SchedulerLastExe = D(node, "SchedulerLastExe", SchedulerLastExe);
+            SchedulerEnabled = ReadBool(node, "SchedulerEnabled", SchedulerEnabled);
+            SchedulerFirstExe = ReadDateTime(node, "SchedulerFirstExe", SchedulerFirstExe);
+            SchedulerRepeat = ReadBool(node, "SchedulerRepeat", SchedulerRepeat);
+            SchedulerHours = ReadInt(node, "SchedulerHours", SchedulerHours);
+            SchedulerMinutes = ReadInt(node, "SchedulerMinutes", SchedulerMinutes);
+            SchedulerSeconds = ReadInt(node, "SchedulerSeconds", SchedulerSeconds);
+            SchedulerLastExeEnabled = ReadBool(node, "SchedulerLastExeEnabled", SchedulerLastExeEnabled);
+            SchedulerLastExe = ReadDateTime(node, "SchedulerLastExe", SchedulerLastExe);
 
-            DoExportToSharePoint = B(node, "DoExportToSharePoint", DoExportToSharePoint);
-            SharePointURL = S(node, "SharePointURL", SharePointURL);
-            SharePointUseWinLogon = B(node, "SharePointUseWinLogon", SharePointUseWinLogon);
-            SharePointLogin = S(node, "SharePointLogin", SharePointLogin);
-            SharePointPassword = S(node, "SharePointPassword", SharePointPassword);
+            DoExportToSharePoint = ReadBool(node, "DoExportToSharePoint", DoExportToSharePoint);
+            SharePointURL = ReadString(node, "SharePointURL", SharePointURL);
+            SharePointUseWinLogon = ReadBool(node, "SharePointUseWinLogon", SharePointUseWinLogon);
+            SharePointLogin = ReadString(node, "SharePointLogin", SharePointLogin);
+            SharePointPassword = ReadString(node, "SharePointPassword", SharePointPassword);
         }
 
-        static void W(XmlTextWriter x, string name, object value)
+        static void WriteElement(XmlTextWriter x, string name, object value)
         {
             string text;
             if (value is bool)
@@ -443,31 +443,31 @@ namespace MessageCenter
             return first == null ? value.ToString() : first.Name;
         }
 
-        static string S(XmlNode node, string name, string def)
+        static string ReadString(XmlNode node, string name, string def)
         {
             XmlNode child = node[name];
             return child == null ? def : child.InnerText;
         }
 
-        static bool B(XmlNode node, string name, bool def)
+        static bool ReadBool(XmlNode node, string name, bool def)
         {
             XmlNode child = node[name];
             return child == null ? def : XmlConvert.ToBoolean(child.InnerText.Trim().ToLowerInvariant());
         }
 
-        static int I(XmlNode node, string name, int def)
+        static int ReadInt(XmlNode node, string name, int def)
         {
             XmlNode child = node[name];
             return child == null ? def : int.Parse(child.InnerText, CultureInfo.InvariantCulture);
         }
 
-        static DateTime D(XmlNode node, string name, DateTime def)
+        static DateTime ReadDateTime(XmlNode node, string name, DateTime def)
         {
             XmlNode child = node[name];
             return child == null ? def : XmlConvert.ToDateTime(child.InnerText, XmlDateTimeSerializationMode.RoundtripKind);
         }
 
-        static T E<T>(XmlNode node, string name, T def)
+        static T ReadEnum<T>(XmlNode node, string name, T def)
         {
             XmlNode child = node[name];
             return child == null ? def : (T)Enum.Parse(typeof(T), child.InnerText.Trim(), true);

@@ -39,16 +39,16 @@ namespace MessageExport {
                 // being queued twice.
                 if (RunProfiles.Count > 0)
                     return;
-                foreach (KeyValuePair<string, ScheduledExport> a in PendingProfilesInfo) {
-                    if (a.Value.Profile.SchedulerRepeat) {
+                foreach (KeyValuePair<string, ScheduledExport> scheduled in PendingProfilesInfo) {
+                    if (scheduled.Value.Profile.SchedulerRepeat) {
                         // A repeating profile is due once NextRunTime has passed and, if an end
                         // time is set, while now is still before SchedulerLastExe.
-                        if (DateTime.Now > a.Value.NextRunTime && ((a.Value.Profile.SchedulerLastExeEnabled && DateTime.Now < a.Value.Profile.SchedulerLastExe)|| !a.Value.Profile.SchedulerLastExeEnabled))
-                            RunProfiles.Add(a.Value.Profile);
+                        if (DateTime.Now > scheduled.Value.NextRunTime && ((scheduled.Value.Profile.SchedulerLastExeEnabled && DateTime.Now < scheduled.Value.Profile.SchedulerLastExe)|| !scheduled.Value.Profile.SchedulerLastExeEnabled))
+                            RunProfiles.Add(scheduled.Value.Profile);
                         }
                     else {
-                        if (DateTime.Now > a.Value.NextRunTime)
-                            RunProfiles.Add(a.Value.Profile);
+                        if (DateTime.Now > scheduled.Value.NextRunTime)
+                            RunProfiles.Add(scheduled.Value.Profile);
                         }
                     }
                 if(RunProfiles.Count>0) {

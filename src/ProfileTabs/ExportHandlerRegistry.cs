@@ -9,10 +9,5 @@ namespace ProfileTabs
         {
             ProfileForm_SharePoint.EventSharePointEnabled += handler;
         }
-
-        public static void A(ExportToSharePointHandler handler)
-        {
-            AddSharePointStateHandler(handler);
-        }
     }
 }

@@ -174,9 +174,9 @@ namespace ProfileTabs
             // profile-folder option even if the predefined radio was chosen.
             if (outputPathEdit.Text != StringTable.DecodedString108())
             {
-                string s = new string(Path.GetInvalidPathChars());
-                s += StringTable.DecodedString138();
-                current.profile.OutputFolder.PredefinedFolder = ExportProfileHelper.ValidateName(outputPathEdit.Text, s.ToCharArray());
+                string invalidChars = new string(Path.GetInvalidPathChars());
+                invalidChars += StringTable.DecodedString138();
+                current.profile.OutputFolder.PredefinedFolder = ExportProfileHelper.ValidateName(outputPathEdit.Text, invalidChars.ToCharArray());
 
             }
             else
@@ -271,7 +271,7 @@ namespace ProfileTabs
             wizardControl.Controls.Add(completionPage);
             wizardControl.Controls.Add(namingPage);
             wizardControl.Controls.Add(outputFolderPage);
-            wizardControl.Image = (System.Drawing.Image)ImageResources.E();
+            wizardControl.Image = ImageResources.GetWizardImage();
             wizardControl.ImageLayout = System.Windows.Forms.ImageLayout.None;
             wizardControl.Name = StringTable.DecodedString460();
             wizardControl.SelectedPageChanging += new DevExpress.XtraWizard.WizardPageChangingEventHandler(WizardControlSelectedPageChanging);

@@ -139,7 +139,7 @@ namespace ProfileTabs
             comboBoxEdit1.Properties.Items.AddRange(EnumHelper.ToDescriptionList(typeof(ZipCompressLevel)).ToArray());
             // Registers reflectchanges each time this runs, so repeated calls add repeated
             // registrations.
-            ExportHandlerRegistry.A(new ExportToSharePointHandler(reflectchanges));
+            ExportHandlerRegistry.AddSharePointStateHandler(new ExportToSharePointHandler(reflectchanges));
         }
 
         void loadset()

@@ -333,8 +333,8 @@ namespace ProfileTabs
 			using Log log = new Log(StringTable.DecodedString421());
 			string path = Path.ChangeExtension(fileName, StringTable.DecodedString422());
 			string text = Path.ChangeExtension(fileName, StringTable.DecodedString419());
-			bool flag = false;
-			bool flag2 = false;
+			bool needSave = false;
+			bool loadFailed = false;
 			string deploymentMode;
 			string deploymentFile;
 			try
@@ -346,7 +346,7 @@ namespace ProfileTabs
 					using StreamWriter streamWriter = new StreamWriter(path);
 					streamWriter.WriteLine(Encryption.Decrypt(File.ReadAllBytes(text)));
 					streamWriter.Close();
-					flag = AddinSettings.GetInstance().GetProfileLocking().CompatibilityLoad();
+					needSave = AddinSettings.GetInstance().GetProfileLocking().CompatibilityLoad();
 				}
 				// Both branches read through this path: the plain data file, or a temporary file
 				// holding the decrypted text when an encrypted copy exists beside it. The
@@ -399,7 +399,7 @@ namespace ProfileTabs
 				this.NormalizeSelection();
 				// When the locking section asks for a compatibility load, the profiles are written
 				// back at once so the stored file takes the current format.
-				if (flag)
+				if (needSave)
 				{
 					SaveProfiles();
 				}
@@ -407,7 +407,7 @@ namespace ProfileTabs
 			catch (Exception ex)
 			{
 				log.Warning(string.Format(StringTable.DecodedString425(), fileName), ex);
-				flag2 = true;
+				loadFailed = true;
 				try
 				{
 					string text2 = Folders.GetDefaultProfilesFolder();
@@ -433,7 +433,7 @@ namespace ProfileTabs
 								// deployment settings itself. The outer call then checks them
 								// again after returning.
 								this.LoadProfilesFrom(text2, useBuiltInFallback);
-								flag2 = false;
+								loadFailed = false;
 								SaveProfiles();
 							}
 						}
@@ -442,12 +442,12 @@ namespace ProfileTabs
 				catch (Exception ex2)
 				{
 					log.Warning(StringTable.DecodedString428(), ex2);
-					flag2 = true;
+					loadFailed = true;
 				}
 			}
 			// Built-in profiles are the last resort, used only when neither the user file nor a
 			// changed company default set could be loaded.
-			if (flag2 && useBuiltInFallback)
+			if (loadFailed && useBuiltInFallback)
 			{
 				log.Warning(StringTable.DecodedString429());
 				AddinSettings.GetInstance().GetProfileStore().ClearProfiles();

@@ -19,7 +19,7 @@ namespace ProfileTabs
     /// <summary>The wizard's side image, a blank placeholder.</summary>
     internal static class ImageResources
     {
-        public static object E()
+        public static Image GetWizardImage()
         {
             return new Bitmap(164, 332);
         }

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace MessageExport.Tests.Export
 {
-    /// <summary>The export's jobs, on a mailbox of two items (one with an attachment) made per test.</summary>
+    /// <summary>The export's settings, on a mailbox of two items (one with an attachment) made per test.</summary>
     public class ExportTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "export-tests-" + Guid.NewGuid().ToString("N"));

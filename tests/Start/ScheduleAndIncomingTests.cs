@@ -12,7 +12,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace MessageExport.Tests.Start
 {
-    /// <summary>Issue 7's jobs: the timer's scheduled exports and the export of incoming mail.</summary>
+    /// <summary>The timer's scheduled exports and the export of incoming mail.</summary>
     public partial class StartTests
     {
         ExportProfile AddProfile(string name, ExportTarget target)

@@ -17,7 +17,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace MessageExport.Tests.Start
 {
     /// <summary>
-    /// The six jobs, through AddinModule as the host starts it, on a copy of the sample
+    /// The add-in's commands, through AddinModule as the host starts it, on a copy of the sample
     /// mailbox. Each modal dialog the add-in shows goes to Answer, which fills and closes it.
     /// </summary>
     public partial class StartTests : IDisposable

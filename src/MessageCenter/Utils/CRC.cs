@@ -41,9 +41,9 @@ namespace MessageCenter.Utils {
         /// <returns></returns>
         public static CRC CreateFromByteArray(Byte[] data)
         {
-            CRC e = new CRC();
-            e.Source = data;
-            return e;
+            CRC crc = new CRC();
+            crc.Source = data;
+            return crc;
         }
 
         public static CRC CreateFromFile(string path)

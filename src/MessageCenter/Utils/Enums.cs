@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace MessageCenter.Utils
 {
     // Each value is declared once with its [Description]; the other names the files use are
-    // aliases of it (DESIGN.md). EnumHelper lists each value once, by its first name.
+    // aliases of it. EnumHelper lists each value once, by its first name.
 
     public enum ExportFormat
     {

@@ -118,14 +118,14 @@ namespace MessageExport.GUI
 
             // The List constructor copies the profile's field list into the editor's schema; only
             // ActiveFields are written back on save.
-            WizardNamingSchema tNS2 = new WizardNamingSchema(
+            WizardNamingSchema wizardSchema = new WizardNamingSchema(
                 new List<NSField>(
                     _prof.OutputFolder.WizardNamingSchema.Fields
                     ));
             
-            tNS2.ActiveFields = _prof.OutputFolder.WizardNamingSchema.ActiveFields ;
+            wizardSchema.ActiveFields = _prof.OutputFolder.WizardNamingSchema.ActiveFields ;
             
-            _wizfolder_of.Schema = tNS2;
+            _wizfolder_of.Schema = wizardSchema;
             ProfileForm._isloading = false;
             // !OFSettings
         }

@@ -255,16 +255,16 @@ namespace MessageExport.GUI
         {
             // The text box itself is rewritten here, even if the tab is never applied.
             VerifyURL();
-            var l = new MessageCenter.SharePoint();
+            var sharePoint = new MessageCenter.SharePoint();
             if (checkEditUseDefaultCredentials.Checked)
             {
-                l.InitDefault();
+                sharePoint.InitDefault();
             }
             else
             {
-                l.Init(sharepoint_login.Text, sharepoint_pass.Text);
+                sharePoint.Init(sharepoint_login.Text, sharepoint_pass.Text);
             }
-            DevExpress.XtraEditors.XtraMessageBox.Show(l.CheckURL(sharepoint_address.Text), "SharePoint URL verification");
+            DevExpress.XtraEditors.XtraMessageBox.Show(sharePoint.CheckURL(sharepoint_address.Text), "SharePoint URL verification");
         }
 
         #endregion

@@ -42,10 +42,10 @@ namespace MessageExport.Logic.Updates {
             Launch(StringTable.DecodedString181());
             }
 
-        public static void Configure(Form ftm) {
+        public static void Configure(Form form) {
             // The form's window handle is passed to the launcher as text. Reading Handle creates
             // the window if it does not exist yet.
-            Launch(StringTable.DecodedString182() + ftm.Handle.ToString());
+            Launch(StringTable.DecodedString182() + form.Handle.ToString());
             }
 
         /// <summary>
