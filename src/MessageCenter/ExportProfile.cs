@@ -52,7 +52,7 @@ namespace MessageCenter
         public OutputFolderSettings()
         {
             OutputFolderSelected = OutputFolderSelect.OriginalFolder;
-            GenerateFolderTree = GenerateFolderTreeSelect.Recreate;
+            GenerateFolderTree = GenerateFolderTreeSelect.DoNotGenerate;
             PredefinedFolder = "";
             WizardNamingSchema = new WizardNamingSchema(ExportProfileHelper.DefaultFields());
             WizardNamingSchema.ActiveFields = new List<NSField> { new FromNameNSField() };
@@ -89,7 +89,7 @@ namespace MessageCenter
         public ExportNameSettings()
         {
             ExportNameSelection = ExportNameSelect.WizardAdvanced;
-            ExportNameEmptySelection = ExportNameEmptySelection.clear;
+            ExportNameEmptySelection = ExportNameEmptySelection.USE_INDEX;
             ForEmptyDefinedIndex = "Message";
             WizardAdvancedNamingSchema = new WizardNamingSchema(ExportProfileHelper.DefaultFields());
             WizardAdvancedNamingSchema.ActiveFields = new List<NSField> { new SubjectNSField() };

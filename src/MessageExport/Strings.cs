@@ -8,7 +8,7 @@ namespace MessageExport
         public static string ProfileDialogTitle { get { return "Export profile: "; } }
         public static string HelpUrlProfile { get { return "profile.htm"; } }
         public static string HelpUrlAttachments { get { return "attachments.htm"; } }
-        public static string IcalTabHelpUtl { get { return "icalendar.htm"; } }
+        public static string IcalTabHelpUrl { get { return "icalendar.htm"; } }
         public static string HelpUrlProperties { get { return "properties.htm"; } }
         public static string HelpUrlCleanUp { get { return "cleanup.htm"; } }
         public static string ActionsTabHelpUrl { get { return "actions.htm"; } }

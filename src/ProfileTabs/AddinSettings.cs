@@ -26,13 +26,13 @@ namespace ProfileTabs
 		/// </summary>
 		private static AddinSettings m_instance = new AddinSettings(); 
 		
-        private static string m_configPath = StringTable.DecodedString108(); 
-        private static bool _adXMLEnabled = true;
+        private static string m_currentFolder = StringTable.DecodedString108(); 
+        private static bool _mailEnabled = true;
         /// <summary>
         /// Tells whether the mail-enabled flag has been loaded or set yet; while false,
         /// IsMailEnabled reads the registry.
         /// </summary>
-        private static bool _adXMLEnabled2 = false;
+        private static bool _mailEnabledCached = false;
         
         private ProfileStore _exportProfiles = new ProfileStore();
         private ProfileLocking _profilesLocking = new ProfileLocking();
@@ -148,14 +148,14 @@ namespace ProfileTabs
 
         }
 
-        public static void SetConfigPath(string path)
+        public static void SetCurrentFolder(string path)
         {
-            m_configPath = path;
+            m_currentFolder = path;
         }
 
-        public static string GetConfigPath()
+        public static string GetCurrentFolder()
         {
-            return m_configPath;
+            return m_currentFolder;
         }
 
         /// <summary>
@@ -164,8 +164,8 @@ namespace ProfileTabs
         /// </summary>
         public static void SetMailEnabled(bool pbResult)
         {
-            _adXMLEnabled = pbResult;
-            _adXMLEnabled2 = true;
+            _mailEnabled = pbResult;
+            _mailEnabledCached = true;
             RegistryKey keyAppMX = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
             try
             {
@@ -190,22 +190,22 @@ namespace ProfileTabs
         /// </summary>
         public static bool IsMailEnabled()
         {
-            if (_adXMLEnabled2 == false)
+            if (_mailEnabledCached == false)
             {
                 using RegistryKey root = Registry.CurrentUser.OpenSubKey(StringTable.DecodedString221());
                 if (root == null)
-                    _adXMLEnabled = true;
+                    _mailEnabled = true;
                 else
                 {
                     using RegistryKey result = Reg.GetRegistryKey(RegistryKeyPermissionCheck.ReadWriteSubTree);
                     if (result.GetValue(StringTable.DecodedString224()) == null)
-                        _adXMLEnabled = true;
+                        _mailEnabled = true;
                     else
-                        _adXMLEnabled = ((byte[])result.GetValue(StringTable.DecodedString224()))[0] == 1;
+                        _mailEnabled = ((byte[])result.GetValue(StringTable.DecodedString224()))[0] == 1;
                 }
-                _adXMLEnabled2 = true;
+                _mailEnabledCached = true;
             }
-            return _adXMLEnabled;
+            return _mailEnabled;
         }
 
         public static void SetPromptEnabled(bool pbResult)

@@ -65,9 +65,9 @@ namespace ProfileTabs
         /// </summary>
         public void UpdateForFormat(ExportFormat format)
         {
-            chkHeader.Enabled = format != ExportFormat.Calendar;
-            ckOLTZ.Enabled = format != ExportFormat.Calendar;
-            chkCreated.Enabled = format != ExportFormat.Calendar;
+            chkKeepMsgAttributes.Enabled = format != ExportFormat.Calendar;
+            chkEachPrint.Enabled = format != ExportFormat.Calendar;
+            chkOpenDestinationFolder.Enabled = format != ExportFormat.Calendar;
         }
 
 		/// <summary>
@@ -79,19 +79,19 @@ namespace ProfileTabs
             // Marks a load in progress so change handlers elsewhere can ignore values set here.
             MessageExport.GUI.ProfileForm._isloading = true;
 
-            chkAlarm.Checked = _profile.IsOnAfterExportEach;
+            chkEachExecShell.Checked = _profile.IsOnAfterExportEach;
 
             // If reading the stored value throws, the box falls back to checked.
-            try { chkHeader.Checked = _profile.KeepExportedMsgAttributes; } catch { chkHeader.Checked = true; }
+            try { chkKeepMsgAttributes.Checked = _profile.KeepExportedMsgAttributes; } catch { chkKeepMsgAttributes.Checked = true; }
 
-            tbFooter.Text = _profile.OnAfterExportEachShellCommand;
-            chkSetComplete.Checked = _profile.IsOnAfterExportAllRemoveSrcMsg;
-            chkSetStartCmd.Checked = _profile.IsOnAfterExportAllAsk;
-            chkScheduled.Checked = _profile.IsOnAfterExportEachAsk;
-            chkCreated.Checked = _profile.IsOpenDestinationFolder;
-            ckOLTZ.Checked = _profile.IsOnAfterExportEachPrint;
-            chkUse.Checked = _profile.IsOnAfterExportAll;
-            txtDayList.Text = _profile.OnAfterExportAllShellCommand;
+            tbEachShellCommand.Text = _profile.OnAfterExportEachShellCommand;
+            chkAllRemoveSrcMsg.Checked = _profile.IsOnAfterExportAllRemoveSrcMsg;
+            chkAllAsk.Checked = _profile.IsOnAfterExportAllAsk;
+            chkEachAsk.Checked = _profile.IsOnAfterExportEachAsk;
+            chkOpenDestinationFolder.Checked = _profile.IsOpenDestinationFolder;
+            chkEachPrint.Checked = _profile.IsOnAfterExportEachPrint;
+            chkAllExecShell.Checked = _profile.IsOnAfterExportAll;
+            txtAllShellCommand.Text = _profile.OnAfterExportAllShellCommand;
 
             MessageExport.GUI.ProfileForm._isloading = false;
             
@@ -102,28 +102,28 @@ namespace ProfileTabs
 		/// </summary>
 		private void ApplyChanges()
 		{
-			_profile.IsOnAfterExportEach = chkAlarm.Checked;
-			_profile.OnAfterExportEachShellCommand = tbFooter.Text;
-			_profile.KeepExportedMsgAttributes = chkHeader.Checked;
-			_profile.IsOnAfterExportAllRemoveSrcMsg = chkSetComplete.Checked;
-			_profile.IsOnAfterExportAllAsk = chkSetStartCmd.Checked;
-			_profile.IsOnAfterExportEachAsk = chkScheduled.Checked;
-			_profile.IsOnAfterExportAll = chkUse.Checked;
-			_profile.OnAfterExportAllShellCommand = txtDayList.Text;
-			_profile.IsOnAfterExportEachPrint = ckOLTZ.Checked;
-			_profile.IsOpenDestinationFolder = chkCreated.Checked;
+			_profile.IsOnAfterExportEach = chkEachExecShell.Checked;
+			_profile.OnAfterExportEachShellCommand = tbEachShellCommand.Text;
+			_profile.KeepExportedMsgAttributes = chkKeepMsgAttributes.Checked;
+			_profile.IsOnAfterExportAllRemoveSrcMsg = chkAllRemoveSrcMsg.Checked;
+			_profile.IsOnAfterExportAllAsk = chkAllAsk.Checked;
+			_profile.IsOnAfterExportEachAsk = chkEachAsk.Checked;
+			_profile.IsOnAfterExportAll = chkAllExecShell.Checked;
+			_profile.OnAfterExportAllShellCommand = txtAllShellCommand.Text;
+			_profile.IsOnAfterExportEachPrint = chkEachPrint.Checked;
+			_profile.IsOpenDestinationFolder = chkOpenDestinationFolder.Checked;
 
 		}
 
 		private void UpdateGUI()
 		{
-            // This is a dependency chain. chkScheduled is enabled only when chkSetStartCmd is
-            // checked and enabled, and that in turn requires chkSetComplete. Disabling a box keeps
+            // This is a dependency chain. chkEachAsk is enabled only when chkAllAsk is
+            // checked and enabled, and that in turn requires chkAllRemoveSrcMsg. Disabling a box keeps
             // its checked state, and Apply still saves it.
-            chkSetStartCmd.Enabled = chkSetComplete.Checked;
-            chkScheduled.Enabled = chkSetStartCmd.Checked && chkSetStartCmd.Enabled;
-            tbFooter.Enabled = chkAlarm.Checked;
-            txtDayList.Enabled = chkUse.Checked;
+            chkAllAsk.Enabled = chkAllRemoveSrcMsg.Checked;
+            chkEachAsk.Enabled = chkAllAsk.Checked && chkAllAsk.Enabled;
+            tbEachShellCommand.Enabled = chkEachExecShell.Checked;
+            txtAllShellCommand.Enabled = chkAllExecShell.Checked;
 
 		}
 
@@ -131,37 +131,37 @@ namespace ProfileTabs
 		/// Every checkbox handler recomputes the whole enabled state, so the order in which boxes
 		/// change does not matter.
 		/// </summary>
-		private void chkScheduled_CheckedChanged(object sender, System.EventArgs e)
+		private void chkEachAsk_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
 
-		private void chkAlarm_CheckedChanged(object sender, System.EventArgs e)
+		private void chkEachExecShell_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
 
-		private void chkSetComplete_CheckedChanged(object sender, System.EventArgs e)
+		private void chkAllRemoveSrcMsg_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
 
-		private void chkSetStartCmd_CheckedChanged(object sender, System.EventArgs e)
+		private void chkAllAsk_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
 
-		private void chkCreated_CheckedChanged(object sender, System.EventArgs e)
+		private void chkOpenDestinationFolder_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
 
-		private void chkUse_CheckedChanged(object sender, System.EventArgs e)
+		private void chkAllExecShell_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
 
-		private void chkHeader_CheckedChanged(object sender, System.EventArgs e)
+		private void chkKeepMsgAttributes_CheckedChanged(object sender, System.EventArgs e)
 		{
 			UpdateGUI();
 		}
@@ -184,125 +184,125 @@ namespace ProfileTabs
 
 		private void InitializeComponent()
 		{
-			this.txtDayList = new DevExpress.XtraEditors.TextEdit();
-			this.chkUse = new DevExpress.XtraEditors.CheckEdit();
-			this.tbFooter = new DevExpress.XtraEditors.TextEdit();
-			this.chkCreated = new DevExpress.XtraEditors.CheckEdit();
-			this.chkAlarm = new DevExpress.XtraEditors.CheckEdit();
-			this.chkScheduled = new DevExpress.XtraEditors.CheckEdit();
-			this.chkSetComplete = new DevExpress.XtraEditors.CheckEdit();
-			this.chkSetStartCmd = new DevExpress.XtraEditors.CheckEdit();
-			this.ckOLTZ = new DevExpress.XtraEditors.CheckEdit();
-			this.chkHeader = new DevExpress.XtraEditors.CheckEdit();
+			this.txtAllShellCommand = new DevExpress.XtraEditors.TextEdit();
+			this.chkAllExecShell = new DevExpress.XtraEditors.CheckEdit();
+			this.tbEachShellCommand = new DevExpress.XtraEditors.TextEdit();
+			this.chkOpenDestinationFolder = new DevExpress.XtraEditors.CheckEdit();
+			this.chkEachExecShell = new DevExpress.XtraEditors.CheckEdit();
+			this.chkEachAsk = new DevExpress.XtraEditors.CheckEdit();
+			this.chkAllRemoveSrcMsg = new DevExpress.XtraEditors.CheckEdit();
+			this.chkAllAsk = new DevExpress.XtraEditors.CheckEdit();
+			this.chkEachPrint = new DevExpress.XtraEditors.CheckEdit();
+			this.chkKeepMsgAttributes = new DevExpress.XtraEditors.CheckEdit();
 			this.groupControl3 = new DevExpress.XtraEditors.GroupControl();
 			this.groupControl1 = new DevExpress.XtraEditors.GroupControl();
-			((System.ComponentModel.ISupportInitialize)(this.txtDayList.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkUse.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.tbFooter.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkCreated.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkAlarm.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkScheduled.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkSetComplete.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkSetStartCmd.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.ckOLTZ.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkHeader.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.txtAllShellCommand.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkAllExecShell.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.tbEachShellCommand.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkOpenDestinationFolder.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkEachExecShell.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkEachAsk.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkAllRemoveSrcMsg.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkAllAsk.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkEachPrint.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkKeepMsgAttributes.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl3)).BeginInit();
 			this.groupControl3.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl1)).BeginInit();
 			this.groupControl1.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// txtDayList
+			// txtAllShellCommand
 			// 
-			this.txtDayList.Location = new System.Drawing.Point(45, 158);
-			this.txtDayList.Name = "txtDayList";
-			this.txtDayList.Size = new System.Drawing.Size(362, 20);
-			this.txtDayList.TabIndex = 43;
+			this.txtAllShellCommand.Location = new System.Drawing.Point(45, 158);
+			this.txtAllShellCommand.Name = "txtAllShellCommand";
+			this.txtAllShellCommand.Size = new System.Drawing.Size(362, 20);
+			this.txtAllShellCommand.TabIndex = 43;
 			// 
-			// chkUse
+			// chkAllExecShell
 			// 
-			this.chkUse.Location = new System.Drawing.Point(26, 133);
-			this.chkUse.Name = "chkUse";
-			this.chkUse.Properties.Caption = "<|EXPORT|>";
-			this.chkUse.Size = new System.Drawing.Size(138, 19);
-			this.chkUse.TabIndex = 42;
-			this.chkUse.CheckedChanged += new System.EventHandler(this.chkUse_CheckedChanged);
+			this.chkAllExecShell.Location = new System.Drawing.Point(26, 133);
+			this.chkAllExecShell.Name = "chkAllExecShell";
+			this.chkAllExecShell.Properties.Caption = "<|EXPORT|>";
+			this.chkAllExecShell.Size = new System.Drawing.Size(138, 19);
+			this.chkAllExecShell.TabIndex = 42;
+			this.chkAllExecShell.CheckedChanged += new System.EventHandler(this.chkAllExecShell_CheckedChanged);
 			// 
-			// tbFooter
+			// tbEachShellCommand
 			// 
-			this.tbFooter.Location = new System.Drawing.Point(45, 104);
-			this.tbFooter.Name = "tbFooter";
-			this.tbFooter.Size = new System.Drawing.Size(362, 20);
-			this.tbFooter.TabIndex = 41;
+			this.tbEachShellCommand.Location = new System.Drawing.Point(45, 104);
+			this.tbEachShellCommand.Name = "tbEachShellCommand";
+			this.tbEachShellCommand.Size = new System.Drawing.Size(362, 20);
+			this.tbEachShellCommand.TabIndex = 41;
 			// 
-			// chkCreated
+			// chkOpenDestinationFolder
 			// 
-			this.chkCreated.Location = new System.Drawing.Point(26, 108);
-			this.chkCreated.Name = "chkCreated";
-			this.chkCreated.Properties.Caption = "<|ADD_CREATED_PROPERTY|>";
-			this.chkCreated.Size = new System.Drawing.Size(135, 19);
-			this.chkCreated.TabIndex = 40;
-			this.chkCreated.CheckedChanged += new System.EventHandler(this.chkCreated_CheckedChanged);
+			this.chkOpenDestinationFolder.Location = new System.Drawing.Point(26, 108);
+			this.chkOpenDestinationFolder.Name = "chkOpenDestinationFolder";
+			this.chkOpenDestinationFolder.Properties.Caption = "<|ADD_CREATED_PROPERTY|>";
+			this.chkOpenDestinationFolder.Size = new System.Drawing.Size(135, 19);
+			this.chkOpenDestinationFolder.TabIndex = 40;
+			this.chkOpenDestinationFolder.CheckedChanged += new System.EventHandler(this.chkOpenDestinationFolder_CheckedChanged);
 			// 
-			// chkAlarm
+			// chkEachExecShell
 			// 
-			this.chkAlarm.Location = new System.Drawing.Point(26, 79);
-			this.chkAlarm.Name = "chkAlarm";
-			this.chkAlarm.Properties.Caption = "<|EXPORT|>";
-			this.chkAlarm.Size = new System.Drawing.Size(138, 19);
-			this.chkAlarm.TabIndex = 39;
-			this.chkAlarm.CheckedChanged += new System.EventHandler(this.chkAlarm_CheckedChanged);
+			this.chkEachExecShell.Location = new System.Drawing.Point(26, 79);
+			this.chkEachExecShell.Name = "chkEachExecShell";
+			this.chkEachExecShell.Properties.Caption = "<|EXPORT|>";
+			this.chkEachExecShell.Size = new System.Drawing.Size(138, 19);
+			this.chkEachExecShell.TabIndex = 39;
+			this.chkEachExecShell.CheckedChanged += new System.EventHandler(this.chkEachExecShell_CheckedChanged);
 			// 
-			// chkScheduled
+			// chkEachAsk
 			// 
-			this.chkScheduled.Location = new System.Drawing.Point(60, 83);
-			this.chkScheduled.Name = "chkScheduled";
-			this.chkScheduled.Properties.Caption = "<|SCHEDULED|>";
-			this.chkScheduled.Size = new System.Drawing.Size(144, 19);
-			this.chkScheduled.TabIndex = 45;
-			this.chkScheduled.CheckedChanged += new System.EventHandler(this.chkScheduled_CheckedChanged);
+			this.chkEachAsk.Location = new System.Drawing.Point(60, 83);
+			this.chkEachAsk.Name = "chkEachAsk";
+			this.chkEachAsk.Properties.Caption = "<|SCHEDULED|>";
+			this.chkEachAsk.Size = new System.Drawing.Size(144, 19);
+			this.chkEachAsk.TabIndex = 45;
+			this.chkEachAsk.CheckedChanged += new System.EventHandler(this.chkEachAsk_CheckedChanged);
 			// 
-			// chkSetComplete
+			// chkAllRemoveSrcMsg
 			// 
-			this.chkSetComplete.Location = new System.Drawing.Point(26, 33);
-			this.chkSetComplete.Name = "chkSetComplete";
-			this.chkSetComplete.Properties.Caption = "<|SET_COMPLETE_CMD|>";
-			this.chkSetComplete.Size = new System.Drawing.Size(215, 19);
-			this.chkSetComplete.TabIndex = 46;
-			this.chkSetComplete.CheckedChanged += new System.EventHandler(this.chkSetComplete_CheckedChanged);
+			this.chkAllRemoveSrcMsg.Location = new System.Drawing.Point(26, 33);
+			this.chkAllRemoveSrcMsg.Name = "chkAllRemoveSrcMsg";
+			this.chkAllRemoveSrcMsg.Properties.Caption = "<|SET_COMPLETE_CMD|>";
+			this.chkAllRemoveSrcMsg.Size = new System.Drawing.Size(215, 19);
+			this.chkAllRemoveSrcMsg.TabIndex = 46;
+			this.chkAllRemoveSrcMsg.CheckedChanged += new System.EventHandler(this.chkAllRemoveSrcMsg_CheckedChanged);
 			// 
-			// chkSetStartCmd
+			// chkAllAsk
 			// 
-			this.chkSetStartCmd.Location = new System.Drawing.Point(43, 58);
-			this.chkSetStartCmd.Name = "chkSetStartCmd";
-			this.chkSetStartCmd.Properties.Caption = "<|SET_START_CMD|>";
-			this.chkSetStartCmd.Size = new System.Drawing.Size(142, 19);
-			this.chkSetStartCmd.TabIndex = 47;
-			this.chkSetStartCmd.CheckedChanged += new System.EventHandler(this.chkSetStartCmd_CheckedChanged);
+			this.chkAllAsk.Location = new System.Drawing.Point(43, 58);
+			this.chkAllAsk.Name = "chkAllAsk";
+			this.chkAllAsk.Properties.Caption = "<|SET_START_CMD|>";
+			this.chkAllAsk.Size = new System.Drawing.Size(142, 19);
+			this.chkAllAsk.TabIndex = 47;
+			this.chkAllAsk.CheckedChanged += new System.EventHandler(this.chkAllAsk_CheckedChanged);
 			// 
-			// ckOLTZ
+			// chkEachPrint
 			// 
-			this.ckOLTZ.Location = new System.Drawing.Point(26, 54);
-			this.ckOLTZ.Name = "ckOLTZ";
-			this.ckOLTZ.Properties.Caption = "<|UTC_DATES|>";
-			this.ckOLTZ.Size = new System.Drawing.Size(215, 19);
-			this.ckOLTZ.TabIndex = 48;
+			this.chkEachPrint.Location = new System.Drawing.Point(26, 54);
+			this.chkEachPrint.Name = "chkEachPrint";
+			this.chkEachPrint.Properties.Caption = "<|UTC_DATES|>";
+			this.chkEachPrint.Size = new System.Drawing.Size(215, 19);
+			this.chkEachPrint.TabIndex = 48;
 			// 
-			// chkHeader
+			// chkKeepMsgAttributes
 			// 
-			this.chkHeader.Location = new System.Drawing.Point(26, 29);
-			this.chkHeader.Name = "chkHeader";
-			this.chkHeader.Properties.Caption = "<|OUTLOOK_HEADER_TIMEZONES|>";
-			this.chkHeader.Size = new System.Drawing.Size(298, 19);
-			this.chkHeader.TabIndex = 51;
-			this.chkHeader.CheckedChanged += new System.EventHandler(this.chkHeader_CheckedChanged);
+			this.chkKeepMsgAttributes.Location = new System.Drawing.Point(26, 29);
+			this.chkKeepMsgAttributes.Name = "chkKeepMsgAttributes";
+			this.chkKeepMsgAttributes.Properties.Caption = "<|OUTLOOK_HEADER_TIMEZONES|>";
+			this.chkKeepMsgAttributes.Size = new System.Drawing.Size(298, 19);
+			this.chkKeepMsgAttributes.TabIndex = 51;
+			this.chkKeepMsgAttributes.CheckedChanged += new System.EventHandler(this.chkKeepMsgAttributes_CheckedChanged);
 			// 
 			// groupControl3
 			// 
-			this.groupControl3.Controls.Add(this.chkHeader);
-			this.groupControl3.Controls.Add(this.ckOLTZ);
-			this.groupControl3.Controls.Add(this.chkAlarm);
-			this.groupControl3.Controls.Add(this.tbFooter);
+			this.groupControl3.Controls.Add(this.chkKeepMsgAttributes);
+			this.groupControl3.Controls.Add(this.chkEachPrint);
+			this.groupControl3.Controls.Add(this.chkEachExecShell);
+			this.groupControl3.Controls.Add(this.tbEachShellCommand);
 			this.groupControl3.Location = new System.Drawing.Point(12, 4);
 			this.groupControl3.Name = "groupControl3";
 			this.groupControl3.Size = new System.Drawing.Size(466, 174);
@@ -311,12 +311,12 @@ namespace ProfileTabs
 			// 
 			// groupControl1
 			// 
-			this.groupControl1.Controls.Add(this.chkSetComplete);
-			this.groupControl1.Controls.Add(this.chkCreated);
-			this.groupControl1.Controls.Add(this.chkSetStartCmd);
-			this.groupControl1.Controls.Add(this.chkUse);
-			this.groupControl1.Controls.Add(this.txtDayList);
-			this.groupControl1.Controls.Add(this.chkScheduled);
+			this.groupControl1.Controls.Add(this.chkAllRemoveSrcMsg);
+			this.groupControl1.Controls.Add(this.chkOpenDestinationFolder);
+			this.groupControl1.Controls.Add(this.chkAllAsk);
+			this.groupControl1.Controls.Add(this.chkAllExecShell);
+			this.groupControl1.Controls.Add(this.txtAllShellCommand);
+			this.groupControl1.Controls.Add(this.chkEachAsk);
 			this.groupControl1.Location = new System.Drawing.Point(12, 149);
 			this.groupControl1.Name = "groupControl1";
 			this.groupControl1.Size = new System.Drawing.Size(466, 198);
@@ -332,16 +332,16 @@ namespace ProfileTabs
 			this.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.Name = "IcalendarControl";
 			this.Size = new System.Drawing.Size(492, 350);
-			((System.ComponentModel.ISupportInitialize)(this.txtDayList.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkUse.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.tbFooter.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkCreated.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkAlarm.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkScheduled.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkSetComplete.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkSetStartCmd.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.ckOLTZ.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.chkHeader.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.txtAllShellCommand.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkAllExecShell.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.tbEachShellCommand.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkOpenDestinationFolder.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkEachExecShell.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkEachAsk.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkAllRemoveSrcMsg.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkAllAsk.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkEachPrint.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.chkKeepMsgAttributes.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl3)).EndInit();
 			this.groupControl3.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.groupControl1)).EndInit();
@@ -351,16 +351,16 @@ namespace ProfileTabs
 		}
 		#endregion
 
-        private DevExpress.XtraEditors.TextEdit txtDayList;
-        private DevExpress.XtraEditors.CheckEdit chkUse;
-        private DevExpress.XtraEditors.TextEdit tbFooter;
-        private DevExpress.XtraEditors.CheckEdit chkCreated;
-        private DevExpress.XtraEditors.CheckEdit chkAlarm;
-        private DevExpress.XtraEditors.CheckEdit chkScheduled;
-        private DevExpress.XtraEditors.CheckEdit chkSetComplete;
-        private DevExpress.XtraEditors.CheckEdit chkSetStartCmd;
-        private DevExpress.XtraEditors.CheckEdit ckOLTZ;
-        private DevExpress.XtraEditors.CheckEdit chkHeader;
+        private DevExpress.XtraEditors.TextEdit txtAllShellCommand;
+        private DevExpress.XtraEditors.CheckEdit chkAllExecShell;
+        private DevExpress.XtraEditors.TextEdit tbEachShellCommand;
+        private DevExpress.XtraEditors.CheckEdit chkOpenDestinationFolder;
+        private DevExpress.XtraEditors.CheckEdit chkEachExecShell;
+        private DevExpress.XtraEditors.CheckEdit chkEachAsk;
+        private DevExpress.XtraEditors.CheckEdit chkAllRemoveSrcMsg;
+        private DevExpress.XtraEditors.CheckEdit chkAllAsk;
+        private DevExpress.XtraEditors.CheckEdit chkEachPrint;
+        private DevExpress.XtraEditors.CheckEdit chkKeepMsgAttributes;
         private DevExpress.XtraEditors.GroupControl groupControl3;
         private DevExpress.XtraEditors.GroupControl groupControl1;
     }

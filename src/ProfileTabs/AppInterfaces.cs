@@ -13,10 +13,9 @@ namespace ProfileTabs {
 		}
 
 		/// <summary>
-		/// IsFormVisible reads the export tree switch of MessageExport.GUI.Context. SetFormVisible and
-		/// IsExportRunning share the mail flag; setting one changes what the other reads.
+		/// IsFormVisible reads the export tree switch of MessageExport.GUI.Context.
 		/// </summary>
-		public static void SetExportRunning(bool value)
+		public static void SetAutoExportEnabled(bool value)
 		{
 			AddinSettings.SetAutoExportEnabled(value);
 		}
@@ -28,20 +27,20 @@ namespace ProfileTabs {
 
 		public static void SetCurrentFolder(string path)
 		{
-			AddinSettings.SetConfigPath(path);
+			AddinSettings.SetCurrentFolder(path);
 		}
 
 		public static string GetCurrentFolder()
 		{
-			return AddinSettings.GetConfigPath();
+			return AddinSettings.GetCurrentFolder();
 		}
 
-		public static void SetFormVisible(bool value)
+		public static void SetMailEnabled(bool value)
 		{
 			AddinSettings.SetMailEnabled(value);
 		}
 
-		public static bool IsExportRunning()
+		public static bool IsMailEnabled()
 		{
 			return AddinSettings.IsMailEnabled();
 		}

@@ -73,11 +73,11 @@ namespace ProfileTabs
             ExportHandlerRegistry.AddSharePointStateHandler(new ExportToSharePointHandler(this.Instance_UpdateExportToSharePointState));
         }
 
-        private void Instance_UpdateExportToSharePointState(bool isBusy)
+        private void Instance_UpdateExportToSharePointState(bool sharePointEnabled)
         {
-            this.cbExistedFiles.Enabled = !isBusy;
-            this.lbExistedFiles.Enabled = !isBusy;
-            this._disableChangeActionForExistingFilesValue = isBusy;
+            this.cbExistedFiles.Enabled = !sharePointEnabled;
+            this.lbExistedFiles.Enabled = !sharePointEnabled;
+            this._disableChangeActionForExistingFilesValue = sharePointEnabled;
             this.OptionEnabled();
         }
 
@@ -231,7 +231,7 @@ namespace ProfileTabs
             {
                 return;
             }
-            this.btForSend.Enabled = this.chEnableHistory.Checked;
+            this.btEraseHistory.Enabled = this.chEnableHistory.Checked;
             MessageCenter.Utils.ExportTarget lExportTarget = (MessageCenter.Utils.ExportTarget)EnumHelper.ParseDescription(typeof(MessageCenter.Utils.ExportTarget), this.cbExpTarget.SelectedItem.ToString());
             bool enabled = lExportTarget == MessageCenter.Utils.ExportTarget.Mailbox;
             this.teFolders.Enabled = enabled;
@@ -249,9 +249,9 @@ namespace ProfileTabs
                     this.cbExistedFiles.Enabled = true;
                 }
             }
-            bool enabled2 = !MessageCenter.ExportProfileHelper.CanStoreAttachmentsInFormat((MessageCenter.Utils.ExportFormat)EnumHelper.ParseDescription(typeof(MessageCenter.Utils.ExportFormat), this.cbFormat.SelectedItem.ToString()));
-            this.cbExpAttachments.Enabled = enabled2;
-            if (enabled2)
+            bool attachmentsSelectable = !MessageCenter.ExportProfileHelper.CanStoreAttachmentsInFormat((MessageCenter.Utils.ExportFormat)EnumHelper.ParseDescription(typeof(MessageCenter.Utils.ExportFormat), this.cbFormat.SelectedItem.ToString()));
+            this.cbExpAttachments.Enabled = attachmentsSelectable;
+            if (attachmentsSelectable)
             {
                 ExportAttachmentsMode expAttachMode = ExportAttachmentsMode.NoAttachments;
                 try
@@ -295,7 +295,7 @@ namespace ProfileTabs
 
         private void cbExpTarget_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this._sharepointCheckEdit)
+            if (this._settingTargetInCode)
             {
                 return;
             }
@@ -306,9 +306,9 @@ namespace ProfileTabs
             }
         }
 
-        public void ValidateOnSave(Zaltenor.Forms.INotifiedControl control, bool cancel)
+        public void OnScheduleEnableChanged(Zaltenor.Forms.INotifiedControl control, bool enabled)
         {
-            if (!cancel)
+            if (!enabled)
             {
                 return;
             }
@@ -317,9 +317,9 @@ namespace ProfileTabs
                 MessageCenter.Utils.ExportTarget lOldExpTarget = (MessageCenter.Utils.ExportTarget)EnumHelper.ParseDescription(typeof(MessageCenter.Utils.ExportTarget), this.cbExpTarget.SelectedItem.ToString());
                 if (lOldExpTarget != MessageCenter.Utils.ExportTarget.Mailbox)
                 {
-                    this._sharepointCheckEdit = true;
+                    this._settingTargetInCode = true;
                     this.cbExpTarget.SelectedItem = EnumHelper.GetDescription(MessageCenter.Utils.ExportTarget.Mailbox);
-                    this._sharepointCheckEdit = false;
+                    this._settingTargetInCode = false;
                 }
                 if (this.mFolderItemCache == null)
                 {
@@ -339,9 +339,9 @@ namespace ProfileTabs
                     return;
                 }
 
-                this._sharepointCheckEdit = true;
+                this._settingTargetInCode = true;
                 this.cbExpTarget.SelectedItem = EnumHelper.GetDescription(lOldExpTarget);
-                this._sharepointCheckEdit = false;
+                this._settingTargetInCode = false;
                 control.RejectChanges();
             }
         }
@@ -466,7 +466,7 @@ namespace ProfileTabs
 
         private bool _disableChangeActionForExistingFilesValue;
 
-        private bool _sharepointCheckEdit;
+        private bool _settingTargetInCode;
 
         private MessageCenter.Utils.ExportFormat _format = MessageCenter.Utils.ExportFormat.Text;
 
@@ -488,7 +488,7 @@ namespace ProfileTabs
 
         private ComboBoxEdit cbExpTarget;
 
-        private SimpleButton btForSend;
+        private SimpleButton btEraseHistory;
 
         private CheckEdit chEnableHistory;
 
@@ -532,7 +532,7 @@ namespace ProfileTabs
             this.lbFormat = new Label();
             this.lbExpTarget = new Label();
             this.cbExpTarget = new ComboBoxEdit();
-            this.btForSend = new SimpleButton();
+            this.btEraseHistory = new SimpleButton();
             this.chEnableHistory = new CheckEdit();
             this.chIsQuickExport = new CheckEdit();
             this.chDisplayDialog = new CheckEdit();
@@ -636,13 +636,13 @@ namespace ProfileTabs
             this.cbExpTarget.Size = new Size(315, 22);
             this.cbExpTarget.TabIndex = 25;
             this.cbExpTarget.SelectedIndexChanged += new EventHandler(this.cbExpTarget_SelectedIndexChanged);
-            this.btForSend.Location = new Point(455, 62);
-            this.btForSend.Margin = new Padding(4);
-            this.btForSend.Name = "btForSend";
-            this.btForSend.Size = new Size(128, 28);
-            this.btForSend.TabIndex = 24;
-            this.btForSend.Text = "Forget history";
-            this.btForSend.Click += new EventHandler(this.btEraseHistory_Click);
+            this.btEraseHistory.Location = new Point(455, 62);
+            this.btEraseHistory.Margin = new Padding(4);
+            this.btEraseHistory.Name = "btEraseHistory";
+            this.btEraseHistory.Size = new Size(128, 28);
+            this.btEraseHistory.TabIndex = 24;
+            this.btEraseHistory.Text = "Forget history";
+            this.btEraseHistory.Click += new EventHandler(this.btEraseHistory_Click);
             this.chEnableHistory.Location = new Point(16, 31);
             this.chEnableHistory.Margin = new Padding(4);
             this.chEnableHistory.Name = "chEnableHistory";
@@ -762,7 +762,7 @@ namespace ProfileTabs
             this.teFolders.TabIndex = 35;
             this.gbQuickExport.Controls.Add(this.chMarkAsExported);
             this.gbQuickExport.Controls.Add(this.chEnableHistory);
-            this.gbQuickExport.Controls.Add(this.btForSend);
+            this.gbQuickExport.Controls.Add(this.btEraseHistory);
             this.gbQuickExport.Location = new Point(16, 340);
             this.gbQuickExport.Margin = new Padding(4);
             this.gbQuickExport.Name = "gbQuickExport";

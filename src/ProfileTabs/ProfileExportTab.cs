@@ -19,7 +19,7 @@ namespace ProfileTabs
         #region private fields
 
         ExportProfile _profile;
-        bool _profileIsUsedAsArchive;
+        bool _sharePointEnabled;
         static ArchiveSpecifiedHandler archiveSpecifiedHandler;
 
         private IContainer components;
@@ -33,7 +33,7 @@ namespace ProfileTabs
         private CheckEdit rbAppend;
         private SimpleButton simpleButton1;
         private TextEdit txtOutputFile;
-        private CheckEdit rbNoneCompress;
+        private CheckEdit rbArchive;
         private CheckEdit rbCompress;
         private CheckEdit rbNoCompress;
         private GroupControl groupControl1;
@@ -109,25 +109,25 @@ namespace ProfileTabs
         {
             if (archiveSpecifiedHandler != null)
             {
-                archiveSpecifiedHandler(rbNoneCompress.Checked);
+                archiveSpecifiedHandler(rbArchive.Checked);
             }
         }
         #endregion
 
         #region private methods
         /// <summary>
-        /// Callback given to ExportHandlerRegistry. When an archive is specified elsewhere, the
+        /// Callback given to ExportHandlerRegistry. When the SharePoint export is turned on, the
         /// mode is forced to no compression and the archive option is disabled. While the flag is
         /// set, disp leaves the file box, browse button and overwrite confirmation as they are.
         /// </summary>
-        void reflectchanges(bool _archiveSpecified)
+        void reflectchanges(bool sharePointEnabled)
         {
-            if (_archiveSpecified)
+            if (sharePointEnabled)
             {
                 rbNoCompress_CheckedChanged(null, null);
             }
-            rbNoneCompress.Enabled = !_archiveSpecified;
-            _profileIsUsedAsArchive = _archiveSpecified;
+            rbArchive.Enabled = !sharePointEnabled;
+            _sharePointEnabled = sharePointEnabled;
             disp();
         }
 
@@ -233,11 +233,11 @@ namespace ProfileTabs
         /// </summary>
         private void disp()
         {
-            rbAppend.Enabled = rbNoneCompress.Enabled && rbNoneCompress.Checked;
-            rbOverwrite.Enabled = rbNoneCompress.Enabled && rbNoneCompress.Checked;
-            if (!_profileIsUsedAsArchive)
+            rbAppend.Enabled = rbArchive.Enabled && rbArchive.Checked;
+            rbOverwrite.Enabled = rbArchive.Enabled && rbArchive.Checked;
+            if (!_sharePointEnabled)
             {
-                txtOutputFile.Enabled = rbNoneCompress.Enabled && rbNoneCompress.Checked;
+                txtOutputFile.Enabled = rbArchive.Enabled && rbArchive.Checked;
                 simpleButton1.Enabled = txtOutputFile.Enabled;
                 ckConfirmOverwrite.Enabled = rbOverwrite.Enabled && rbOverwrite.Checked;
                 RaiseArchiveSpecified();
@@ -255,7 +255,7 @@ namespace ProfileTabs
         {
             rbCompress.Checked = true;
             rbNoCompress.Checked = false;
-            rbNoneCompress.Checked = false;
+            rbArchive.Checked = false;
             disp();
         }
 
@@ -263,7 +263,7 @@ namespace ProfileTabs
         {
             rbNoCompress.Checked = true;
             rbCompress.Checked = false;
-            rbNoneCompress.Checked = false;
+            rbArchive.Checked = false;
             disp();
         }
 
@@ -274,7 +274,7 @@ namespace ProfileTabs
         /// </summary>
         private void rbArchiveRadio_CheckedChanged(object sender, EventArgs e)
         {
-            rbNoneCompress.Checked = true;
+            rbArchive.Checked = true;
             rbNoCompress.Checked = false;
             rbCompress.Checked = false;
             disp();
@@ -336,7 +336,7 @@ namespace ProfileTabs
             rbAppend = new CheckEdit();
             simpleButton1 = new SimpleButton();
             txtOutputFile = new TextEdit();
-            rbNoneCompress = new CheckEdit();
+            rbArchive = new CheckEdit();
             rbCompress = new CheckEdit();
             rbNoCompress = new CheckEdit();
             groupControl1 = new GroupControl();
@@ -348,7 +348,7 @@ namespace ProfileTabs
             ((ISupportInitialize)rbOverwrite.Properties).BeginInit();
             ((ISupportInitialize)rbAppend.Properties).BeginInit();
             ((ISupportInitialize)txtOutputFile.Properties).BeginInit();
-            ((ISupportInitialize)rbNoneCompress.Properties).BeginInit();
+            ((ISupportInitialize)rbArchive.Properties).BeginInit();
             ((ISupportInitialize)rbCompress.Properties).BeginInit();
             ((ISupportInitialize)rbNoCompress.Properties).BeginInit();
             ((ISupportInitialize)groupControl1).BeginInit();
@@ -451,18 +451,18 @@ namespace ProfileTabs
             txtOutputFile.Size = new Size(292, 20);
             txtOutputFile.TabIndex = 44;
             // 
-            // rbNoneCompress
+            // rbArchive
             // 
-            rbNoneCompress.Location = new Point(26, 69);
-            rbNoneCompress.Name = StringTable.DecodedString617();
-            rbNoneCompress.Properties.Caption = StringTable.DecodedString618();
-            rbNoneCompress.Properties.CheckStyle = CheckStyles.Radio;
-            rbNoneCompress.Properties.RadioGroupIndex = 8;
-            rbNoneCompress.Properties.ReadOnly = true;
-            rbNoneCompress.Size = new Size(207, 18);
-            rbNoneCompress.TabIndex = 41;
-            rbNoneCompress.TabStop = false;
-            rbNoneCompress.Click += new EventHandler(rbArchiveRadio_CheckedChanged);
+            rbArchive.Location = new Point(26, 69);
+            rbArchive.Name = StringTable.DecodedString617();
+            rbArchive.Properties.Caption = StringTable.DecodedString618();
+            rbArchive.Properties.CheckStyle = CheckStyles.Radio;
+            rbArchive.Properties.RadioGroupIndex = 8;
+            rbArchive.Properties.ReadOnly = true;
+            rbArchive.Size = new Size(207, 18);
+            rbArchive.TabIndex = 41;
+            rbArchive.TabStop = false;
+            rbArchive.Click += new EventHandler(rbArchiveRadio_CheckedChanged);
             // 
             // rbCompress
             // 
@@ -494,7 +494,7 @@ namespace ProfileTabs
             // 
             groupControl1.Controls.Add(rbNoCompress);
             groupControl1.Controls.Add(rbCompress);
-            groupControl1.Controls.Add(rbNoneCompress);
+            groupControl1.Controls.Add(rbArchive);
             groupControl1.Controls.Add(txtOutputFile);
             groupControl1.Controls.Add(simpleButton1);
             groupControl1.Controls.Add(rbAppend);
@@ -534,7 +534,7 @@ namespace ProfileTabs
             ((ISupportInitialize)rbOverwrite.Properties).EndInit();
             ((ISupportInitialize)rbAppend.Properties).EndInit();
             ((ISupportInitialize)txtOutputFile.Properties).EndInit();
-            ((ISupportInitialize)rbNoneCompress.Properties).EndInit();
+            ((ISupportInitialize)rbArchive.Properties).EndInit();
             ((ISupportInitialize)rbCompress.Properties).EndInit();
             ((ISupportInitialize)rbNoCompress.Properties).EndInit();
             ((ISupportInitialize)groupControl1).EndInit();

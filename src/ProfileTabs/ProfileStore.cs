@@ -76,7 +76,7 @@ namespace ProfileTabs
 			return this.ReadSelectedName();
 		}
 
-		public bool EditProfile(ExportProfile profile)
+		public bool DuplicateProfile(ExportProfile profile)
 		{
 			using Log log = new Log(StringTable.DecodedString411());
 			bool result = false;
@@ -872,7 +872,7 @@ namespace ProfileTabs
 			}
 		}
 
-		public void RefreshAndSave()
+		public void NotifyProfilesChanged()
 		{
 			RaiseChanged();
 			this.UpdateSelection(forceNotify: false);

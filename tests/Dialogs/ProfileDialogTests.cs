@@ -110,13 +110,13 @@ namespace MessageExport.Tests.Dialogs
                 Assert.Equal("/tmp/all.zip", Page<TextEdit>(form, "tabIcalendarControl", "txtOutputFile").Text);
                 Assert.Equal("/tmp/out", Page<TextEdit>(form, "tabPropertiesControl", "txtPredefinedFolder").Text);
                 Assert.Equal("http://127.0.0.1/lib/", Page<TextEdit>(form, "tabMessageActionsOptions", "sharepoint_address").Text);
-                Assert.Equal("echo all", Page<TextEdit>(form, "tabCleanUpControl", "txtDayList").Text);
+                Assert.Equal("echo all", Page<TextEdit>(form, "tabCleanUpControl", "txtAllShellCommand").Text);
                 Select(form, "tabSchedule");
                 Assert.Equal(3, Page<NumericUpDown>(form, "Schedule", "nHours").Value);
 
                 Page<NumericUpDown>(form, "Schedule", "nHours").Value = 5;
                 Page<TextEdit>(form, "tabNamingScheme", "edName").Text = "Edited";
-                Page<TextEdit>(form, "tabCleanUpControl", "txtDayList").Text = "echo done";
+                Page<TextEdit>(form, "tabCleanUpControl", "txtAllShellCommand").Text = "echo done";
                 Page<CheckEdit>(form, "tabMessageActionsOptions", "_chk_export_to_sharepoint").Checked = true;
                 Page<TextEdit>(form, "tabMessageActionsOptions", "sharepoint_address").Text = "127.0.0.1/docs/Forms/AllItems.aspx";
                 Select(form, "tabProfiles");
@@ -266,7 +266,7 @@ namespace MessageExport.Tests.Dialogs
                     Control page = Get<Control>(form, "tabMessageActionsOptions");
                     Get<CheckEdit>(page, "_chk_export_to_sharepoint").Checked = true;
                     Assert.False(Page<Control>(form, "tabNamingScheme", "cbExistedFiles").Enabled);
-                    Assert.False(Page<Control>(form, "tabIcalendarControl", "rbNoneCompress").Enabled);
+                    Assert.False(Page<Control>(form, "tabIcalendarControl", "rbArchive").Enabled);
 
                     Get<CheckEdit>(page, "checkEditUseDefaultCredentials").Checked = false;
                     Get<TextEdit>(page, "sharepoint_login").Text = "alice";

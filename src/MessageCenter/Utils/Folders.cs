@@ -5,8 +5,8 @@ namespace MessageCenter.Utils
 {
     public static class Folders
     {
-        const string Product = "Zaltenor, LLC";
-        const string Name = "MessageExport";
+        const string Company = "Zaltenor, LLC";
+        const string Product = "MessageExport";
 
         static string Created(string path)
         {
@@ -17,13 +17,13 @@ namespace MessageCenter.Utils
         /// <summary>The user's data folder: profiles, NewMails.xml.</summary>
         public static string GetDataFolder()
         {
-            return Created(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Product, Name));
+            return Created(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Company, Product));
         }
 
         /// <summary>The installed (company) profiles and ProfileUpdate.xml.</summary>
         public static string GetDefaultProfilesFolder()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Product, Name);
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Company, Product);
         }
 
         public static string GetLogsFolder()

@@ -41,12 +41,12 @@ namespace MessageExport.Forms {
 		#endregion
 		#region Form user event handlers
 
-		#region ExportFolderConflictDialog_Load method
+		#region AttachmentsExtraForm_Load method
 		/// <summary>
 		/// enableControls runs once here and again through CheckedChanged as each box is loaded, so
 		/// the enabled state ends up matching the stored profile.
 		/// </summary>
-		private void ExportFolderConflictDialog_Load(object sender, EventArgs e) {
+		private void AttachmentsExtraForm_Load(object sender, EventArgs e) {
 			this.manuallySelectCheckbox.Checked = this.Profile.ManuallySelectAttachments;
 			this.enableControls();
 
@@ -72,17 +72,17 @@ namespace MessageExport.Forms {
 			this.DialogResult = DialogResult.OK;
 		}
 		#endregion
-		#region useDefaultNamespace_CheckedChanged method
+		#region manuallySelectAllCheckbox_CheckedChanged method
 		/// <summary>
 		/// Both checkboxes share enableControls, because either one changes which fields are
 		/// enabled.
 		/// </summary>
-		private void useDefaultNamespace_CheckedChanged(object sender, EventArgs e) {
+		private void manuallySelectAllCheckbox_CheckedChanged(object sender, EventArgs e) {
 			this.enableControls();
 		}
 		#endregion
-		#region useDefaultPrefix_CheckedChanged method
-		private void useDefaultPrefix_CheckedChanged(object sender, EventArgs e) {
+		#region manuallySelectCheckbox_CheckedChanged method
+		private void manuallySelectCheckbox_CheckedChanged(object sender, EventArgs e) {
 			this.enableControls();
 		}
 		#endregion
@@ -143,7 +143,7 @@ namespace MessageExport.Forms {
             this.manuallySelectCheckbox.Properties.Caption = StringTable.DecodedString523();
             this.manuallySelectCheckbox.Size = new System.Drawing.Size(357, 19);
             this.manuallySelectCheckbox.TabIndex = 2;
-            this.manuallySelectCheckbox.CheckedChanged += new System.EventHandler(this.useDefaultPrefix_CheckedChanged);
+            this.manuallySelectCheckbox.CheckedChanged += new System.EventHandler(this.manuallySelectCheckbox_CheckedChanged);
             // 
             // alwaysSelectedLabel
             // 
@@ -185,7 +185,7 @@ namespace MessageExport.Forms {
             this.manuallySelectAllCheckbox.Properties.Caption = StringTable.DecodedString531();
             this.manuallySelectAllCheckbox.Size = new System.Drawing.Size(279, 19);
             this.manuallySelectAllCheckbox.TabIndex = 7;
-            this.manuallySelectAllCheckbox.CheckedChanged += new System.EventHandler(this.useDefaultNamespace_CheckedChanged);
+            this.manuallySelectAllCheckbox.CheckedChanged += new System.EventHandler(this.manuallySelectAllCheckbox_CheckedChanged);
             // 
             // extraSettingsGroup
             // 
@@ -227,7 +227,7 @@ namespace MessageExport.Forms {
             this.Name = StringTable.DecodedString536();
             this.ShowInTaskbar = false;
             this.Text = StringTable.DecodedString537();
-            this.Load += new System.EventHandler(this.ExportFolderConflictDialog_Load);
+            this.Load += new System.EventHandler(this.AttachmentsExtraForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.manuallySelectCheckbox.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.alwaysSelectedAttachments.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.neverSelectedAttachments.Properties)).EndInit();

@@ -95,9 +95,9 @@ namespace MessageExport.GUI
                 DevExpress.LookAndFeel.LookAndFeelHelper.ForceDefaultLookAndFeelChanged();
 
                 _instance = new ProfileForm();
-                // Called only on creation, so the EnableChanged subscription in ApplyLanguage is
+                // Called only on creation, so the EnableChanged subscription in PrepareTabs is
                 // attached once rather than on every Show.
-                _instance.ApplyLanguage();
+                _instance.PrepareTabs();
             }
 
             _instance._profile = profile;
@@ -147,9 +147,9 @@ namespace MessageExport.GUI
             Schedule.Deploy();
         }
 
-        private void ApplyLanguage()
+        private void PrepareTabs()
         {
-            Schedule.EnableChanged += tabNamingScheme.ValidateOnSave;
+            Schedule.EnableChanged += tabNamingScheme.OnScheduleEnableChanged;
             tabNamingScheme.Prepare();
             tabAttachmentOptions.Prepare();
             tabIcalendarControl.Prepare();
@@ -231,7 +231,7 @@ namespace MessageExport.GUI
                 }
                 case 2: // Icalendar Tab
                 {
-                    Help.ShowHelp(null, Globals.Root.HelpFileName, strings.IcalTabHelpUtl);
+                    Help.ShowHelp(null, Globals.Root.HelpFileName, strings.IcalTabHelpUrl);
                     break;
                 }
                 case 3: // body and headers Tab

@@ -25,7 +25,7 @@ namespace MessageExport.GUI
             this._chk_each_ask_before_remove = new DevExpress.XtraEditors.CheckEdit();
             this._chk_all_remove_src_msg = new DevExpress.XtraEditors.CheckEdit();
             this._chk_all_ask_before_remove = new DevExpress.XtraEditors.CheckEdit();
-            this._chk_all_print = new DevExpress.XtraEditors.CheckEdit();
+            this._chk_each_print = new DevExpress.XtraEditors.CheckEdit();
             this._chk_keep_msg_attributes = new DevExpress.XtraEditors.CheckEdit();
             this.groupControl1 = new DevExpress.XtraEditors.GroupControl();
             this.groupControl2 = new DevExpress.XtraEditors.GroupControl();
@@ -37,7 +37,7 @@ namespace MessageExport.GUI
             ((System.ComponentModel.ISupportInitialize)(this._chk_each_ask_before_remove.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this._chk_all_remove_src_msg.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this._chk_all_ask_before_remove.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this._chk_all_print.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this._chk_each_print.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this._chk_keep_msg_attributes.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.groupControl1)).BeginInit();
             this.groupControl1.SuspendLayout();
@@ -113,13 +113,13 @@ namespace MessageExport.GUI
             this._chk_all_ask_before_remove.TabIndex = 47;
             this._chk_all_ask_before_remove.CheckedChanged += new System.EventHandler(this._chk_all_ask_before_remove_CheckedChanged);
             // 
-            // _chk_all_print
+            // _chk_each_print
             // 
-            this._chk_all_print.Location = new System.Drawing.Point(26, 54);
-            this._chk_all_print.Name = "_chk_all_print";
-            this._chk_all_print.Properties.Caption = "Print exported messages";
-            this._chk_all_print.Size = new System.Drawing.Size(215, 19);
-            this._chk_all_print.TabIndex = 48;
+            this._chk_each_print.Location = new System.Drawing.Point(26, 54);
+            this._chk_each_print.Name = "_chk_each_print";
+            this._chk_each_print.Properties.Caption = "Print exported messages";
+            this._chk_each_print.Size = new System.Drawing.Size(215, 19);
+            this._chk_each_print.TabIndex = 48;
             // 
             // _chk_keep_msg_attributes
             // 
@@ -133,7 +133,7 @@ namespace MessageExport.GUI
             // groupControl1
             // 
             this.groupControl1.Controls.Add(this._chk_keep_msg_attributes);
-            this.groupControl1.Controls.Add(this._chk_all_print);
+            this.groupControl1.Controls.Add(this._chk_each_print);
             this.groupControl1.Controls.Add(this._chk_each_exec_shell);
             this.groupControl1.Controls.Add(this._each_shell_cmd);
             this.groupControl1.Location = new System.Drawing.Point(12, 4);
@@ -173,7 +173,7 @@ namespace MessageExport.GUI
             ((System.ComponentModel.ISupportInitialize)(this._chk_each_ask_before_remove.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this._chk_all_remove_src_msg.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this._chk_all_ask_before_remove.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this._chk_all_print.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this._chk_each_print.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this._chk_keep_msg_attributes.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.groupControl1)).EndInit();
             this.groupControl1.ResumeLayout(false);
@@ -193,7 +193,7 @@ namespace MessageExport.GUI
         private DevExpress.XtraEditors.CheckEdit _chk_each_ask_before_remove;
         private DevExpress.XtraEditors.CheckEdit _chk_all_remove_src_msg;
         private DevExpress.XtraEditors.CheckEdit _chk_all_ask_before_remove;
-        private DevExpress.XtraEditors.CheckEdit _chk_all_print;
+        private DevExpress.XtraEditors.CheckEdit _chk_each_print;
         private DevExpress.XtraEditors.CheckEdit _chk_keep_msg_attributes;
         private DevExpress.XtraEditors.GroupControl groupControl1;
         private DevExpress.XtraEditors.GroupControl groupControl2;

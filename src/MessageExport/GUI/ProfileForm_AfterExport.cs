@@ -49,12 +49,12 @@ namespace MessageExport.GUI
 		
         public void UpdateUI(MessageCenter.Utils.ExportFormat format)
 		{
-			// These three options are turned off only for PROFILEEVSF2SYSTEM. Their checked values
+			// These three options are turned off only for Calendar. Their checked values
 			// are left unchanged.
 			_chk_keep_msg_attributes.Enabled =
-			_chk_all_print.Enabled =
+			_chk_each_print.Enabled =
 			_chk_open_dst_folder.Enabled = 
-			(format != MessageCenter.Utils.ExportFormat.PROFILEEVSF2SYSTEM);
+			(format != MessageCenter.Utils.ExportFormat.Calendar);
 		}
 
         private void AfterExportLoad()
@@ -78,7 +78,7 @@ namespace MessageExport.GUI
             _chk_all_ask_before_remove.Checked = _prof.IsOnAfterExportAllAsk;
             _chk_each_ask_before_remove.Checked = _prof.IsOnAfterExportEachAsk;
             _chk_open_dst_folder.Checked = _prof.IsOpenDestinationFolder;
-            _chk_all_print.Checked = _prof.IsOnAfterExportEachPrint;
+            _chk_each_print.Checked = _prof.IsOnAfterExportEachPrint;
             _chk_all_exec_shell.Checked = _prof.IsOnAfterExportAll;
             _all_shell_cmd.Text = _prof.OnAfterExportAllShellCommand;
             ProfileForm._isloading = false;
@@ -98,7 +98,7 @@ namespace MessageExport.GUI
             _prof.IsOnAfterExportEachAsk = _chk_each_ask_before_remove.Checked;
             _prof.IsOnAfterExportAll = _chk_all_exec_shell.Checked;
             _prof.OnAfterExportAllShellCommand = _all_shell_cmd.Text;
-            _prof.IsOnAfterExportEachPrint = _chk_all_print.Checked;
+            _prof.IsOnAfterExportEachPrint = _chk_each_print.Checked;
             _prof.IsOpenDestinationFolder = _chk_open_dst_folder.Checked;
         }
 

@@ -313,18 +313,18 @@ namespace MessageExport.IncomingProcessings
 						
 			List<string> list = new List<string>();
 			Microsoft.Office.Interop.Outlook.NameSpace ns = null;
-			Microsoft.Office.Interop.Outlook.Stores store = null;
+			Microsoft.Office.Interop.Outlook.Stores stores = null;
 			
 			try
 			{
 				if (OutlookApp == null) { return list; }
 				ns = OutlookApp.GetNamespace("MAPI");
 				if (ns != null){
-					store = ns.Stores;
-					if (store != null) {
-						int total = store.Count;
+					stores = ns.Stores;
+					if (stores != null) {
+						int total = stores.Count;
 						for (int x = 1; x <= total; x ++){
-							Microsoft.Office.Interop.Outlook.Store oStore = store[x];
+							Microsoft.Office.Interop.Outlook.Store oStore = stores[x];
 							if (oStore != null) {
 								Microsoft.Office.Interop.Outlook.MAPIFolder folderdefault = oStore.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderInbox);
 								if (folderdefault != null) { 
@@ -346,8 +346,8 @@ namespace MessageExport.IncomingProcessings
 				if (ns != null && Marshal.IsComObject(ns)) {
 					Marshal.ReleaseComObject(ns);
 				}
-				if (store != null && Marshal.IsComObject(store)) {
-					Marshal.ReleaseComObject(store);
+				if (stores != null && Marshal.IsComObject(stores)) {
+					Marshal.ReleaseComObject(stores);
 				}
 			}
 			return list;
@@ -361,18 +361,18 @@ namespace MessageExport.IncomingProcessings
 		{	
 			this.SyncTimes.Clear();
 			Microsoft.Office.Interop.Outlook.NameSpace ns = null;
-			Microsoft.Office.Interop.Outlook.Stores store = null;
+			Microsoft.Office.Interop.Outlook.Stores stores = null;
 			
 			try
 			{
 			if (OutlookApp == null) { return; }
 			ns = OutlookApp.GetNamespace("MAPI");
 			if (ns != null){
-				store = ns.Stores;
-				if (store != null){
-					int total = store.Count;
+				stores = ns.Stores;
+				if (stores != null){
+					int total = stores.Count;
 					for (int x = 1; x <= total; x ++){
-						Microsoft.Office.Interop.Outlook.Store oStore = store[x];
+						Microsoft.Office.Interop.Outlook.Store oStore = stores[x];
 						if (oStore != null) {
 							Microsoft.Office.Interop.Outlook.MAPIFolder folder = oStore.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderInbox);
 							if (folder!=null) {
@@ -395,7 +395,7 @@ namespace MessageExport.IncomingProcessings
 			finally
 			{
 				if (ns != null && Marshal.IsComObject(ns)) { Marshal.ReleaseComObject(ns); }
-				if (store != null && Marshal.IsComObject(store)) { Marshal.ReleaseComObject(store); }
+				if (stores != null && Marshal.IsComObject(stores)) { Marshal.ReleaseComObject(stores); }
 			}
 		}
 		
