@@ -578,7 +578,7 @@ namespace ProfileTabs
 			{
 				new EditorButton(ButtonPredefines.Combo)
 			});
-            ((RepositoryItemButtonEdit)this.cbExistedFiles.Properties).TextEditStyle = TextEditStyles.HideTextEditor;
+            this.cbExistedFiles.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             this.cbExistedFiles.Size = new Size(315, 22);
             this.cbExistedFiles.TabIndex = 33;
             this.cbExistedFiles.SelectedIndexChanged += new EventHandler(this.cbExistedFiles_SelectedIndexChanged);
@@ -596,7 +596,7 @@ namespace ProfileTabs
 			{
 				new EditorButton(ButtonPredefines.Combo)
 			});
-            ((RepositoryItemButtonEdit)this.cbExpAttachments.Properties).TextEditStyle = TextEditStyles.HideTextEditor;
+            this.cbExpAttachments.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             this.cbExpAttachments.Size = new Size(315, 22);
             this.cbExpAttachments.TabIndex = 31;
             this.cbExpAttachments.SelectedIndexChanged += new EventHandler(this.cbExpAttachments_SelectedIndexChanged);
@@ -607,7 +607,7 @@ namespace ProfileTabs
 			{
 				new EditorButton(ButtonPredefines.Combo)
 			});
-            ((RepositoryItemButtonEdit)this.cbFormat.Properties).TextEditStyle = TextEditStyles.HideTextEditor;
+            this.cbFormat.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             this.cbFormat.Size = new Size(315, 22);
             this.cbFormat.TabIndex = 29;
             this.cbFormat.SelectedIndexChanged += new EventHandler(this.cbFormat_SelectedIndexChanged);
@@ -632,7 +632,7 @@ namespace ProfileTabs
 			{
 				new EditorButton(ButtonPredefines.Combo)
 			});
-            ((RepositoryItemButtonEdit)this.cbExpTarget.Properties).TextEditStyle = TextEditStyles.HideTextEditor;
+            this.cbExpTarget.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             this.cbExpTarget.Size = new Size(315, 22);
             this.cbExpTarget.TabIndex = 25;
             this.cbExpTarget.SelectedIndexChanged += new EventHandler(this.cbExpTarget_SelectedIndexChanged);

@@ -77,16 +77,6 @@ namespace ProfileTabs
             // The combo holds enum descriptions rather than values, so the Finish handler must
             // parse the selected text back with ParseDescription.
             current.formatComboBox.Properties.Items.AddRange(EnumHelper.ToDescriptionList(typeof(ExportFormat)).ToArray());
-            // This schema is built but never assigned; the control shows the profile's own naming
-            // schema.
-            var schema = new WizardNamingSchema(
-                    new System.Collections.Generic.List<NSField>
-                        {
-                            new FromNameNSField(),
-                            new FromEmailNameNSField(),
-                            new SubjectNSField()
-                        });
-
             current.schemaControl.Schema = profile.ExportName.WizardAdvancedNamingSchema;
             // Selecting by description text only works if the description matches one of the items
             // added above; otherwise nothing is selected and Finish fails on a null SelectedItem.

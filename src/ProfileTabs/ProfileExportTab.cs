@@ -210,8 +210,7 @@ namespace ProfileTabs
                     // swallowed, so the name from the first cleanup is kept.
                     try
                     {
-                        string invalidFileNameChars = new String(Path.GetInvalidFileNameChars());
-                        _profile.CompressOutput.PredefinedFileName = Path.Combine(Path.GetDirectoryName(_profile.CompressOutput.PredefinedFileName), ExportProfileHelper.ValidateName(Path.GetFileName(_profile.CompressOutput.PredefinedFileName), invalidFileNameChars.ToCharArray()));
+                        _profile.CompressOutput.PredefinedFileName = Path.Combine(Path.GetDirectoryName(_profile.CompressOutput.PredefinedFileName), ExportProfileHelper.ValidateName(Path.GetFileName(_profile.CompressOutput.PredefinedFileName), Path.GetInvalidFileNameChars()));
                     }
                     catch (Exception) { }
                 }

@@ -140,7 +140,7 @@ namespace DevExpress.XtraEditors
             }
             e.Graphics.Clear(BackColor);
             int box = 13;
-            ButtonState state = (Checked ? ButtonState.Checked : ButtonState.Normal) | (Enabled ? 0 : ButtonState.Inactive);
+            ButtonState state = (Checked ? ButtonState.Checked : ButtonState.Normal) | (Enabled ? ButtonState.Normal : ButtonState.Inactive);
             ControlPaint.DrawRadioButton(e.Graphics, new Rectangle(0, (Height - box) / 2, box, box), state);
             TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(box + 4, 0, Width - box - 4, Height),
                 Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);

@@ -145,7 +145,6 @@ namespace MessageCenter.Utils {
         /// <returns></returns>
         public static string GetNowTimeHashString()
         {
-            string res;
             string s = string.Format("NOWTIME_IS_{0:yyyy.MM.dd_HH.mm.ss}_ГЫГЫ_:)))", DateTime.Now);
             byte[] ByteArray = ByteStringConvertor.ToByteArray(s);
             byte[] result = GetMD5Hash(ByteArray);
@@ -154,8 +153,7 @@ namespace MessageCenter.Utils {
             {
                 tmp.Append(chr.ToString("X2"));
             }
-            res = tmp.ToString();
-            return res;
+            return tmp.ToString();
         }
     }
 }

@@ -70,8 +70,7 @@ namespace MessageExport.GUI {
             flds.Add(new FromNameNSField());
             flds.Add(new FromEmailNameNSField());
             flds.Add(new SubjectNSField());
-            WizardNamingSchema ns = new WizardNamingSchema(flds);
-            _wns_en.Schema = ns;
+            _wns_en.Schema = new WizardNamingSchema(flds);
         }
 
         private void ExportNameLoad() {
@@ -92,7 +91,7 @@ namespace MessageExport.GUI {
             // Only ADVANCED and WIZARD are accepted; any other stored value stops the load with an
             // exception, leaving _isloading set.
             switch (
-                (ExportNameSelect)_prof.ExportName.ExportNameSelection) {
+                _prof.ExportName.ExportNameSelection) {
                 case ExportNameSelect.ADVANCED:
                     _selans_en_Click(null, null);
                     break;

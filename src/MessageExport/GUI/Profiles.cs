@@ -641,8 +641,7 @@ namespace MessageExport.GUI
 
         public List<ExportProfile> Tolist()
         {
-            List<ExportProfile> list = _listprofiles.OrderBy(x => x.OrderNo).ToList<ExportProfile>();
-            return list;
+            return _listprofiles.OrderBy(x => x.OrderNo).ToList<ExportProfile>();
         }
 
         public string[] ToStringArray(bool only_for_quickexport )

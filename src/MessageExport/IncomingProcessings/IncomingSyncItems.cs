@@ -63,8 +63,7 @@ namespace MessageExport.IncomingProcessings
 		{
 			get
 			{
-				string directoryName = MessageCenter.Utils.Folders.GetDataFolder();
-				return directoryName;
+				return MessageCenter.Utils.Folders.GetDataFolder();
 			}
 		}
 		

@@ -143,8 +143,7 @@ namespace MessageExport.Logic.Updates {
                     if (key == null)
                         key = Registry.CurrentUser.CreateSubKey(keyPath, RegistryKeyPermissionCheck.ReadWriteSubTree);
                     if (key != null) {
-                        object value = option;
-                        key.SetValue(StringTable.DecodedString192(), value, RegistryValueKind.DWord);
+                        key.SetValue(StringTable.DecodedString192(), option, RegistryValueKind.DWord);
                         key.Close();
                         }
                     }
